@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SpecialOrders_Calnetec.Models
+{
+    /// <summary>
+    /// Everything the dashboard loads in one response.
+    /// </summary>
+    public class DashboardValues
+    {
+		public SMSProviderDetails SMSSettings { get; set; }
+		public DashboardButtonValues dashboardButtonValues { get; set; }
+		public GlobalWarningInfo globalWarningInfo { get; set; }
+		public ChemistProfileDashboardDetails chemistProfileDashboardDetails  { get; set; }
+		public List<WaitingList> waitingLists { get; set; }
+	}
+
+
+	public class DashboardButtonValues
+	{
+		public List<Schedule> ScheduleList { get; set; } = new List<Schedule>();
+		public int ToOrder { get; set; }
+		public int Overdue { get; set; }
+		public int ToReceive { get; set; }
+		public int ToCollect { get; set; }
+		public int SMSResponses { get; set; }
+		public int AwaitingPayment { get; set; }
+		public int OnHold { get; set; }
+		/// <summary>
+		/// Counts schedules due today or earlier. It assumes every schedule in the list has a
+		/// nextScheduleDate, because .Value throws on null.
+		/// </summary>
+		public int ScheduleAlerts { get { return ScheduleList.Count > 0 ? ScheduleList.Where(x => x.nextScheduleDate.Value.Date <= DateTime.Today).Count() : 0; } }
+        /// <summary>
+        /// Scheduled Message Count
+        /// </summary>
+        public int SMSSchedule { get; set; }
+    }
+}

@@ -1,0 +1,52 @@
+using SpecialOrders_Calnetec.Models;
+using SpecialOrders_Calnetec.Properties;
+using SpecialOrders_Calnetec.ViewModels.Common;
+using System;
+using System.Windows;
+
+namespace SpecialOrders_Calnetec
+{
+    public sealed class msgBox
+    {
+        /// <summary>
+        /// Shows the custom dialog modally from any thread, marshalling to the UI dispatcher when
+        /// needed. curForm must not be null.
+        /// </summary>
+        public static MessageBoxResult Show(Window curForm, string message, MessageBoxButton _btnType = MessageBoxButton.OK, bool IsBugReport = false, string MessageBoxTitle = "")
+        {
+            if (curForm == null)
+                throw new ArgumentNullException(nameof(curForm), "The current window must not be null.");
+
+            MessageBoxResult TempResult;
+            if (!Application.Current.Dispatcher.CheckAccess())
+            {
+                TempResult = Application.Current.Dispatcher.Invoke(() =>
+                    ShowMessageBox(curForm, message, _btnType, IsBugReport, MessageBoxTitle));
+            }
+            else
+            {
+                TempResult = ShowMessageBox(curForm, message, _btnType, IsBugReport, MessageBoxTitle);
+            }
+            return TempResult;
+        }
+
+        private static MessageBoxResult ShowMessageBox(Window curForm, string message, MessageBoxButton _btnType, bool IsBugReport, string MessageBoxTitle)
+        {
+            CustMessageBox msgBox = new CustMessageBox(message, _btnType, IsBugReport, MessageBoxTitle, "");
+            try
+            {
+                // The owner is assigned only when one is already set. If the assignment throws,
+                // the whole process exits.
+                if (msgBox.Owner != null)
+                    msgBox.Owner = curForm;
+            }
+            catch
+            {
+                System.Environment.Exit(0);
+            }
+            // Blocks until the dialog closes. Result holds the button the user chose.
+            msgBox.ShowDialog();
+            return msgBox.Result;
+        }
+    }
+}

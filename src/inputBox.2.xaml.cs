@@ -1,0 +1,25 @@
+using System;
+using System.Windows;
+using SpecialOrders_Calnetec.Models.Enums;
+
+namespace SpecialOrders_Calnetec {
+    public sealed class inputBox {
+        
+        public static (string answer, MessageBoxResult messageBoxResult) Show(Window curForm, string labelText, string currentText = "", InputBoxType type=InputBoxType.Text)
+        {
+            // Owner and the returned values are only meaningful after ShowDialog returns, when the
+            // modal dialog has closed.
+            var f = new inputbox(labelText, currentText, type);
+            try            
+            {
+                f.Owner = curForm;
+            }
+            catch
+            {
+                Environment.Exit(0);
+            }
+            f.ShowDialog();
+            return (f.Answer, f.Result);
+        }
+    }
+}
