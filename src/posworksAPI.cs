@@ -59,10 +59,10 @@ namespace SpecialOrders_Calnetec
             }
         }
 
-        public static bool testPosworks(bool namedPipes = true)
+        public static bool testPosworks(bool useSQLConnection = true)
         {
             string connectionString;
-            if (namedPipes)
+            if (useSQLConnection)
             {
                 connectionString = "Data Source= np:\\\\" +
                                    CalnetecMasterSettings.dispenseConnectionInfo.ServerName + "\\pipe\\MSSQL$POSWORKS\\sql\\query;" +

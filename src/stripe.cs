@@ -6,7 +6,7 @@ using SpecialOrders_Calnetec.ViewModels;
 using SpecialOrders_Calnetec.Models.Requests;
 using SpecialOrders_Calnetec.Classes;
 using SpecialOrders_Calnetec.Models;
-using SpecialOrders_Calnetec.Models.PHAPI;
+using static SpecialOrders_Calnetec.Models.PHAPI;
 
 namespace SpecialOrders_Calnetec {
 	class stripe {

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using SpecialOrders_Calnetec.Models;
-using SpecialOrders_Calnetec.Models.PHAPI;
+using static SpecialOrders_Calnetec.Models.PHAPI;
 using SpecialOrders_Calnetec.Models.PHDocs;
 using SpecialOrders_Calnetec.Models.Requests;
 using SpecialOrders_Calnetec.Models.SMS;

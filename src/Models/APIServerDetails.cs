@@ -1,4 +1,4 @@
-using PHAPI;
+using static SpecialOrders_Calnetec.Models.PHAPI;
 using SpecialOrders_Calnetec.Properties;
 using SpecialOrders_Calnetec.EndPoints;
 using System.Linq;

@@ -9,7 +9,7 @@ using SpecialOrders_Calnetec.Classes;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.Models.Dispense;
 using SpecialOrders_Calnetec.Models.Enums;
-using SpecialOrders_Calnetec.Models.PHAPI;
+using static SpecialOrders_Calnetec.Models.PHAPI;
 using SpecialOrders_Calnetec.Services.Settings;
 using SpecialOrders_Calnetec.ViewModels.Common;
 using SpecialOrders_Calnetec.Views.Common;
@@ -500,7 +500,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         private bool? checkConnection()
         {
 
-            if (CalnetecMasterSettings.dispenseConnectionInfo.dispenseType == DispenseType.None)
+            if (CalnetecMasterSettings.dispenseConnectionInfo.dispenseType == DispenseProviderIDs.None)
             {
                 return null;
             }
@@ -581,7 +581,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         /// </summary>
         private void checkDispenseConnection()
         {
-            if (CalnetecMasterSettings.dispenseConnectionInfo.dispenseType == DispenseType.None)
+            if (CalnetecMasterSettings.dispenseConnectionInfo.dispenseType == DispenseProviderIDs.None)
                 return;
 
             Utility.getDispenseConfigs(CalnetecMasterSettings.dispenseConnectionInfo.dispenseType);

@@ -17,7 +17,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using msgBox = SpecialOrders_Calnetec.Classes.MessageBox;
 
 namespace SpecialOrders_Calnetec.ViewModels
 {

@@ -1,9 +1,9 @@
 using CommunityToolkit.Mvvm.Input;
-using SpecialOrders_Calnetec.APICalls;
+using static SpecialOrders_Calnetec.APICalls;
 using SpecialOrders_Calnetec.Classes;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.Models.Enums;
-using SpecialOrders_Calnetec.Models.PHAPI;
+using static SpecialOrders_Calnetec.Models.PHAPI;
 using SpecialOrders_Calnetec.Models.Requests;
 using SpecialOrders_Calnetec.ViewModels.Common;
 using System;

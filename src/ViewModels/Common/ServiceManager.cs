@@ -44,7 +44,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Common
             }
         }
 
-        public static void ShowNotification(string message, NotificationType type = NotificationType.Information, string title = "", NotificationLayout layout = NotificationLayout.Default)
+        public static void ShowNotification(string text, NotificationType type = NotificationType.Information, string title = "", NotificationLayout layout = NotificationLayout.Default)
         {
             if (_notificationManagers.TryGetValue(layout, out var notificationManager))
             {
@@ -60,7 +60,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Common
                     NotificationConstants.MaxWidth = settings.MaxWidth;
                 }
 
-                notificationManager.Show(title, message, type);
+                notificationManager.Show(title, text, type);
             }
             else
             {
