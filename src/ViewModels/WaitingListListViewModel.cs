@@ -97,8 +97,8 @@ namespace SpecialOrders_Calnetec.ViewModels
         }
         private void addList()
         {
-            // An id of 0 opens the dialog as a new list. WaitingListPageViewModel treats
-            // orderBatchID 0 as a record not yet saved.
+            // An id of 0 opens the dialog as a new list: frmWaitingList passes it on as null,
+            // which WaitingListPageViewModel treats as a record not yet saved.
             frmWaitingList frc = new frmWaitingList(0);
             frc.ShowDialog();
 
