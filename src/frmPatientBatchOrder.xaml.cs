@@ -207,7 +207,7 @@ namespace SpecialOrders_Calnetec
                             {
                                 messageTypeEnum = ContactLogMessageType.WaitingListAdded,
                                 waitingListOrderID = pageData.batchOrderID,
-                                logMessageText = message,
+                                logMessageText = validSms,
                                 logMessageID = smsLogID,
                                 contacted = contactSuccess,
                                 contactType = 1,

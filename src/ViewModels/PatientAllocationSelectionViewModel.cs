@@ -329,7 +329,6 @@ namespace SpecialOrders_Calnetec.ViewModels
                                 isSent = true;
                                 SMSSent++;
                                 ServiceManager.ShowNotification("SMS Sent to Patient", Notification.Wpf.NotificationType.Information, "", NotificationLayout.Default);
-                                updateOrderListAllocated(smsPatient);
 
                                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                                 {

@@ -209,7 +209,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                     switch (smsPatient.contactPrefID)
                     {
                         case 1:
-                            SMSResponse smsResponse = SMSDispatcher.SendSMS(new SMSRequest()
+                            var smsResponse = SMSDispatcher.SendSMS(new SMSRequest()
                             {
                                 PhoneNumber = smsPatient.phone,
                                 Message = bulkSMSMessage

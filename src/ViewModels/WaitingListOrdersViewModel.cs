@@ -224,7 +224,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                         }
 
                         // The "Called Patient" contact log entry is written whichever answer was
-                        // given to the phone-call question.
+                        // given to the phone-call question; contacted records that answer.
                         try
                         {
                             contactLogInsert log = new contactLogInsert
@@ -232,7 +232,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                                 messageTypeEnum = Models.Enums.ContactLogMessageType.WaitingListAllocated,
                                 waitingListOrderID = selectedOrder.batchOrderID,
                                 logMessageText = "Called Patient",
-                                contacted = true,
+                                contacted = Msg == MessageBoxResult.Yes,
                                 contactType = 2,
                                 firstName = selectedOrder.firstName,
                                 lastName = selectedOrder.lastName,
@@ -395,7 +395,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             bool contacted;
             ContactLogMessageType clogMessageType = ContactLogMessageType.None;
 
-            SMSResponse smsResponse = SMSDispatcher.SendSMS(
+            var smsResponse = SMSDispatcher.SendSMS(
                 new SMSRequest {
                     PhoneNumber = orderInfo.phone,
                     Message = SMSText});
@@ -447,12 +447,11 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 Utility.LogFile(ex.Message,
                     "Failed to update Contact Log",
-                    nameof(sendSMS), Utility.LineNumber(ex), "Orders on List", sendLogs: true, sendExceptionMsgBox: true);
+                    nameof(sendSMS), Utility.LineNumber(ex), "Orders on List", crashApp: false, showErrorMessage: true);
             }
 
-            // Returns false only when the reminder edit is cancelled. A provider failure still
-            // returns true, and is shown only by the warning and the log entry.
-            return true;
+            // Returns false when the reminder edit is cancelled or the provider fails to send.
+            return contacted;
         }
 
 
@@ -460,7 +459,8 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         /// <summary>
         /// Uses the staff member passed in, or otherwise the current login. With no staff member,
-        /// nothing is posted and false is returned, which stops the SMS path in Allocate.
+        /// nothing is posted and false is returned, which stops the SMS path in Allocate. It also
+        /// returns false when the API does not report the allocation as done.
         /// </summary>
         private bool updateOrderListAllocated(WaitingListOrderViewModel orderMod, Staff loggedStaff = null)
         {
@@ -486,11 +486,11 @@ namespace SpecialOrders_Calnetec.ViewModels
 
                 string APIObject = JsonConvert.SerializeObject(a);
 
-                Utility.callCalnetecAPI(Method.Post, APICalls.WaitingLists.UpdateOrderAllocated, "", APIObject);
+                string post = Utility.callCalnetecAPI(Method.Post, APICalls.WaitingLists.UpdateOrderAllocated, "", APIObject);
                 // The list is reloaded here, and again by the callers after this returns.
                 GetAllListData();
 
-                return true;
+                return JsonConvert.DeserializeObject<calnetecResponse>(post).Result;
             }
 
             return false;
@@ -637,7 +637,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 return;
             }
 
-            SMSResponse smsResponse = SMSDispatcher.SendSMS(
+            var smsResponse = SMSDispatcher.SendSMS(
                 new SMSRequest
                 {
                     PhoneNumber = orderMod.phone,
