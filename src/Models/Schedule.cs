@@ -1,5 +1,4 @@
 using SpecialOrders_Calnetec.Models.Enums;
-using SpecialOrders_Calnetec.Util;
 using System;
 using System.Linq;
 
@@ -110,12 +109,18 @@ namespace SpecialOrders_Calnetec.Models
 	}
 
 	/// <summary>
-	/// Enum values are also used in database to determine how orders are scheduled. 0 = Weekly, 1 = Monthly, 2 = Yearly.
+	/// Enum values are also used in database to determine how orders are scheduled. 0 = Weekly, 1 = Monthly, 2 = Yearly
+	/// are the older types; the app now offers 3 = Once off, 4 = Every X days, 5 = On day X of the month and
+	/// 6 = Every X weeks on the start date's weekday.
 	/// </summary>
 	public enum ScheduleTypes
 	{
 		WEEK = 0,
 		MONTH,
-		YEAR
+		YEAR,
+		OnceOff,
+		EveryXDays,
+		OnDayX,
+		OnDayTypeX
 	}
 }
