@@ -92,7 +92,7 @@ namespace SpecialOrders_Calnetec.Classes
                 cfg.CreateMap<WaitingListViewModel, Models.WaitingList_Insert>();
                 cfg.CreateMap<Models.WaitingListOrder, Models.Requests.WaitingListOrder_Update>();
                 cfg.CreateMap<ChemistViewModel, Models.Requests.ChemistProfile_NewStripeCustomer>();
-                cfg.CreateMap<ChemistViewModel, Models.Requests.ChemistProfileDetails_Insert>();
+                cfg.CreateMap<ChemistViewModel, Models.NewChemist>();
 
 
                 cfg.CreateMap<Models.DashboardValues, DashboardValuesViewModel>();
@@ -131,12 +131,13 @@ namespace SpecialOrders_Calnetec.Classes
     }
 
     /// <summary>
-    /// Shortcut so callers can write Automapper.Map&lt;T&gt;(source) without going through the
-    /// singleton; the destination type must have a map registered from the runtime type of source.
+    /// Shortcut so callers can write Automapper.Map&lt;T&gt;(source) or source.Map&lt;T&gt;() without
+    /// going through the singleton; the destination type must have a map registered from the
+    /// runtime type of source.
     /// </summary>
     public static class Automapper
     {
-        public static TTarget Map<TTarget>(object source)
+        public static TTarget Map<TTarget>(this object source)
         {
             return MapperService.Instance.Mapper.Map<TTarget>(source);
         }

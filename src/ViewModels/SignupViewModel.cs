@@ -531,7 +531,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             // An empty string means no referral.
             chemist.referralCode = SelectedReferralCode;
 
-            var request = Automapper.Map<ChemistProfileDetails_Insert>(chemist);
+            var request = Automapper.Map<NewChemist>(chemist);
             // Throws if SecurePassword was never set.
             PHAPIResponse result = CylaNexAPI.callPHAPI2(RestSharp.Method.Post, APICalls.Register.InsertChemist, string.Empty, request, string.Empty, SecureStringToPlainText(SecurePassword));
             if (result.Result)
