@@ -314,7 +314,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                     checkBackgroundCancellation(e);
                     switch (smsPatient.contactPrefID)
                     {
-                        case (int)Enums.ContactPreferenceEnum.SMS: //SMS		
+                        case (int)ContactPref.SMS: //SMS		
                             smsPatient.itemName = currentWaitingList.itemName;
                             string smsText = getWaitingListSMSText(SMSType.WaitingListArrived);
                             // The waiting list's own arrived text is used when it is set;
@@ -340,7 +340,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                                 // and does not undo the SMS that was sent or the allocation.
                                 try
                                 {
-                                    Utility.InsertContactLog(new contactLogInsert() { messageTypeEnum = ContactLogMessageType.WaitingListAllocated, waitingListOrderID = smsPatient.batchOrderID, logMessageText = smsText, logMessageID = messageID, contacted = isSent, contactType = (int)Enums.ContactPreferenceEnum.SMS, firstName = smsPatient.firstName, lastName = smsPatient.lastName, logOrigin = ContactLogOriginEnum.WaitingList });
+                                    Utility.InsertContactLog(new contactLogInsert() { messageTypeEnum = ContactLogMessageType.WaitingListAllocated, waitingListOrderID = smsPatient.batchOrderID, logMessageText = smsText, logMessageID = messageID, contacted = isSent, contactType = (int)ContactPref.SMS, firstName = smsPatient.firstName, lastName = smsPatient.lastName, logOrigin = ContactLogOriginEnum.WaitingList });
                                 }
                                 catch (Exception ex)
                                 {
@@ -357,7 +357,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                             break;
                         // Phone patients are not contacted here. They are collected for the
                         // printed phone list and logged as contacted.
-                        case (int)Enums.ContactPreferenceEnum.Phone: //Phone
+                        case (int)ContactPref.Phone: //Phone
                             phonePxList.Add(new WaitingListOrder()
                             {
                                 firstName = smsPatient.firstName,
@@ -368,7 +368,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                             isSuccess = true;
                             try
                             {
-                                Utility.InsertContactLog(new contactLogInsert() { messageTypeEnum = ContactLogMessageType.WaitingListAllocated, waitingListOrderID = smsPatient.batchOrderID, logMessageText = "Called Patient", contacted = true, contactType = (int)Enums.ContactPreferenceEnum.Phone, firstName = smsPatient.firstName, lastName = smsPatient.lastName, logOrigin = ContactLogOriginEnum.WaitingList });
+                                Utility.InsertContactLog(new contactLogInsert() { messageTypeEnum = ContactLogMessageType.WaitingListAllocated, waitingListOrderID = smsPatient.batchOrderID, logMessageText = "Called Patient", contacted = true, contactType = (int)ContactPref.Phone, firstName = smsPatient.firstName, lastName = smsPatient.lastName, logOrigin = ContactLogOriginEnum.WaitingList });
                             }
                             catch (Exception ex)
                             {
@@ -377,11 +377,11 @@ namespace SpecialOrders_Calnetec.ViewModels
                             break;
                         // No-contact patients still count as allocated, and the log records their
                         // request.
-                        case (int)Enums.ContactPreferenceEnum.NoContact: //No Contact	
+                        case (int)ContactPref.None: //No Contact	
                             isSuccess = true;
                             try
                             {
-                                Utility.InsertContactLog(new contactLogInsert() { messageTypeEnum = ContactLogMessageType.WaitingListAllocated, waitingListOrderID = smsPatient.batchOrderID, logMessageText = "Requested no contact", contacted = true, contactType = (int)Enums.ContactPreferenceEnum.NoContact, firstName = smsPatient.firstName, lastName = smsPatient.lastName, logOrigin = ContactLogOriginEnum.WaitingList });
+                                Utility.InsertContactLog(new contactLogInsert() { messageTypeEnum = ContactLogMessageType.WaitingListAllocated, waitingListOrderID = smsPatient.batchOrderID, logMessageText = "Requested no contact", contacted = true, contactType = (int)ContactPref.None, firstName = smsPatient.firstName, lastName = smsPatient.lastName, logOrigin = ContactLogOriginEnum.WaitingList });
                             }
                             catch (Exception ex)
                             {
@@ -465,7 +465,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
 
             //Contact?
-            if (IsChecked_ContactReAdd && NewWaitingListData.contactPrefID == (int)Enums.ContactPreferenceEnum.SMS)
+            if (IsChecked_ContactReAdd && NewWaitingListData.contactPrefID == (int)ContactPref.SMS)
             {
                 string sendReAddText;
                 // Unlike the arrived text, the added text is read straight from the waiting list's
@@ -500,7 +500,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 // order event.
                 try
                 {
-                    Utility.InsertContactLog(new contactLogInsert() { messageTypeEnum = ContactLogMessageType.WaitingListAdded, waitingListOrderID = NewWaitingListData.batchOrderID, logMessageText = smsText, logMessageID = messageID, contacted = isSent, contactType = (int)Enums.ContactPreferenceEnum.SMS, firstName = NewWaitingListData.firstName, lastName = NewWaitingListData.lastName, logOrigin = ContactLogOriginEnum.Order });
+                    Utility.InsertContactLog(new contactLogInsert() { messageTypeEnum = ContactLogMessageType.WaitingListAdded, waitingListOrderID = NewWaitingListData.batchOrderID, logMessageText = smsText, logMessageID = messageID, contacted = isSent, contactType = (int)ContactPref.SMS, firstName = NewWaitingListData.firstName, lastName = NewWaitingListData.lastName, logOrigin = ContactLogOriginEnum.Order });
                 }
                 catch (Exception ex)
                 {

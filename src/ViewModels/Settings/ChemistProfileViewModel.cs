@@ -221,7 +221,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings
         {
             get
             {
-                if (stripeSubStatus == StripeSubStatus.Active)
+                if (stripeSubStatus == StripeSubStatus.active)
                 {
                     return FontWeights.Normal;
                 }
@@ -238,7 +238,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings
         {
             get
             {
-                if (stripeSubStatus == StripeSubStatus.Active)
+                if (stripeSubStatus == StripeSubStatus.active)
                 {
                     return Brushes.Green;
                 }
