@@ -7,7 +7,6 @@ using System.Windows;
 using Dapper;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.Models.FredPlus;
-using SpecialOrders_Calnetec.Models.FredClassicPro;
 using DeviceId;
 using PH.Dispense.FredNext;
 

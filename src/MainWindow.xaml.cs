@@ -1,4 +1,3 @@
-using PH.Common.Helpers;
 using PH.Common.Integration.Dispense;
 using RestSharp;
 using SpecialOrders_Calnetec.Models;

@@ -1,7 +1,5 @@
-using Modular.Models.UserControls;
 using SpecialOrders_Calnetec.Models.SystemSettingsModels;
 using SpecialOrders_Calnetec.ViewModels.AppSettings;
-using SpecialOrders_Calnetec.Views.Settings.UiComponents;
 using System.Data.SqlClient;
 using System.Windows;
 using System.Windows.Controls;

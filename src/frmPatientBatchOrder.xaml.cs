@@ -14,7 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Newtonsoft.Json;
 using System.Windows.Input;
-using SpecialOrders_Calnetec.Models.Responses;
 
 namespace SpecialOrders_Calnetec
 {

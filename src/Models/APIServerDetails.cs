@@ -1,8 +1,6 @@
 using PHAPI;
 using SpecialOrders_Calnetec.Properties;
-using SpecialOrders_Calnetec.EndPoints;
 using System.Linq;
-using SpecialOrders_Calnetec.Models.Commands;
 
 namespace SpecialOrders_Calnetec.Models
 {

@@ -1,5 +1,4 @@
 using PHAPI;
-using SpecialOrders_Calnetec.Models.Commands;
 using SpecialOrders_Calnetec.Properties;
 using System;
 using System.Collections.Generic;

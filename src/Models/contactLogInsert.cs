@@ -1,5 +1,4 @@
 using SpecialOrders_Calnetec.Models.Enums;
-using SpecialOrders_Calnetec.Util;
 using System;
 
 namespace SpecialOrders_Calnetec.Models

@@ -5,7 +5,6 @@ using Notification.Wpf;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.Models.Enums;
 using SpecialOrders_Calnetec.Models.Requests;
-using SpecialOrders_Calnetec.Models.Responses;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using SpecialOrders_Calnetec.Classes;
-using SpecialOrders_Calnetec.Common;
 using SpecialOrders_Calnetec.Models;
 using System.Windows;
 

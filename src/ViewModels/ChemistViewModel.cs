@@ -1,4 +1,3 @@
-using PH.Common.Localization;
 using SpecialOrders_Calnetec.Models;
 
 namespace SpecialOrders_Calnetec.ViewModels

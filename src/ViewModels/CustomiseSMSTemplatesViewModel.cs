@@ -1,5 +1,4 @@
 using Notification.Wpf;
-using PH.Common.Localization;
 using SpecialOrders_Calnetec.Classes;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.Models.Enums;
@@ -12,14 +11,12 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Data.SqlClient;
-using PH.Dispense.FredNext.Models.FRED;
 using Dapper;
 using PH.Common;
 using RestSharp.Serializers;
 using System.Data;
 using PH.Dispense.FredNext;
 using RestSharp;
-using static SpecialOrders_Calnetec.Models.SMS;
 using SpecialOrders_Calnetec.ViewModels.Common;
 using CommunityToolkit.Mvvm.Input;
 

@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.Input;
 using RestSharp;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.Models.Enums;
-using SpecialOrders_Calnetec.Models.Reminders;
 using SpecialOrders_Calnetec.ViewModels.Common;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using AutoMapper;
 using Newtonsoft.Json;
 using PH.Common.SMS;
 using RestSharp;
-using SpecialOrders_Calnetec.Model;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.ViewModels.Common;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using AutoMapper;
 using Notification.Wpf;
 using RestSharp;
-using SpecialOrders_Calnetec.Helper;
 using SpecialOrders_Calnetec.Models.Enums;
 using SpecialOrders_Calnetec.Models.SystemSettingsModels;
 using System;

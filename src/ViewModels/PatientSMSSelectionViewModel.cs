@@ -5,8 +5,6 @@ using Notification.Wpf;
 using PH.Common.SMS;
 using RestSharp;
 using SpecialOrders_Calnetec.Classes;
-using SpecialOrders_Calnetec.Helper;
-using SpecialOrders_Calnetec.Model;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.Models.Enums;
 using SpecialOrders_Calnetec.ViewModels.Common;

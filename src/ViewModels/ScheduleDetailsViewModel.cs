@@ -11,7 +11,6 @@ using System.Windows;
 using RestSharp;
 using System.Windows.Input;
 using Notification.Wpf;
-using static SpecialOrders_Calnetec.Models.DispenseEnums;
 
 namespace SpecialOrders_Calnetec.ViewModels
 {

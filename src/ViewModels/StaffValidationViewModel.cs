@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Input;
-using PH.Common.Validation.AttributeExtensions;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.ViewModels.Common;
 using System.Windows;

@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Input;
-using ELDEVIA_Stock_In;
 using System;
 using System.Collections.Generic;
 using System.Linq;

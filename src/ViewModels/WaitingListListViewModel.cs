@@ -1,8 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using Spire.Pdf.Exporting.XPS.Schema;
 using SpecialOrders_Calnetec.Classes;
-using SpecialOrders_Calnetec.Common;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.ViewModels;
 using SpecialOrders_Calnetec.ViewModels.Common;

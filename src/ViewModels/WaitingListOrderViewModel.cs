@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.Input;
 using RestSharp.Extensions;
-using Spire.Pdf.Graphics.Fonts;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.Models.Enums;
 using SpecialOrders_Calnetec.ViewModels.Common;

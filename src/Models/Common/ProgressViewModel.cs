@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using PH.Common.Extensions;
-using SpecialOrders_Calnetec.Helpers;
 
 namespace SpecialOrders_Calnetec.Models.Common
 {

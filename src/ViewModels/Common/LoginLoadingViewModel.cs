@@ -1,3 +1,4 @@
+using CommunityToolkit.Mvvm.Input;
 using SpecialOrders_Calnetec.Models;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,7 +1,5 @@
 using CommunityToolkit.Mvvm.Input;
-using PH.Common.Enums;
 using PH.Common.Extensions;
-using PH.Common.Models;
 using RestSharp;
 using SpecialOrders_Calnetec.Classes;
 using System.Collections.Generic;
