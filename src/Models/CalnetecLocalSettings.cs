@@ -1,5 +1,4 @@
 using static SpecialOrders_Calnetec.Models.PHAPI;
-using SpecialOrders_Calnetec.Models.Commands;
 using SpecialOrders_Calnetec.Properties;
 using System;
 using System.Collections.Generic;
