@@ -171,7 +171,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             var currentSMSName = selectedTemplate.SMSTemplateName;
 
             bool isNewTemplate = selectedTemplate.SMSTemplateID == 0;
-            (bool apiResponse, string newID) result;
+            (bool apiResponse, int? newID) result;
             if (isNewTemplate)
             {
                 var newInsert = Classes.Automapper.Map<SMSTemplate_Insert>(selectedTemplate);
@@ -181,7 +181,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 var newUpdate = Classes.Automapper.Map<SMSTemplate_Update>(selectedTemplate);
                 var result1 = CalnetecApi.Update(APICalls.SMS.UpdateTemplate, newUpdate);
-                result = (result1, "");
+                result = (result1, null);
             }
 
             if (result.apiResponse)

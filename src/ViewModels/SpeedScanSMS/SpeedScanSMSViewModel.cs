@@ -316,7 +316,7 @@ namespace SpecialOrders_Calnetec.ViewModels.SpeedScanSMS
                     scheduled_message.SMSScheduleCreatedDateTime = System.DateTime.Now;
                     scheduled_message.phone = script.phone;
 
-                    (bool, string) result = CalnetecApi.Insert(APICalls.SMS.InsertSMSScheduleV223, scheduled_message);
+                    (bool, int?) result = CalnetecApi.Insert(APICalls.SMS.InsertSMSScheduleV223, scheduled_message);
 
                     if (result.Item1 == true)
                     {
