@@ -438,6 +438,20 @@ namespace SpecialOrders_Calnetec
             return null;
         }
 
+        /// <summary>
+        /// An id for this computer and Windows user, sent as the deviceID header. It is built from
+        /// the machine name, the user name and the wired network cards' MAC addresses, so it stays
+        /// the same from one start to the next.
+        /// </summary>
+        public static string getDeviceInfo()
+        {
+            return new DeviceIdBuilder()
+                .AddMachineName()
+                .AddUserName()
+                .AddMacAddress(excludeWireless: true)
+                .ToString();
+        }
+
 
         /// <summary>
         /// This is the single entry point for back-end calls. On success it returns the response
@@ -543,7 +557,7 @@ namespace SpecialOrders_Calnetec
 
         public static void InsertContactLog(contactLogInsert contactData)
         {
-            (bool Success, int _) response = CalnetecApi.Insert(APICalls.ContactLog.Insert, contactData);
+            (bool Success, int? _) response = CalnetecApi.Insert(APICalls.ContactLog.Insert, contactData);
             if (!response.Success)
             {
                 ServiceManager.ShowNotification(text: "Failed to update Contact Log", type: NotificationType.Warning);
@@ -709,7 +723,7 @@ namespace SpecialOrders_Calnetec
         /// chosen match. It is (null, true) only when the user closes the picker without choosing,
         /// which tells the UI not to show a "not found" notification.
         /// </summary>
-        public static (Customer customer, bool multipleResults) SearchDispenseCustomer(string firstName, string lastName) 
+        public static (Customer output, bool cancelSearch) SearchDispenseCustomer(string firstName, string lastName) 
         {
             List<Customer> patientData = new List<Customer>();
             Customer? customer;
@@ -1099,6 +1113,22 @@ namespace SpecialOrders_Calnetec
         }
 
         /// <summary>
+        /// Writes message to the error log only: no message box, and the app keeps running.
+        /// </summary>
+        public static void LogFile(string message)
+        {
+            LogFile(message, "", "", 0, "", false, false);
+        }
+
+        /// <summary>
+        /// Writes the entry to the error log only: no message box, and the app keeps running.
+        /// </summary>
+        public static void LogFile(string sExceptionName, string sEventName)
+        {
+            LogFile(sExceptionName, sEventName, "", 0, "", false, false);
+        }
+
+        /// <summary>
         /// The user is notified first, then the log entry is appended. When crashApp is set (the
         /// default), the process exits with code 1 afterwards. This throws if the CALNETEC folder does
         /// not exist, because only the file is created here.
@@ -1182,7 +1212,7 @@ namespace SpecialOrders_Calnetec
         /// not awaited.
         /// </summary>
         public static async Task<bool> printPDF(object dataSource, string reportName, string pdfName,
-            ReportParameter[]? parameters = null)
+            params ReportParameter[]? parameters)
         {
             string pdfLoc = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Calnetec Reports" + @"\";
 
@@ -1315,7 +1345,7 @@ namespace SpecialOrders_Calnetec
             dashboardVM = Automapper.Map<DashboardValuesViewModel>(dashboardResponse.dashboardValues);
             return dashboardVM;
         }
-        public static string smsEditCheck(string newSMSMessage, bool isEditSMS, bool warnCancel = false)
+        public static string smsEditCheck(string newSMSMessage, bool isEditSMS = true, bool warnCancel = false)
         {
             if (isEditSMS)
             {
