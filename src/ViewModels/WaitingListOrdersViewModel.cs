@@ -447,7 +447,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 Utility.LogFile(ex.Message,
                     "Failed to update Contact Log",
-                    nameof(sendSMS), Utility.LineNumber(ex), "Orders on List", sendLogs: true, sendExceptionMsgBox: true);
+                    nameof(sendSMS), Utility.LineNumber(ex), "Orders on List", crashApp: false, showErrorMessage: true);
             }
 
             // Returns false only when the reminder edit is cancelled. A provider failure still
