@@ -103,9 +103,9 @@ namespace SpecialOrders_Calnetec
 
 
                         singleOrder.locationID = SelectedLocation.locationID;
-                        // Categories marked to skip collection go straight to the skip-collect
-                        // status and get an automatic collected note.
-                        singleOrder.newOrderStatus = cat.skipCollect ? OrderStatus.ReceiveSkipCollect : OrderStatus.ToReceive;
+                        // As in OrderMaster, a received order moves to ToCollect; categories marked
+                        // to skip collection go straight to Collected with an automatic note.
+                        singleOrder.newOrderStatus = cat.skipCollect ? OrderStatus.Collected : OrderStatus.ToCollect;
                         singleOrder.receivedBy = CurStaff.staffID;
                         singleOrder.receivedDate = DateTime.Now;
                         singleOrder.receivedByName = CurStaff.staffName;
@@ -115,8 +115,8 @@ namespace SpecialOrders_Calnetec
 
                         Order_Received mapOrder = Automapper.Map<Order_Received>(singleOrder);
 
-                        // A failed update does not stop the loop: the sheet may still print and
-                        // the SMS may still go before the failure message is shown.
+                        // A failed update does not stop the loop: the sheet may still print, but
+                        // the order is then skipped, so no SMS goes for it.
                         bool finish = CalnetecApi.Update(APICalls.Orders.Received, mapOrder);
 
                         // A collection sheet is printed per order, and only when the order will
@@ -129,6 +129,7 @@ namespace SpecialOrders_Calnetec
                         if (!finish)
                         {
                             msgBox.Show(currentWindow, $"Order {singleOrder.chemOrderID} could not be updated to Accept. Please open it separately.", MessageBoxButton.OK, false);
+                            continue;
                         }
 
                         if (CalnetecMasterSettings.chemistProfile.SMSAccept)

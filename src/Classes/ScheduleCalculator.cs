@@ -32,17 +32,18 @@ namespace SpecialOrders_Calnetec.Classes
                     // uses 30.
                     int day = (daysInMonth < Frequency) ? daysInMonth : Frequency ;
 
-                    // If TestDate is already on the target day, the date moves to next month, so
-                    // the same date never repeats.
-                    if (justChecking < Frequency)
+                    // If TestDate is already on (or past) the capped target day, the date moves to
+                    // next month, so the same date never repeats.
+                    if (justChecking < day)
                     {
                         newTime = new DateTime(test_year,test_month,day);
                     }
                     else
                     {
-                        // AddMonths keeps the capped day where it can; 30 April plus one month
-                        // gives 30 May even when the target is 31.
-                        newTime = new DateTime(test_year,test_month,day).AddMonths(1);
+                        // The target day is capped again for next month's length; 30 April with a
+                        // target of 31 gives 31 May.
+                        DateTime nextMonth = new DateTime(test_year, test_month, 1).AddMonths(1);
+                        newTime = new DateTime(nextMonth.Year, nextMonth.Month, Math.Min(Frequency, DateTime.DaysInMonth(nextMonth.Year, nextMonth.Month)));
                     }
 
                     break;

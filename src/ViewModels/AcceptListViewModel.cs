@@ -36,7 +36,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             // The load runs again after every dialog, so receiving the last orders elsewhere ends
             // up closing this window.
-            List<Order> orderList = CalnetecApi.Select<List<Order>>(Method.Get, APICalls.ListPages.GetToReceive);
+            List<Models.Order> orderList = CalnetecApi.Select<List<Models.Order>>(Method.Get, APICalls.ListPages.GetToReceive);
             if (orderList == null || orderList.Count == 0)
             {
                 // ForceClose is set before Close so the window's closing logic can tell an

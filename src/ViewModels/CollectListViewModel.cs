@@ -40,7 +40,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         private void loadData()
         {
             var apiResponse = Utility.callCalnetecAPI(Method.Get, APICalls.ListPages.GetToReceive);
-            List<Order> orders = JsonConvert.DeserializeObject<calnetecResponse>(apiResponse).orders;
+            List<Models.Order> orders = JsonConvert.DeserializeObject<calnetecResponse>(apiResponse).orders;
             List<OrderViewModel> ret = Automapper.Map<List<OrderViewModel>>(orders);
 
             // OrderList has to be assigned before filterList runs, because filtering starts from
@@ -148,7 +148,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             // The report heading takes the radio filter as a sentence. The text and category
             // filters only show through the rows that are printed.
             var param1 = new Microsoft.Reporting.WinForms.ReportParameter("category", RadioFilter.ToSentence());
-            Utility.printPDF(filteredOrderList, "rptAcceptList", "Calnetec Order Report", param1);
+            Utility.printPDF(filteredOrderList, "rptAcceptList", "Calnetec Order Report", new[] { param1 });
         }
         private void ClearCategory()
         {

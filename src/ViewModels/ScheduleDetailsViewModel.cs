@@ -92,7 +92,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 // This day-of-month check runs only when creating a schedule; updates skip it.
                 if (scheduleType == ScheduleTypes.OnDayX)
-                    if (DetailsStartDate.Value.Day != firstDate.Value.Day)
+                    if (DetailsStartDate.Value.Day != Frequency)
                     {
                         msgBox.Show(currentWindow, $"Please make the START date the same DAY of the month as your request ({Frequency}) then try again.", MessageBoxButton.OK);
                         return;

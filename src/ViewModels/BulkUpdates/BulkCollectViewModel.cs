@@ -1,3 +1,4 @@
+using CommunityToolkit.Mvvm.Input;
 using Notification.Wpf;
 using SpecialOrders_Calnetec.Models;
 using SpecialOrders_Calnetec.Models.Enums;

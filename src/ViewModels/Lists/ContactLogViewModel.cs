@@ -1,3 +1,4 @@
+using CommunityToolkit.Mvvm.Input;
 using SpecialOrders_Calnetec.Models.Enums;
 using System;
 using System.Collections.Generic;

@@ -47,7 +47,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Lists
         private void LoadData()
         {
             // An empty third argument asks for the whole overdue list with no id.
-            List<Order> OriginalList = CalnetecApi.Select<List<Order>>(Method.Get, APICalls.ListPages.GetOverdue, "");
+            List<Models.Order> OriginalList = CalnetecApi.Select<List<Models.Order>>(Method.Get, APICalls.ListPages.GetOverdue, "");
             if (OriginalList == null || OriginalList.Count == 0)
             {
                 // Flagged before Close so anything reacting to the close can already read it.

@@ -35,7 +35,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Lists
         private void LoadData()
         {
             // An empty third argument asks for the whole on-hold list.
-            List<Order> OriginalList = CalnetecApi.Select<List<Order>>(Method.Get, APICalls.ListPages.GetOnHold, "");
+            List<Models.Order> OriginalList = CalnetecApi.Select<List<Models.Order>>(Method.Get, APICalls.ListPages.GetOnHold, "");
             if (OriginalList == null || OriginalList.Count == 0)
             {
                 ForceClose = true;

@@ -44,7 +44,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Lists
         public bool ForceClose;
         private void LoadData()
         {
-            List<Order> OriginalList = CalnetecApi.Select<List<Order>>(Method.Get, APICalls.ListPages.GetToCollect, "");
+            List<Models.Order> OriginalList = CalnetecApi.Select<List<Models.Order>>(Method.Get, APICalls.ListPages.GetToCollect, "");
             if (OriginalList == null || OriginalList.Count == 0)
             {
                 ForceClose = true;
@@ -88,7 +88,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Lists
             string smsBase = Utility.getSMSText(SMSType.Reminder);
             // Fetches the full order again because the list row may not hold every field the SMS
             // text needs.
-            Order order = CalnetecApi.Select<Order>(Method.Get, APICalls.Orders.Get, SelectedOrder.orderID.ToString());
+            Models.Order order = CalnetecApi.Select<Models.Order>(Method.Get, APICalls.Orders.Get, SelectedOrder.orderID.ToString());
 
             string smsText = Utility.replaceSMSVariables(smsBase, Automapper.Map<OrderViewModel>(order));
             // Returns empty or null when no text is left to send, which stops the send here.
@@ -96,7 +96,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Lists
             if (String.IsNullOrEmpty(smsText)) { return; }
 
             // The phone number comes from the freshly fetched order, not the list row.
-            SMSResponse response = SMSDispatcher.SendSMS(new SMSRequest()
+            PH.Common.SMS.SMSResponse response = SMSDispatcher.SendSMS(new SMSRequest()
             {
                 PhoneNumber = order.phone,
                 Message = smsText,

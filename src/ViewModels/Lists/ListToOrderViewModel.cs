@@ -43,7 +43,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Lists
         public bool ForceClose;
         private void LoadData()
         {
-            List<Order> originalOrderList = CalnetecApi.Select<List<Order>>(Method.Get, APICalls.ListPages.GetToOrder, "");
+            List<Models.Order> originalOrderList = CalnetecApi.Select<List<Models.Order>>(Method.Get, APICalls.ListPages.GetToOrder, "");
             if (originalOrderList == null || originalOrderList.Count == 0)
             {
                 ForceClose = true;
@@ -158,9 +158,9 @@ namespace SpecialOrders_Calnetec.ViewModels.Lists
         #region Category
         private void ClearCategory()
         {
-            // Clears the combo selection by index -1; SelectedCategory changes only when the view
-            // binds both.
-            SelectedCategoryIndex = -1;
+            // Clearing SelectedCategory refilters the list; the combo follows its SelectedItem
+            // binding.
+            SelectedCategory = null;
         }
         #endregion
 
