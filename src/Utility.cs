@@ -1137,7 +1137,7 @@ namespace SpecialOrders_Calnetec
         {
             if (showErrorMessage)
             {
-                msgBox.Show(getBestWindow(), "You have encountered an error; Make note of what you were doing and if this happens again please contact support.", System.Windows.MessageBoxButton.OK, isError: true, "");
+                msgBox.Show(getBestWindow(), "You have encountered an error; Make note of what you were doing and if this happens again please contact support.", System.Windows.MessageBoxButton.OK, IsBugReport: true, "");
             }
 
             StreamWriter log;

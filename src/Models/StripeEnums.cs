@@ -11,12 +11,13 @@ namespace SpecialOrders_Calnetec.Models
     }
 
     /// <summary>
-    /// Subscription status, named exactly as the payment provider spells it.
+    /// Subscription status, named exactly as the payment provider spells it. A profile without a
+    /// status reads as canceled.
     /// </summary>
     public enum StripeSubStatus
     {
-        active,
         canceled,
+        active,
         past_due,
         trialing
     }

@@ -17,9 +17,11 @@ namespace SpecialOrders_Calnetec.Models.Enums
     }
 
     /// <summary>
-    /// Status of a CalnetecResponse, sent by the server as a number. No status is named in the app.
+    /// Status of a CalnetecResponse. A reply without a status counts as failed.
     /// </summary>
     public enum ResponseStatusEnum
     {
+        Failed,
+        Success
     }
 }
