@@ -35,9 +35,10 @@ namespace SpecialOrders_Calnetec
             CustMessageBox msgBox = new CustMessageBox(message, _btnType, IsBugReport, MessageBoxTitle, "");
             try
             {
-                // The owner is assigned only when one is already set. If the assignment throws,
-                // the whole process exits.
-                if (msgBox.Owner != null)
+                // WPF accepts only an owner that has been shown (has a window handle), so a window
+                // not shown yet (e.g. login during its constructor) leaves the box ownerless. If the
+                // assignment throws, the whole process exits.
+                if (new System.Windows.Interop.WindowInteropHelper(curForm).Handle != IntPtr.Zero)
                     msgBox.Owner = curForm;
             }
             catch

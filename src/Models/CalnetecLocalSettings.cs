@@ -202,9 +202,8 @@ namespace SpecialOrders_Calnetec.Models
                 get 
                 {
                     bool audioIsActive;
-                    // A missing or unparsable value is saved as true but this call returns false.
-                    // Only the next read gives true.
-                    if (!bool.TryParse(config.getRegistry("playAudio"), out audioIsActive)) playAudio = true;
+                    // A missing or unparsable value is saved as true and read as true.
+                    if (!bool.TryParse(config.getRegistry("playAudio"), out audioIsActive)) playAudio = audioIsActive = true;
                     return audioIsActive;
                 }
                 set 
@@ -221,8 +220,8 @@ namespace SpecialOrders_Calnetec.Models
                 get 
                 {
                     bool speedScanOrderActive;
-                    // Same as playAudio: the first read returns false and stores true.
-                    if (!bool.TryParse(config.getRegistry("speedScan"), out speedScanOrderActive)) speedScanOrder = true;
+                    // Same as playAudio: a missing value is saved and read as true.
+                    if (!bool.TryParse(config.getRegistry("speedScan"), out speedScanOrderActive)) speedScanOrder = speedScanOrderActive = true;
                     return speedScanOrderActive;
                 }
                 set { config.setRegistry("speedScan", value.ToString()); } 
@@ -236,8 +235,8 @@ namespace SpecialOrders_Calnetec.Models
                 get 
                 {
                     bool speedScanActive;
-                    // Same as playAudio: the first read returns false and stores true.
-                    if (!bool.TryParse(config.getRegistry("speedScanSMS"), out speedScanActive)) speedScanSMS = true;
+                    // Same as playAudio: a missing value is saved and read as true.
+                    if (!bool.TryParse(config.getRegistry("speedScanSMS"), out speedScanActive)) speedScanSMS = speedScanActive = true;
                     return speedScanActive;
                 }
                 set { config.setRegistry("speedScanSMS", value.ToString()); }

@@ -1,11 +1,11 @@
 using System;
-using System.Text.Json.Serialization;
+using Newtonsoft.Json;
 
 namespace SpecialOrders_Calnetec.Models
 {
     /// <summary>
-    /// Pharmacy account profile and settings; stripeSubStatus is read through
-    /// StripeSubStatusConverter when deserialized with System.Text.Json.
+    /// Pharmacy account profile and settings; read with Newtonsoft.Json, stripeSubStatus from
+    /// Stripe's status strings.
     /// </summary>
     public class ChemistProfile
     {
@@ -18,11 +18,7 @@ namespace SpecialOrders_Calnetec.Models
         public string email { get; set; }
         public string phone { get; set; }
         public DateTime stripeNextPayment { get; set; }
-        /// <summary>
-        /// Only System.Text.Json honours this attribute, so a Newtonsoft deserializer would fall
-        /// back to its own enum handling for this field.
-        /// </summary>
-        [JsonConverter(typeof(StripeSubStatusConverter))]
+        [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
         public StripeSubStatus stripeSubStatus { get; set; }
         public bool freeUser { get; set; }
 

@@ -125,12 +125,13 @@ namespace SpecialOrders_Calnetec.ViewModels
         }
 
         /// <summary>
-        /// Runs on the UI thread. Cancelled means a boot step hit a cancel; otherwise
-        /// dashboardValues was set in openCalnetecMain, or is still null if that step was not reached.
+        /// Runs on the UI thread. Cancelled means a boot step hit a cancel; a null dashboardValues
+        /// means a boot step failed before the dashboard was loaded. Either way the app exits
+        /// instead of opening MainWindow.
         /// </summary>
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Cancelled)
+            if (e.Cancelled || dashboardValues == null)
             {
                 msgBox.Show(currentWindow, "Calnetec will now exit", System.Windows.MessageBoxButton.OK);
                 Application.Current?.Shutdown();
@@ -392,7 +393,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 {
                     frmValidateEmail wnd = new frmValidateEmail();
                     wnd.ShowDialog();
-                    validated = !wnd.verified;
+                    validated = wnd.verified;
                     return;
                 });
             }

@@ -187,15 +187,11 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
         }
 
-        /// <summary>
-        /// Tests for month just as monthlyButtonBackground does, so both buttons always show the
-        /// same colour.
-        /// </summary>
         public string yearlyButtonBackground
         {
             get
             {
-                if (RadioFilter != StripeSubscriptionTypeEnum.month)
+                if (RadioFilter != StripeSubscriptionTypeEnum.year)
                 {
                     return "red";
                 }
@@ -452,8 +448,6 @@ namespace SpecialOrders_Calnetec.ViewModels
                 {
                     string couponID = currentStripeCoupon == null ? string.Empty : currentStripeCoupon.id;
                     StripeSubscription sub = stripe.createStripeSubscription(selectedPlan, chemist.stripeCusID, couponID);
-                    // When the subscription comes back null, nothing is shown here; control falls
-                    // through to the TAC messages and the window closes.
                     if (sub != null)
                     {
                         chemist.stripeSubID = sub.id;
@@ -489,6 +483,11 @@ namespace SpecialOrders_Calnetec.ViewModels
                             ServiceManager.ShowNotification("Failed to create Pharmacy Account", Notification.Wpf.NotificationType.Warning, string.Empty, NotificationLayout.Default);
                             return;
                         }
+                    }
+                    else
+                    {
+                        ServiceManager.ShowNotification("Failed to create Stripe subscription", Notification.Wpf.NotificationType.Warning, string.Empty, NotificationLayout.Default);
+                        return;
                     }
                 }
                 else
