@@ -20,8 +20,6 @@ namespace SpecialOrders_Calnetec
 			this.InitializeComponent();
 		}
 
-        OrderViewModel speedScanOrder = new OrderViewModel();
-
 		private void txtFirstName_LostFocus(object sender, RoutedEventArgs e)
 		{
 			txtFirstName.Text = txtFirstName.Text.ToTitleCase();
@@ -75,13 +73,13 @@ namespace SpecialOrders_Calnetec
 
 			if (this.chkIsBackorder.IsChecked == true)
 			{
-				speedScanOrder.etaMaxDate = null;
+				vm.speedScanOrder.etaMaxDate = null;
 				this.datePickerETA.IsEnabled = false;
 			}
 			else
 			{
 				this.datePickerETA.IsEnabled = true;
-				speedScanOrder.etaMaxDate = (DateTime.Now.AddDays(CalnetecMasterSettings.chemistProfile.etaDefaultDays));
+				vm.speedScanOrder.etaMaxDate = (DateTime.Now.AddDays(CalnetecMasterSettings.chemistProfile.etaDefaultDays));
 			}
 		}
 

@@ -17,7 +17,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using msgBox = SpecialOrders_Calnetec.Classes.MessageBox;
 
 namespace SpecialOrders_Calnetec.ViewModels
 {
@@ -1141,7 +1140,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 parameterString = scriptNumber;
             }
 
-            return CalnetecApi.Select<Order>(RestSharp.Method.Get, endpointString, parameterString).Map<OrderViewModel>();
+            return CalnetecApi.Select<Models.Order>(RestSharp.Method.Get, endpointString, parameterString).Map<OrderViewModel>();
         }
 
         /// <summary>
@@ -1487,7 +1486,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 return;
             }
 
-            SMSResponse sMSResponse = SMSDispatcher.SendSMS(new SMSRequest() {PhoneNumber = CurOrder.phone, Message = editedMessage });
+            var sMSResponse = SMSDispatcher.SendSMS(new SMSRequest() {PhoneNumber = CurOrder.phone, Message = editedMessage });
 
             if(sMSResponse.IsSuccessful)
             {
@@ -1530,7 +1529,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             if (msgBox.Show(CurrentWindow, "This will COPY this order and create it as a new Request. Are you sure?", MessageBoxButton.YesNo, false) == MessageBoxResult.Yes)
             {
-                Order recreatedOrder = new Order
+                Models.Order recreatedOrder = new Models.Order
                 {
                     firstName = CurOrder.firstName,
                     lastName = CurOrder.lastName,
@@ -1649,10 +1648,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 return;
             }
 
-            var response = Utility.SearchDispenseCustomer(FirstName, LastName);
-
-            bool cancelSearch = response.cancelSearch;
-            Customer selectCustomer = response.output;
+            (Customer selectCustomer, bool cancelSearch) = Utility.SearchDispenseCustomer(FirstName, LastName);
 
             if (!cancelSearch && selectCustomer != null)
             {
@@ -2232,15 +2228,16 @@ namespace SpecialOrders_Calnetec.ViewModels
         }
 
         /// <summary>
-        /// The order of the checks matters. A receipt that goes straight to Collected uses the
-        /// Received text rather than the type for the current status. The backorder check runs
+        /// The order of the checks matters. A receipt that goes straight to Collected, and a payment
+        /// taken on an AwaitingPayment order (its Received text was held back until payment), use
+        /// the Received text rather than the type for the current status. The backorder check runs
         /// last, so a backordered item moving to ToReceive always gets the Backorder text. The
         /// result is unsuccessful when the edit dialog returns empty, which callers treat as a
         /// cancel.
         /// </summary>
         private (bool isSuccessful, string message) constructSMS(bool warnCancel = true)
         {
-            if (isChkFinalised && CurOrder.newOrderStatus == OrderStatus.Collected)
+            if ((isChkFinalised && CurOrder.newOrderStatus == OrderStatus.Collected) || CurOrder.orderStatus == OrderStatus.AwaitingPayment)
                 CurOrder.SMSType = SMSType.Received;
             else
                 CurOrder.SMSType = CurOrder.orderStatus.ToSMSType();
@@ -2273,7 +2270,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             switch (CurOrder.prefContactEnum)
             {
                 case ContactPref.SMS:
-                    SMSResponse sMSResponse = SMSDispatcher.SendSMS(new SMSRequest() { PhoneNumber = CurOrder.phone, Message = SMSMessage });
+                    var sMSResponse = SMSDispatcher.SendSMS(new SMSRequest() { PhoneNumber = CurOrder.phone, Message = SMSMessage });
                     if (sMSResponse.IsSuccessful)
                     {
                         smsMessageID = sMSResponse.MessageId;

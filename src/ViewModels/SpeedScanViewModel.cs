@@ -540,8 +540,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 if (SelectedSpeedScanType == SpeedScanTypes.WaitingList)
                 {
-                    // orderBatchID of the chosen list is used both as the batch for the new entry
-                    // and as waitingListOrderID in the contact log.
+                    // orderBatchID of the chosen list is the batch for the new entry.
                     int WaitingListPatientID = selectedWaitingList.orderBatchID;
                     WaitingListOrder wlOrder = new WaitingListOrder
                     {
@@ -584,7 +583,7 @@ namespace SpecialOrders_Calnetec.ViewModels
 
                     // The insert runs before any SMS is sent, so a failed SMS still leaves the
                     // patient on the list; the failure only shows up in the contact log.
-                    Utility.callCalnetecAPI(Method.Post, APICalls.WaitingLists.InsertPatientToWaitingList, "", jsonString, "", true, true, "");
+                    calnetecResponse insertResponse = JsonConvert.DeserializeObject<calnetecResponse>(Utility.callCalnetecAPI(Method.Post, APICalls.WaitingLists.InsertPatientToWaitingList, "", jsonString, "", true, true, ""));
                     Common.ServiceManager.ShowNotification(speedScanOrder.firstName + " has been added to the waiting list for " + selectedWaitingList.itemName, NotificationType.Information, "", NotificationLayout.Default);
                     if (isChecked_ContactPx == true)
                     {
@@ -616,8 +615,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                             Utility.InsertContactLog(new contactLogInsert
                             {
                                 messageTypeEnum = ContactLogMessageType.WaitingListAdded,
-                                waitingListOrderID = WaitingListPatientID,
-                                logMessageText = SMStext,
+                                waitingListOrderID = insertResponse.newOrderID,
+                                logMessageText = editedSMStext,
                                 logMessageID = LogMessageID,
                                 contacted = contacted,
                                 contactType = speedScanOrder.prefContact,

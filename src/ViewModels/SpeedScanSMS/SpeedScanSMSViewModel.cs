@@ -20,10 +20,9 @@ namespace SpecialOrders_Calnetec.ViewModels.SpeedScanSMS
     public class SpeedScanSMSViewModel : ViewModelBase, INotifyPropertyChanged         {
         
         /// <summary>
-        /// Offers hours 6 through 25. A schedule time past 23 cannot be built into a DateTime, so
-        /// SMSscheduleDateTime would throw.
+        /// Offers hours 6 through 23, the last hour a schedule time can be built from.
         /// </summary>
-        public List<int> Hours { get; } = Enumerable.Range(6, 20).ToList();
+        public List<int> Hours { get; } = Enumerable.Range(6, 18).ToList();
         
         /// <summary>
         /// Schedules are limited to the hour or half hour. SMSscheduleDateTime parses these
@@ -182,8 +181,8 @@ namespace SpecialOrders_Calnetec.ViewModels.SpeedScanSMS
                 Common.ServiceManager.ShowNotification("Please scan a barcode.", NotificationType.Warning, string.Empty, Models.Enums.NotificationLayout.Default);
                 return;
             }
-            // Drops the first character of the scanned barcode before it is looked up.
-            scriptNumber = scriptNumber.Substring(1);
+            // The scanned barcode is normalised for the dispense system before it is looked up.
+            scriptNumber = Utility.FixDispenseScriptNumber(scriptNumber);
 
             Models.Script scriptData = Utility.getScriptData(scriptNumber);
 
