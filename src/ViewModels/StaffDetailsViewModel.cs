@@ -83,7 +83,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 }
                 else
                 {
-                    if (string.IsNullOrEmpty(currentStaff.staffName) || string.IsNullOrEmpty(currentStaff.staffName))
+                    if (string.IsNullOrEmpty(currentStaff.staffName) || string.IsNullOrEmpty(currentStaff.staffLogin))
                     {
                         ServiceManager.ShowNotification("Please fill in staff details",
                             Notification.Wpf.NotificationType.Warning);

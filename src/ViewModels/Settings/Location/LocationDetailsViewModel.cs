@@ -102,8 +102,8 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings.Location
             string displayText;
             if (LocationViewModel.active == true)
             {
-                // A location set as either default in the chemist profile must stay active, so
-                // only deactivation is blocked; reactivation is always allowed.
+                // The chemist profile's default location must stay active, so only deactivation
+                // is blocked; reactivation is always allowed.
                 if (IsDefaultLocation == true)
                 {
                     ServiceManager.ShowNotification("You cannot deactivate this location. It is your Default Location.", NotificationType.Warning);
@@ -275,14 +275,13 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings.Location
             }
         }
         /// <summary>
-        /// True when this location is the profile's speed-scan default or its general location
-        /// default.
+        /// True when this location is the profile's default location.
         /// </summary>
         public bool IsDefaultLocation
         {
             get
             {
-                if (LocationViewModel.locationID == models.CalnetecMasterSettings.chemistProfile.speedScanDefault || LocationViewModel.locationID == models.CalnetecMasterSettings.chemistProfile.locationDefault)
+                if (LocationViewModel.locationID == models.CalnetecMasterSettings.chemistProfile.locationDefault)
                 {
                     return true;
                 }
