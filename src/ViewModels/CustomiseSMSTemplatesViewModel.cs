@@ -84,6 +84,7 @@ namespace SpecialOrders_Calnetec.ViewModels
 
                     // Add it to the list
                     SMSTemplates.Add(temp);
+                    SMSTemplates = new List<SMSTemplateViewModel>(SMSTemplates);
 
 
                     // Looked up by name, so with duplicate names the first match wins, which may
@@ -284,6 +285,9 @@ namespace SpecialOrders_Calnetec.ViewModels
                 RaisePropertyChanged("isInputEnabled");
                 RaisePropertyChanged("Vis_SMSSchedule");
                 RaisePropertyChanged("IsChecked_SMSSchedule");
+                RaisePropertyChanged("SelectedHour");
+                RaisePropertyChanged("DaysAhead");
+                RaisePropertyChanged("SelectedMinutes");
             }
         }
 

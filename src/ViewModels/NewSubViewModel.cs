@@ -47,6 +47,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             SignUpCommand = new RelayCommand(signup);
             SelectYearlyCommand = new RelayCommand(SelectYearly);
             SelectMonthlyCommand = new RelayCommand(SelectMonthly);
+            validateCouponCommand = new RelayCommand(validateCoupon);
 
             initialise();
         }
@@ -119,6 +120,7 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         public ICommand SelectYearlyCommand { get; }
         public ICommand SelectMonthlyCommand { get; }
+        public ICommand validateCouponCommand { get; }
 
         private void validateCoupon()
         {
