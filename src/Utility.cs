@@ -587,6 +587,7 @@ namespace SpecialOrders_Calnetec
             CalnetecMasterSettings.dispenseConnectionInfo.dispenseType =
                 responseData.dispenseConnectionInfo.dispenseType;
             CalnetecMasterSettings.dispenseConnectionInfo.storeKey = responseData.dispenseConnectionInfo.storeKey;
+            CalnetecMasterSettings.dispenseConnectionInfo.dispenseSiteSettings = responseData.dispenseConnectionInfo.dispenseSiteSettings;
             CalnetecMasterSettings.contactPrefs = responseData.comboData.contactPrefList;
             CalnetecMasterSettings.categories = responseData.comboData.categoryList;
             CalnetecMasterSettings.locations = responseData.comboData.locationList;

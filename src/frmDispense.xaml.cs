@@ -9,6 +9,10 @@ using System.Windows.Input;
 using Newtonsoft.Json;
 using RestSharp;
 using SpecialOrders_Calnetec.Models;
+using SpecialOrders_Calnetec.Models.Dispense;
+using SpecialOrders_Calnetec.Services.Settings;
+using PH.Common.Integration.Dispense;
+using PH.IOC.Autofac;
 
 namespace SpecialOrders_Calnetec
 {
@@ -117,6 +121,31 @@ namespace SpecialOrders_Calnetec
 			{
 				msgBox.Show(this, "Integration info failed to save.", MessageBoxButton.OK);
 				return;
+			}
+
+			// As at login, the site settings are built from the details just saved, saved through
+			// the dispense settings service and handed to the provider the app resolves. None and
+			// PosworksIP have no provider.
+			DispenseProviderIDs providerID = CalnetecMasterSettings.dispenseConnectionInfo.dispenseType;
+			if (providerID != DispenseProviderIDs.None && providerID != DispenseProviderIDs.PosworksIP)
+			{
+				IDispenseProvider dispenseProvider = AutofacServiceLocator.Instance.Resolve<IDispenseProvider>();
+				IDispenseSiteSettings siteSettings = dispenseProvider.BuildInitialSiteSettings(
+					providerID,
+					CalnetecMasterSettings.dispenseConnectionInfo.ServerName,
+					CalnetecMasterSettings.dispenseConnectionInfo.dispenseServerIPAddress,
+					CalnetecMasterSettings.dispenseConnectionInfo.CurrentLoginDetails.dbUser,
+					CalnetecMasterSettings.dispenseConnectionInfo.CurrentLoginDetails.dbPass,
+					CalnetecMasterSettings.dispenseConnectionInfo.storeKey);
+				string siteSettingsJson = AutofacServiceLocator.Instance.Resolve<IDispenseSettingsSerializer>().SerializeSIteSettings(siteSettings);
+				UpdateDispenseSettingsResponse siteRes = AutofacServiceLocator.Instance.Resolve<IDispenseSettingsService>().UpdateChemistSiteSettings(providerID, siteSettingsJson);
+				if (!siteRes.IsSuccessful)
+				{
+					msgBox.Show(this, siteRes.Response, MessageBoxButton.OK);
+					return;
+				}
+				dispenseProvider.UpdateSiteSettings(siteSettingsJson);
+				CalnetecMasterSettings.dispenseConnectionInfo.dispenseSiteSettings = siteSettingsJson;
 			}
 			this.Close();
 
