@@ -18,7 +18,7 @@ namespace SpecialOrders_Calnetec.Models
         public string email { get; set; }
         public string phone { get; set; }
         public DateTime stripeNextPayment { get; set; }
-        [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        [JsonConverter(typeof(StripeSubStatusConverter))]
         public StripeSubStatus stripeSubStatus { get; set; }
         public bool freeUser { get; set; }
 

@@ -1,26 +1,22 @@
+using Newtonsoft.Json;
 using System;
-using System.Text.Json;
-using System.Text.Json.Serialization;
 
 namespace SpecialOrders_Calnetec.Models
 {
     /// <summary>
     /// Reads and writes StripeSubStatus as the payment provider's status string, e.g. "past_due".
+    /// A status this enum does not name (e.g. "unpaid") reads as canceled.
     /// </summary>
     public class StripeSubStatusConverter : JsonConverter<StripeSubStatus>
     {
-        public override StripeSubStatus Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
+        public override StripeSubStatus ReadJson(JsonReader reader, Type objectType, StripeSubStatus existingValue, bool hasExistingValue, JsonSerializer serializer)
         {
-            string status = reader.GetString();
-            if (Enum.TryParse(status, out StripeSubStatus result))
-                return result;
-
-            throw new JsonException($"Unknown subscription status '{status}'.");
+            return Enum.TryParse(reader.Value?.ToString(), out StripeSubStatus result) ? result : StripeSubStatus.canceled;
         }
 
-        public override void Write(Utf8JsonWriter writer, StripeSubStatus value, JsonSerializerOptions options)
+        public override void WriteJson(JsonWriter writer, StripeSubStatus value, JsonSerializer serializer)
         {
-            writer.WriteStringValue(value.ToString());
+            writer.WriteValue(value.ToString());
         }
     }
 }
