@@ -57,7 +57,12 @@ namespace Microsoft.Reporting.WinForms
                 .Select(p => (p.Prompt ?? p.Name) + ": " + (_parameters.TryGetValue(p.Name, out var value) ? value : ""))
                 .ToList();
 
-            return PdfReportWriter.Write(layout, parameterLines, tables);
+            var images = layout.Images
+                .Where(i => _parameters.TryGetValue(i.ParameterName, out var value) && !string.IsNullOrEmpty(value))
+                .Select(i => new PdfReportWriter.Picture(Convert.FromBase64String(_parameters[i.ParameterName]), i.Width, i.Height))
+                .ToList();
+
+            return PdfReportWriter.Write(layout, parameterLines, images, tables);
         }
 
         private Stream OpenDefinition()

@@ -1,9 +1,11 @@
-// Stand-in part of Microsoft.ReportViewer: writes the report (title, parameters, tables) as a paginated PDF in standard Helvetica.
+// Stand-in part of Microsoft.ReportViewer: writes the report (title, parameters, images, tables) as a paginated PDF in standard Helvetica.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -74,7 +76,24 @@ namespace Microsoft.Reporting.WinForms
             }
         }
 
-        public static byte[] Write(RdlcLayout layout, List<string> parameterLines, List<Table> tables)
+        // A PNG picture and the size (in points) the layout gives it.
+        internal class Picture
+        {
+            public Picture(byte[] png, double width, double height)
+            {
+                Png = png;
+                Width = width;
+                Height = height;
+            }
+
+            public byte[] Png { get; }
+
+            public double Width { get; }
+
+            public double Height { get; }
+        }
+
+        public static byte[] Write(RdlcLayout layout, List<string> parameterLines, List<Picture> pictures, List<Table> tables)
         {
             var pages = new PageMaker(layout.PageWidth, layout.PageHeight);
 
@@ -96,6 +115,12 @@ namespace Microsoft.Reporting.WinForms
             }
             if (parameterLines.Count > 0)
             {
+                pages.Space(8);
+            }
+
+            foreach (var picture in pictures)
+            {
+                pages.Image(picture);
                 pages.Space(8);
             }
 
@@ -222,6 +247,56 @@ namespace Microsoft.Reporting.WinForms
             return value.ToString("0.##", CultureInfo.InvariantCulture);
         }
 
+        // An image XObject: the picture's pixels as 8-bit RGB, zlib-compressed (FlateDecode).
+        private static byte[] ImageObject(byte[] png)
+        {
+            using (var stream = new MemoryStream(png))
+            using (var bitmap = new Bitmap(stream))
+            {
+                var pixels = new byte[bitmap.Width * bitmap.Height * 3];
+                int i = 0;
+                for (int y = 0; y < bitmap.Height; y++)
+                {
+                    for (int x = 0; x < bitmap.Width; x++)
+                    {
+                        var color = bitmap.GetPixel(x, y);
+                        pixels[i++] = color.R;
+                        pixels[i++] = color.G;
+                        pixels[i++] = color.B;
+                    }
+                }
+                byte[] data = Zlib(pixels);
+                return PageMaker.Concat(
+                    WinAnsi.GetBytes("<< /Type /XObject /Subtype /Image /Width " + bitmap.Width + " /Height " + bitmap.Height
+                        + " /ColorSpace /DeviceRGB /BitsPerComponent 8 /Filter /FlateDecode /Length " + data.Length + " >>\nstream\n"),
+                    data,
+                    WinAnsi.GetBytes("\nendstream"));
+            }
+        }
+
+        // zlib format: a two-byte header, the deflated data, then the Adler-32 checksum of the data.
+        private static byte[] Zlib(byte[] data)
+        {
+            using (var output = new MemoryStream())
+            {
+                output.WriteByte(0x78);
+                output.WriteByte(0x9C);
+                using (var deflate = new DeflateStream(output, CompressionMode.Compress, true))
+                {
+                    deflate.Write(data, 0, data.Length);
+                }
+                uint a = 1, b = 0;
+                foreach (byte d in data)
+                {
+                    a = (a + d) % 65521;
+                    b = (b + a) % 65521;
+                }
+                uint adler = (b << 16) | a;
+                output.Write(new[] { (byte)(adler >> 24), (byte)(adler >> 16), (byte)(adler >> 8), (byte)adler }, 0, 4);
+                return output.ToArray();
+            }
+        }
+
         private static string Escape(string text)
         {
             return text.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
@@ -232,6 +307,7 @@ namespace Microsoft.Reporting.WinForms
             private readonly double _pageWidth;
             private readonly double _pageHeight;
             private readonly List<StringBuilder> _pages = new List<StringBuilder>();
+            private readonly List<byte[]> _images = new List<byte[]>();
 
             public PageMaker(double pageWidth, double pageHeight)
             {
@@ -279,6 +355,18 @@ namespace Microsoft.Reporting.WinForms
                 }
             }
 
+            // Draws the picture at the left margin, its top at the current position.
+            public void Image(Picture picture)
+            {
+                if (!Fits(picture.Height))
+                {
+                    NewPage();
+                }
+                _images.Add(ImageObject(picture.Png));
+                Raw($"q {N(picture.Width)} 0 0 {N(picture.Height)} {N(Margin)} {N(Y - picture.Height)} cm /Im{_images.Count} Do Q");
+                Y -= picture.Height;
+            }
+
             public void Raw(string operators)
             {
                 _pages[_pages.Count - 1].Append(operators).Append('\n');
@@ -301,12 +389,16 @@ namespace Microsoft.Reporting.WinForms
                     WinAnsi.GetBytes("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>"),
                     WinAnsi.GetBytes("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica-Bold /Encoding /WinAnsiEncoding >>")
                 };
+                // The images follow the pages and their contents; every page may use any of them.
+                string xObjects = _images.Count == 0 ? ""
+                    : " /XObject << " + string.Join(" ", _images.Select((_, k) => "/Im" + (k + 1) + " " + (5 + 2 * pageCount + k) + " 0 R")) + " >>";
                 for (int i = 0; i < pageCount; i++)
                 {
-                    objects.Add(WinAnsi.GetBytes("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 " + N(_pageWidth) + " " + N(_pageHeight) + "] /Resources << /Font << /F1 3 0 R /F2 4 0 R >> >> /Contents " + (6 + 2 * i) + " 0 R >>"));
+                    objects.Add(WinAnsi.GetBytes("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 " + N(_pageWidth) + " " + N(_pageHeight) + "] /Resources << /Font << /F1 3 0 R /F2 4 0 R >>" + xObjects + " >> /Contents " + (6 + 2 * i) + " 0 R >>"));
                     byte[] content = WinAnsi.GetBytes(_pages[i].ToString());
                     objects.Add(Concat(WinAnsi.GetBytes("<< /Length " + content.Length + " >>\nstream\n"), content, WinAnsi.GetBytes("\nendstream")));
                 }
+                objects.AddRange(_images);
 
                 using (var output = new MemoryStream())
                 {
@@ -336,7 +428,7 @@ namespace Microsoft.Reporting.WinForms
                 }
             }
 
-            private static byte[] Concat(params byte[][] parts)
+            public static byte[] Concat(params byte[][] parts)
             {
                 return parts.SelectMany(p => p).ToArray();
             }

@@ -1,4 +1,4 @@
-// Stand-in part of Microsoft.ReportViewer: reads the plain parts of an .rdlc (title, parameters, Tablix columns, data set fields).
+// Stand-in part of Microsoft.ReportViewer: reads the plain parts of an .rdlc (title, parameters, images from a base64 parameter, Tablix columns, data set fields).
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -12,6 +12,8 @@ namespace Microsoft.Reporting.WinForms
     {
         private static readonly Regex FieldReference = new Regex(@"Fields!(\w+)\.Value");
 
+        private static readonly Regex Base64Parameter = new Regex(@"^=Convert\.FromBase64String\(Parameters!(\w+)\.Value\)$");
+
         private readonly Dictionary<string, Dictionary<string, string>> _dataFields = new Dictionary<string, Dictionary<string, string>>();
 
         public string Title { get; private set; }
@@ -22,6 +24,8 @@ namespace Microsoft.Reporting.WinForms
         public double PageHeight { get; private set; } = 842;
 
         public List<RdlcParameter> Parameters { get; } = new List<RdlcParameter>();
+
+        public List<RdlcImage> Images { get; } = new List<RdlcImage>();
 
         public List<RdlcTablix> Tablixes { get; } = new List<RdlcTablix>();
 
@@ -63,6 +67,21 @@ namespace Microsoft.Reporting.WinForms
                 .Where(t => !t.Ancestors().Any(a => a.Name.LocalName == "Tablix"))
                 .Select(TextOf)
                 .FirstOrDefault(v => !string.IsNullOrWhiteSpace(v) && !v.StartsWith("="));
+
+            // Images whose value is a parameter holding a base64 picture.
+            foreach (var image in Descendants(root, "Image"))
+            {
+                var match = Base64Parameter.Match(Child(image, "Value")?.Value.Trim() ?? "");
+                if (match.Success)
+                {
+                    layout.Images.Add(new RdlcImage
+                    {
+                        ParameterName = match.Groups[1].Value,
+                        Width = ToPoints(Child(image, "Width")?.Value) ?? 108,
+                        Height = ToPoints(Child(image, "Height")?.Value) ?? 108
+                    });
+                }
+            }
 
             foreach (var tablix in Descendants(root, "Tablix"))
             {
@@ -151,6 +170,15 @@ namespace Microsoft.Reporting.WinForms
         public string Prompt { get; set; }
 
         public bool Hidden { get; set; }
+    }
+
+    internal class RdlcImage
+    {
+        public string ParameterName { get; set; }
+
+        public double Width { get; set; }
+
+        public double Height { get; set; }
     }
 
     internal class RdlcTablix
