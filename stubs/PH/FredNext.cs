@@ -14,13 +14,15 @@ namespace PH.Dispense.FredNext
 {
     /// <summary>
     /// The pharmacy's FRED Next settings: complete once the store key is known. BaseAddress is where the
-    /// service is asked; it comes with the site settings JSON.
+    /// service is asked: the program's app setting "FredNextBaseAddress", unless the site settings JSON
+    /// holds one.
     /// </summary>
     public class FredNextSiteSettings : IDispenseSiteSettings
     {
         public FredNextSiteSettings(string storeKey)
         {
             StoreKey = storeKey;
+            BaseAddress = System.Configuration.ConfigurationManager.AppSettings["FredNextBaseAddress"];
         }
 
         public string StoreKey { get; }
