@@ -87,6 +87,7 @@ namespace SpecialOrders_Calnetec.Tests
         [Theory]
         [InlineData("past_due", StripeSubStatus.past_due)]
         [InlineData("unpaid", StripeSubStatus.canceled)]
+        [InlineData("1", StripeSubStatus.canceled)]
         public void ProfileSubscriptionStatusReadsStripeSpellingAndUnknownAsCanceled(string status, StripeSubStatus expected)
         {
             var response = JsonConvert.DeserializeObject<calnetecResponse>("{\"chemistProfile\":{\"stripeSubStatus\":\"" + status + "\"}}");
