@@ -212,7 +212,7 @@ namespace SpecialOrders_Calnetec
                                 contactType = 1,
                                 firstName = pageData.firstName,
                                 lastName = pageData.lastName,
-                                logOrigin = ContactLogOriginEnum.Order
+                                logOrigin = ContactLogOriginEnum.WaitingList
                             };
                             Utility.InsertContactLog(log);
                         }

@@ -495,11 +495,10 @@ namespace SpecialOrders_Calnetec.ViewModels
                     isSent = false;
                 }
                 // The log entry is written whether or not the SMS was sent; contacted records the
-                // outcome. Its origin is Order rather than WaitingList, so it is logged as an
-                // order event.
+                // outcome.
                 try
                 {
-                    Utility.InsertContactLog(new contactLogInsert() { messageTypeEnum = ContactLogMessageType.WaitingListAdded, waitingListOrderID = NewWaitingListData.batchOrderID, logMessageText = smsText, logMessageID = messageID, contacted = isSent, contactType = (int)ContactPref.SMS, firstName = NewWaitingListData.firstName, lastName = NewWaitingListData.lastName, logOrigin = ContactLogOriginEnum.Order });
+                    Utility.InsertContactLog(new contactLogInsert() { messageTypeEnum = ContactLogMessageType.WaitingListAdded, waitingListOrderID = NewWaitingListData.batchOrderID, logMessageText = smsText, logMessageID = messageID, contacted = isSent, contactType = (int)ContactPref.SMS, firstName = NewWaitingListData.firstName, lastName = NewWaitingListData.lastName, logOrigin = ContactLogOriginEnum.WaitingList });
                 }
                 catch (Exception ex)
                 {
