@@ -956,6 +956,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 RaisePropertyChanged("CollectedVis");
                 RaisePropertyChanged("RemovedVis");
                 RaisePropertyChanged("NotAwaiting");
+                RaisePropertyChanged("NotForRemoved");
                 RaisePropertyChanged("AwaitingOrAllocatedVis");
             }
         }
