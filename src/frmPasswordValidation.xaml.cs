@@ -15,6 +15,8 @@ namespace SpecialOrders_Calnetec
             PasswordValidationViewModel vm = new(this);
             DataContext = vm;
             InitializeComponent();
+            // The box's empty password, so that Confirm with nothing typed is checked, not a null.
+            vm.SecurePassword = txtPassword.SecurePassword;
         }
 
         /// <summary>

@@ -18,6 +18,8 @@ namespace SpecialOrders_Calnetec
             LoginViewModel vm = new(this);
             DataContext = vm;
             InitializeComponent();
+            // The box's empty password, so that Log In with nothing typed gets the prompt, not a null.
+            vm.SecurePassword = txtPassword.SecurePassword;
         }
 
         /// <summary>
