@@ -8,8 +8,8 @@ namespace SpecialOrders_Calnetec
     /// <summary>
     /// Typed calls to the back end. Each call goes through Utility.callCalnetecAPI, so headers,
     /// token refresh and error handling are the same as for every other call. The body is sent
-    /// as JSON and the reply is read as a CalnetecResponse; a call counts as done only when that
-    /// reply's status is Success.
+    /// as JSON and the reply is read as a CalnetecResponse; an insert or update counts as done only
+    /// when that reply's status is Success.
     /// </summary>
     public static class CalnetecApi
     {
@@ -19,6 +19,8 @@ namespace SpecialOrders_Calnetec
         /// </summary>
         public static T Select<T>(Method method, string endpoint, string apiParameter = "", object body = null, string deviceID = "", string testPassword = "")
         {
+            // The data is read whatever the status: a refusal can carry its reason in the data
+            // (e.g. TerminalResponse.Success and Comment).
             CalnetecResponse response = call(method, endpoint, apiParameter, body, deviceID, testPassword);
             if (response?.data == null)
             {
@@ -40,7 +42,7 @@ namespace SpecialOrders_Calnetec
         /// </summary>
         public static bool Update<T>(string endpoint, T body)
         {
-            return call(Method.Post, endpoint, "", body) != null;
+            return call(Method.Post, endpoint, "", body)?.status == ResponseStatusEnum.Success;
         }
 
         /// <summary>
@@ -50,12 +52,12 @@ namespace SpecialOrders_Calnetec
         public static (bool pass, int? id) Insert<T>(string endpoint, T body)
         {
             CalnetecResponse response = call(Method.Post, endpoint, "", body);
-            return (response != null, response?.NewID);
+            return (response?.status == ResponseStatusEnum.Success, response?.NewID);
         }
 
         /// <summary>
-        /// The reply, or null when callCalnetecAPI failed (it answers "false") or the server's
-        /// status is not Success.
+        /// The reply, or null when callCalnetecAPI failed (it answers "false") or the reply is not
+        /// JSON.
         /// </summary>
         private static CalnetecResponse call(Method method, string endpoint, string apiParameter, object body, string deviceID = "", string testPassword = "")
         {
@@ -68,8 +70,7 @@ namespace SpecialOrders_Calnetec
 
             try
             {
-                CalnetecResponse response = JsonConvert.DeserializeObject<CalnetecResponse>(content);
-                return response?.status == ResponseStatusEnum.Success ? response : null;
+                return JsonConvert.DeserializeObject<CalnetecResponse>(content);
             }
             catch (JsonException)
             {
