@@ -1260,7 +1260,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             frm.ShowDialog();
             Utility.GetAllProfileSettings();
             RaisePropertyChanged("supplierList");
-            CurOrder.supplier = frm.vm.SupplierViewModel.SupplierName;
+            CurSupplierString = frm.vm.SupplierViewModel.SupplierName;
         }
         /// <summary>
         /// This resolves the staff member first: a typed staff code is validated, and otherwise a

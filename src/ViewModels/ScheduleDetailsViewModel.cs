@@ -455,7 +455,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             // before its name is assigned.
             Utility.GetAllProfileSettings();
             this.RaisePropertyChanged("supplierList");
-            CurSchedule.supplier = wind.vm.SupplierViewModel.SupplierName;
+            CurSupplierString = wind.vm.SupplierViewModel.SupplierName;
         }
 
         private void DispensePatientSearch()

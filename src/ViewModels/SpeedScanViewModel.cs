@@ -978,9 +978,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             // master settings, includes a newly added supplier.
             Utility.GetAllProfileSettings();
             RaisePropertyChanged("supplierList");
-            // This writes the order directly, bypassing CurSupplierString, so no warning or list
-            // refresh happens for the new supplier.
-            speedScanOrder.supplier = frm.vm.SupplierViewModel.SupplierName;
+            CurSupplierString = frm.vm.SupplierViewModel.SupplierName;
         }
 
         public ISMSDispatcher SMSDispatcher
