@@ -297,9 +297,9 @@ namespace SpecialOrders_Calnetec
                                 }
                                 catch (Exception e) { Utility.LogFile(e.Message, "Failed to update Contact Log", "Confirm Bulk Order", Utility.LineNumber(e), "bulkOrder", true); }
                             }
-                            List<OrderViewModel> tempOrderList = new List<OrderViewModel>
+                            List<Models.Reports.OrderReceipt> tempOrderList = new List<Models.Reports.OrderReceipt>
                             {
-                                singleOrder
+                                Classes.Automapper.Map<Models.Reports.OrderReceipt>(singleOrder)
                             };
                             // Prints one receipt per order, only when that order's category asks
                             // for it. Throws if the category is not active.
