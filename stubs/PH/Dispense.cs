@@ -67,7 +67,7 @@ namespace PH.Common.Integration.Dispense
 
         public bool IsSuccessful { get; }
         public T Data { get; }
-        public string Message { get; }
+        internal string Message { get; }
 
         internal static IntegrationResult<T> Success(T data) => new IntegrationResult<T>(true, data, null);
 

@@ -45,8 +45,8 @@ namespace PH.Dispense.FredNext
             ClientSecret = clientSecret;
         }
 
-        public string ClientId { get; }
-        public string ClientSecret { get; }
+        internal string ClientId { get; }
+        internal string ClientSecret { get; }
     }
 
     /// <summary>
