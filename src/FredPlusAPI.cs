@@ -83,20 +83,7 @@ namespace SpecialOrders_Calnetec
                 connectionString = "Data Source=" + CalnetecMasterSettings.dispenseConnectionInfo.ServerName + ";Initial Catalog=NXTDispense;Integrated Security=True;";
             }
             
-            using (SqlConnection cn = new SqlConnection(connectionString))
-            {
-                try
-                {
-                    cn.Open();
-                    // A failed open leaves the previously stored connection string in place.
-                    CalnetecLocalSettings.dbConString = connectionString;
-                    return true;
-                }
-                catch (Exception)
-                {
-                    return false;
-                }
-            }
+            return Utility.openDispenseDatabase(new SqlConnection(connectionString), connectionString);
         }
     }
 

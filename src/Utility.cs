@@ -29,7 +29,9 @@ using PH.IOC.Autofac;
 using RestSharp;
 using SpecialOrders_Calnetec.Classes;
 using SpecialOrders_Calnetec.Models;
+using SpecialOrders_Calnetec.Models.Dispense;
 using SpecialOrders_Calnetec.Models.Enums;
+using SpecialOrders_Calnetec.Services.Settings;
 using SpecialOrders_Calnetec.ViewModels;
 using SpecialOrders_Calnetec.ViewModels.Common;
 using Spire.Pdf;
@@ -645,6 +647,46 @@ namespace SpecialOrders_Calnetec
             {
                 return "";
             }
+        }
+
+        /// <summary>
+        /// Opens a dispense system's database to test it; on success the connection string is kept
+        /// for later queries. A failed open leaves the previously stored connection string in place.
+        /// </summary>
+        public static bool openDispenseDatabase(System.Data.IDbConnection connection, string connectionString)
+        {
+            using (connection)
+            {
+                try
+                {
+                    connection.Open();
+                    CalnetecLocalSettings.dbConString = connectionString;
+                    return true;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Builds the dispense system's site settings from the connection details and saves them to
+        /// the server; only once saved are they handed to the provider and kept locally.
+        /// </summary>
+        public static UpdateDispenseSettingsResponse saveDispenseSiteSettings(IDispenseProvider provider, IDispenseSettingsSerializer serializer, IDispenseSettingsService service, string ipAddress)
+        {
+            dispenseDetails info = CalnetecMasterSettings.dispenseConnectionInfo;
+            IDispenseSiteSettings siteSettings = provider.BuildInitialSiteSettings(info.dispenseType, info.ServerName, ipAddress,
+                info.CurrentLoginDetails.dbUser, info.CurrentLoginDetails.dbPass, info.storeKey);
+            string siteSettingsJson = serializer.SerializeSIteSettings(siteSettings);
+            UpdateDispenseSettingsResponse response = service.UpdateChemistSiteSettings(info.dispenseType, siteSettingsJson);
+            if (response.IsSuccessful)
+            {
+                provider.UpdateSiteSettings(siteSettingsJson);
+                info.dispenseSiteSettings = siteSettingsJson;
+            }
+            return response;
         }
 
         [Obsolete("This method has been replaced by the new Dispense integration")]

@@ -23,19 +23,7 @@ namespace SpecialOrders_Calnetec
                 Password = CalnetecMasterSettings.dispenseConnectionInfo.CurrentLoginDetails.dbPass
             }.ConnectionString;
 
-            using (SqlConnection connection = new SqlConnection(connectionString))
-            {
-                try
-                {
-                    connection.Open();
-                    CalnetecLocalSettings.dbConString = connectionString;
-                    return true;
-                }
-                catch (Exception)
-                {
-                    return false;
-                }
-            }
+            return Utility.openDispenseDatabase(new SqlConnection(connectionString), connectionString);
         }
 
         public static List<Customer> searchPatientCorum(string firstName, string lastName)

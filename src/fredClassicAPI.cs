@@ -20,19 +20,7 @@ namespace SpecialOrders_Calnetec
         public static bool testFred()
         {
             string connectionString = "Provider=VFPOLEDB.1;Data Source=" + CalnetecMasterSettings.dispenseConnectionInfo.ServerName + ";";
-            using (OleDbConnection connection = new OleDbConnection(connectionString))
-            {
-                try
-                {
-                    connection.Open();
-                    CalnetecLocalSettings.dbConString = connectionString;
-                    return true;
-                }
-                catch (Exception)
-                {
-                    return false;
-                }
-            }
+            return Utility.openDispenseDatabase(new OleDbConnection(connectionString), connectionString);
         }
 
         public static List<Customer> searchPatientFredClassic(string firstName, string lastName)

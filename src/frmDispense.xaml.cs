@@ -123,29 +123,19 @@ namespace SpecialOrders_Calnetec
 				return;
 			}
 
-			// As at login, the site settings are built from the details just saved, saved through
-			// the dispense settings service and handed to the provider the app resolves. None and
-			// PosworksIP have no provider.
+			// The site settings are then saved through the dispense settings service and handed to the
+			// provider the app resolves, as at login. None and PosworksIP have no provider.
 			DispenseProviderIDs providerID = CalnetecMasterSettings.dispenseConnectionInfo.dispenseType;
 			if (providerID != DispenseProviderIDs.None && providerID != DispenseProviderIDs.PosworksIP)
 			{
-				IDispenseProvider dispenseProvider = AutofacServiceLocator.Instance.Resolve<IDispenseProvider>();
-				IDispenseSiteSettings siteSettings = dispenseProvider.BuildInitialSiteSettings(
-					providerID,
-					CalnetecMasterSettings.dispenseConnectionInfo.ServerName,
-					CalnetecMasterSettings.dispenseConnectionInfo.dispenseServerIPAddress,
-					CalnetecMasterSettings.dispenseConnectionInfo.CurrentLoginDetails.dbUser,
-					CalnetecMasterSettings.dispenseConnectionInfo.CurrentLoginDetails.dbPass,
-					CalnetecMasterSettings.dispenseConnectionInfo.storeKey);
-				string siteSettingsJson = AutofacServiceLocator.Instance.Resolve<IDispenseSettingsSerializer>().SerializeSIteSettings(siteSettings);
-				UpdateDispenseSettingsResponse siteRes = AutofacServiceLocator.Instance.Resolve<IDispenseSettingsService>().UpdateChemistSiteSettings(providerID, siteSettingsJson);
+				UpdateDispenseSettingsResponse siteRes = Utility.saveDispenseSiteSettings(AutofacServiceLocator.Instance.Resolve<IDispenseProvider>(),
+					AutofacServiceLocator.Instance.Resolve<IDispenseSettingsSerializer>(), AutofacServiceLocator.Instance.Resolve<IDispenseSettingsService>(),
+					CalnetecMasterSettings.dispenseConnectionInfo.dispenseServerIPAddress);
 				if (!siteRes.IsSuccessful)
 				{
 					msgBox.Show(this, siteRes.Response, MessageBoxButton.OK);
 					return;
 				}
-				dispenseProvider.UpdateSiteSettings(siteSettingsJson);
-				CalnetecMasterSettings.dispenseConnectionInfo.dispenseSiteSettings = siteSettingsJson;
 			}
 			this.Close();
 

@@ -76,19 +76,7 @@ namespace SpecialOrders_Calnetec
                                    "Initial Catalog=Integrations;User ID =" + CalnetecMasterSettings.dispenseConnectionInfo.CurrentLoginDetails.dbUser + ";Password=" + CalnetecMasterSettings.dispenseConnectionInfo.CurrentLoginDetails.dbPass + ";" +
                                    "Integrated Security=false;";
             }
-            using (IDbConnection connection = new SqlConnection(connectionString))
-            {
-                try
-                {
-                    connection.Open();
-                    CalnetecLocalSettings.dbConString = connectionString;
-                    return true;
-                }
-                catch (Exception)
-                {
-                    return false;
-                }
-            }
+            return Utility.openDispenseDatabase(new SqlConnection(connectionString), connectionString);
         }
 
         public static List<posworksPatientData> getCustomers(string firstName, string lastName)

@@ -591,23 +591,9 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 string IP = Utility.getIPAddress(CalnetecMasterSettings.dispenseConnectionInfo.ServerName);
 
-                var dispenseSiteSettings = DispenseProvider.BuildInitialSiteSettings(
-                    CalnetecMasterSettings.dispenseConnectionInfo.dispenseType,
-                    CalnetecMasterSettings.dispenseConnectionInfo.ServerName,
-                    IP,
-                    CalnetecMasterSettings.dispenseConnectionInfo.CurrentLoginDetails.dbUser,
-                    CalnetecMasterSettings.dispenseConnectionInfo.CurrentLoginDetails.dbPass,
-                    CalnetecMasterSettings.dispenseConnectionInfo.storeKey);
+                UpdateDispenseSettingsResponse response = Utility.saveDispenseSiteSettings(DispenseProvider, DispenseSettingsSerializer, DispenseSettingsService, IP);
 
-                string serialised = DispenseSettingsSerializer.SerializeSIteSettings(dispenseSiteSettings);
-
-                UpdateDispenseSettingsResponse response = DispenseSettingsService.UpdateChemistSiteSettings(CalnetecMasterSettings.dispenseConnectionInfo.dispenseType, serialised);
-
-                if (response.IsSuccessful)
-                {
-                    DispenseProvider.UpdateSiteSettings(serialised);
-                }
-                else
+                if (!response.IsSuccessful)
                 {
                     ServiceManager.ShowNotification(response.Response, NotificationType.Information, "", NotificationLayout.Default);
                 }
