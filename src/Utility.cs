@@ -511,7 +511,7 @@ namespace SpecialOrders_Calnetec
 
                 // A transport error is logged, and with crashApp the process exits. Otherwise
                 // execution continues into the status checks below.
-                if (result.ErrorException != null)
+                if (result.StatusCode == 0)
                 {
                     config.wipeLoginConfig(false);
                     LogFile("Api server not online", "Critial Error: Cannot contact Calnetec Server", "Api Utility", 1, "RestAPI", crashApp, showErrorMessage);

@@ -80,7 +80,7 @@ namespace SpecialOrders_Calnetec
                 }
                 RestResponse response = client.ExecuteAsync(request).Result;
 
-                if (response.ErrorException != null)
+                if (response.StatusCode == 0)
                 {
                     var ErrorCode = response.ResponseStatus;
                     msgBox.Show(Utility.getBestWindow(), "ZDispense connection failed. " + ErrorCode.ToString(), MessageBoxButton.OK);

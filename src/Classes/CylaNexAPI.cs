@@ -65,7 +65,7 @@ namespace SpecialOrders_Calnetec.Classes
 
                     // A transport failure such as no connection or a timeout clears the saved
                     // login before returning null.
-                    if (response.ErrorException != null)
+                    if (response.StatusCode == 0)
                     {
                         config.wipeLoginConfig();
                         Utility.LogFile("Api server not online", "Critial Error: Cannot contact CylaNex Server", "Api Utility", 1, "RestAPI", true);
@@ -166,7 +166,7 @@ namespace SpecialOrders_Calnetec.Classes
 
                     var response = client.ExecuteAsync(request).Result;
 
-                    if (response.ErrorException != null)
+                    if (response.StatusCode == 0)
                     {
                         // With zTest set, a failed connection leaves the stored login in place.
                         if(!SpecialOrders_Calnetec.Models.CalnetecLocalSettings.RegistryLevel.zTest)
