@@ -288,7 +288,7 @@ namespace SpecialOrders_Calnetec
             }
             else
             {
-                msgBox.Show(Application.Current.MainWindow, "You have " + compResponse.Comment + " terminals left on your subscription, please remove a terminal (in settings on that installation) or contact Calnetec Support to increase your allowance", System.Windows.MessageBoxButton.OK, false, "");
+                msgBox.Show(curForm, "You have " + compResponse.Comment + " terminals left on your subscription, please remove a terminal (in settings on that installation) or contact Calnetec Support to increase your allowance", System.Windows.MessageBoxButton.OK, false, "");
                 return false;
             }
         }
