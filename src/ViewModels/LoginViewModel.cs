@@ -141,6 +141,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             // Close the loading window
             _loadingWindow.Close();
             MainWindow frmMain = new MainWindow(dashboardValues);
+            Application.Current.MainWindow = frmMain;
             frmMain.Show();
             CloseWindow();
         }
