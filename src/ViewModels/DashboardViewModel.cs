@@ -470,14 +470,14 @@ namespace SpecialOrders_Calnetec.ViewModels
         }
 
         /// <summary>
-        /// Free users get no banner, and neither does anyone while announcements are hidden.
-        /// Otherwise the text depends on the subscription status, and unlisted statuses show nothing.
+        /// Free users get no banner unless announcements are hidden. Otherwise the text depends on
+        /// the subscription status, and unlisted statuses show nothing.
         /// </summary>
         public string SubscriptionWarning
         {
             get
             {
-                if (CalnetecMasterSettings.chemistProfile.freeUser || CalnetecLocalSettings.RegistryLevel.HideAnnounce)
+                if (CalnetecMasterSettings.chemistProfile.freeUser && !CalnetecLocalSettings.RegistryLevel.HideAnnounce)
                     return "";
 
                 switch (CalnetecMasterSettings.chemistProfile.stripeSubStatus)
