@@ -2349,6 +2349,7 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         private void printCollectionSheet()
         {
+            CurOrder.locationName = locationList.FirstOrDefault(x => x.locationID == CurOrder.locationID)?.locationName ?? CurOrder.locationName;
             Utility.printPDF(new List<OrderViewModel>() { CurOrder }, "rptCollection", "Calnetec Collection Sheet", null);
         }
 
@@ -2510,7 +2511,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                 RaisePropertyChanged("IsEditSMS");
                 RaisePropertyChanged("OrderOptionsVisibility");
                 RaisePropertyChanged("BtnUndoVisibility");
-
+                RaisePropertyChanged("isLocationSectionEnabled");
+                RaisePropertyChanged("IsEnabled_CollectNotes");
             }
         }
 
