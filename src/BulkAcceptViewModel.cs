@@ -103,6 +103,7 @@ namespace SpecialOrders_Calnetec
 
 
                         singleOrder.locationID = SelectedLocation.locationID;
+                        singleOrder.locationName = SelectedLocation.locationName;
                         // As in OrderMaster, a received order moves to ToCollect; categories marked
                         // to skip collection go straight to Collected with an automatic note.
                         singleOrder.newOrderStatus = cat.skipCollect ? OrderStatus.Collected : OrderStatus.ToCollect;
