@@ -244,6 +244,7 @@ namespace SpecialOrders_Calnetec
                         singleOrder.supplierRef = supplierRef;
                         // CurStaff was set by checkRequiredFields just before the loop.
                         singleOrder.orderedBy = CurStaff.staffID;
+                        singleOrder.orderedByName = CurStaff.staffName;
                         singleOrder.orderedDate = DateTime.Now;
                         singleOrder.newOrderStatus = OrderStatus.ToReceive;
                         if (!CalnetecApi.Update(APICalls.Orders.Ordered, singleOrder))
