@@ -70,7 +70,7 @@ namespace SpecialOrders_Calnetec
                     firstName = scriptData.FirstName.ToTitleCase(),
                     lastName = scriptData.LastName.ToTitleCase(),
                     itemName = scriptData.tradename.ToTitleCase(),
-                    phone = scriptData.PhoneNumber,
+                    phone = scriptData.PhoneNumber ?? "",
                     scriptNumber = scriptData.ScriptNumber,
                     DatePrescribed = scriptData.DatePrescribed,
                     DateDispensed = scriptData.DateDispensed
