@@ -37,13 +37,12 @@ namespace SpecialOrders_Calnetec
             {
                 // WPF accepts only an owner that has been shown (has a window handle), so a window
                 // not shown yet (e.g. login during its constructor) leaves the box ownerless. If the
-                // assignment throws, the whole process exits.
+                // assignment throws (owner closing or on another thread), the box shows without one.
                 if (new System.Windows.Interop.WindowInteropHelper(curForm).Handle != IntPtr.Zero)
                     msgBox.Owner = curForm;
             }
             catch
             {
-                System.Environment.Exit(0);
             }
             // Blocks until the dialog closes. Result holds the button the user chose.
             msgBox.ShowDialog();
