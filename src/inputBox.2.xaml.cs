@@ -16,7 +16,7 @@ namespace SpecialOrders_Calnetec {
             }
             catch
             {
-                Environment.Exit(0);
+                // An owner that cannot be set (not shown yet, or closing) leaves the box without one.
             }
             f.ShowDialog();
             return (f.Answer, f.Result);
