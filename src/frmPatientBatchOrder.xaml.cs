@@ -154,6 +154,13 @@ namespace SpecialOrders_Calnetec
                     APICalls.WaitingLists.InsertPatientToWaitingList, "", json, "", true, true);
 
                     var successOrder = JsonConvert.DeserializeObject<calnetecResponse>(result);
+                    // A failed insert keeps the window open with what was typed, so it can be saved again.
+                    if (!successOrder.Result)
+                    {
+                        ServiceManager.ShowNotification("Failed to add " + txtFirstName.Text + " to the waiting list",
+                        NotificationType.Warning, "", NotificationLayout.Default);
+                        return;
+                    }
 
                     int newOrderID = successOrder.newOrderID;
                     // The new ID is stored before the SMS step so the contact log below links to
