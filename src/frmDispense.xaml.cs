@@ -61,8 +61,12 @@ namespace SpecialOrders_Calnetec
 		/// </summary>
 		private void btnSave_Click(object sender, RoutedEventArgs e)
 		{
-			// SelectedValue is null when no provider has been chosen, so ToString would throw
-			// here.
+			// SelectedValue is null when no provider has been chosen, so one must be chosen first.
+			if (this.cmbDispenseSystem.SelectedValue == null)
+			{
+				msgBox.Show(this, "Please select your Dispense System", MessageBoxButton.OK);
+				return;
+			}
 			if (
 					int.Parse(this.cmbDispenseSystem.SelectedValue.ToString()) == 3
 					&& String.IsNullOrEmpty(this.txtClientKey.Text)
