@@ -84,7 +84,8 @@ namespace SpecialOrders_Calnetec
 				return;
 			}
 			// Settings are written to the shared connection info before the check because checkCon
-			// tests whatever is stored there; a failed check leaves these new values in place.
+			// tests whatever is stored there; a failed check puts the previous values back.
+			dispenseDetails previous = JsonConvert.DeserializeObject<dispenseDetails>(JsonConvert.SerializeObject(CalnetecMasterSettings.dispenseConnectionInfo));
 			CalnetecMasterSettings.dispenseConnectionInfo.ServerName = this.txtServerName.Text;
 			CalnetecMasterSettings.dispenseConnectionInfo.storeKey = this.txtClientKey.Text;
 			CalnetecMasterSettings.dispenseConnectionInfo.dispenseType = (PH.Common.Integration.Dispense.DispenseProviderIDs)this.cmbDispenseSystem.SelectedValue;
@@ -92,6 +93,7 @@ namespace SpecialOrders_Calnetec
 
 			if(!Utility.checkCon())
             {
+				CalnetecMasterSettings.dispenseConnectionInfo = previous;
 				msgBox.Show(Utility.getBestWindow(), "Please check your Dispense details then save again", MessageBoxButton.OK);
 				return;
 			}
