@@ -48,10 +48,11 @@ namespace SpecialOrders_Calnetec
         public string phone
         {
             get { return _phone; }
-            // phoneValidationError is only ever set, never reset to None here, so a flag from an
-            // earlier value persists after a later valid assignment.
+            // phoneValidationError is reset to None first, so a flag from an earlier value does
+            // not persist after a later valid assignment.
             set
             {
+                phoneValidationError = PhoneValidationError.None;
                 //step 0 - if null or whitespace then directly assign the value
                 if (string.IsNullOrEmpty(value))
                 {

@@ -123,11 +123,12 @@ namespace SpecialOrders_Calnetec.Models
             {
                 return _phone;
             }
-            // phoneValidationError is only ever set, never cleared here, so a later valid number
-            // still shows the earlier error.
+            // phoneValidationError is cleared first, so a later valid number drops the earlier
+            // error.
             set
             {
                 // This order.phone setter validates and basically cleans the number.
+                phoneValidationError = PhoneValidationError.None;
 
                 // Is null or empty? Set value to null or empty. 
                 if (string.IsNullOrEmpty(value))

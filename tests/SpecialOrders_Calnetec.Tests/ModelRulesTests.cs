@@ -93,5 +93,17 @@ namespace SpecialOrders_Calnetec.Tests
             var response = JsonConvert.DeserializeObject<calnetecResponse>("{\"chemistProfile\":{\"stripeSubStatus\":\"" + status + "\"}}");
             Assert.Equal(expected, response.chemistProfile.stripeSubStatus);
         }
+
+        [Theory]
+        [InlineData("04 abc")]
+        [InlineData("0061412345678")]
+        public void ValidPhoneAfterAFlaggedOneClearsTheFlag(string flagged)
+        {
+            var row = new Models.Order { phone = flagged };
+            var dispense = new SpecialOrders_Calnetec.Order { phone = flagged };
+            row.phone = "0412345678";
+            dispense.phone = "0412345678";
+            Assert.Equal(new[] { PhoneValidationError.None, PhoneValidationError.None }, new[] { row.phoneValidationError, dispense.phoneValidationError });
+        }
     }
 }
