@@ -931,10 +931,10 @@ namespace SpecialOrders_Calnetec
             }
 
             // Spaces are removed so that the mobile check in createSpeedScanSMS sees digits only.
-            // For example, "0412 345 678" becomes "0412345678". A null phone would throw here.
+            // For example, "0412 345 678" becomes "0412345678". A null phone stays null.
             if (item != null)
             {
-                item.phone = item.phone.Replace(" ", "").Trim();
+                item.phone = item.phone?.Replace(" ", "").Trim();
             }
 
             return item;

@@ -33,7 +33,7 @@ namespace SpecialOrders_Calnetec
                 customer.lastName = customer.lastName.Trim().ToTitleCase();
                 customer.address = customer.address.Trim().ToTitleCase();
                 customer.suburb = customer.suburb.Trim().ToTitleCase();
-                customer.phone = customer.phone.Trim();
+                customer.phone = customer.phone?.Trim() ?? "";
             }
 
             return customers;
@@ -60,7 +60,7 @@ namespace SpecialOrders_Calnetec
                     firstName = scriptData.FirstName.Trim().ToTitleCase(),
                     lastName = scriptData.LastName.Trim().ToTitleCase(),
                     itemName = scriptData.tradename.Trim().ToTitleCase(),
-                    phone = scriptData.PhoneNumber.Trim(),
+                    phone = scriptData.PhoneNumber?.Trim() ?? "",
                     scriptNumber = scriptData.srxno.Trim(),
                     DatePrescribed = scriptData.DatePrescribed,
                     DateDispensed = scriptData.DateDispensed
