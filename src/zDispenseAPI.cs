@@ -65,14 +65,14 @@ namespace SpecialOrders_Calnetec
             {
                 var options = new RestClientOptions("http://" + CalnetecMasterSettings.dispenseConnectionInfo.dispenseServerIPAddress + ":8800/Api/")
                 {
-                    MaxTimeout = -1
+                    MaxTimeout = 10000
                 };
                 var client = new RestClient(options);
                 RestRequest request = new RestRequest(endpoint + APIparameter, Method.Get);
                 request.Method = apiMethod;
                 if (!getToken)
                 {
-                    if (string.IsNullOrEmpty(CalnetecLocalSettings.curZToken))
+                    if (string.IsNullOrEmpty(CalnetecLocalSettings.curZToken) || CalnetecLocalSettings.curZToken == "false")
                     {
                         CalnetecLocalSettings.curZToken = getNewToken();
                     }
@@ -90,6 +90,11 @@ namespace SpecialOrders_Calnetec
                 if (response.StatusCode == System.Net.HttpStatusCode.OK)
                 {
                     return response.Content;
+                }
+
+                if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
+                {
+                    CalnetecLocalSettings.curZToken = null;
                 }
 
                 Utility.LogFile("API Fail", response.StatusCode.ToString() + ":" + response.Content, apiMethod.ToString() + " " + endpoint, 0, "zDispenseServer: " + APIparameter, false, true);
@@ -188,6 +193,10 @@ namespace SpecialOrders_Calnetec
         public static List<Customer> searchPatientZ(string firstName, string lastName)
         {
             string dispenseResult = callZAPI(Method.Get, "Client/Query?Keyword=" + lastName);
+            if (dispenseResult == "false")
+            {
+                return new List<Customer>();
+            }
 
             var customerRoot = JsonConvert.DeserializeObject<List<zDispensePatientData>>(dispenseResult);
 
