@@ -406,10 +406,14 @@ namespace SpecialOrders_Calnetec
             }
 
             // The dispense type is sent to the server as its integer enum value in the URL path.
-            calnetecResponse response =
-                JsonConvert.DeserializeObject<calnetecResponse>(callCalnetecAPI(Method.Get,
-                    APICalls.AlneVan.GetDispenseSystemSecurity, ((int)dispenseID).ToString()));
-            // When the server reports no result, the stored login details are left unchanged.
+            string result = callCalnetecAPI(Method.Get, APICalls.AlneVan.GetDispenseSystemSecurity, ((int)dispenseID).ToString());
+            // When the call fails (the helper answers "false", e.g. on a 429) or the server
+            // reports no result, the stored login details are left unchanged.
+            if (result == "false")
+            {
+                return;
+            }
+            calnetecResponse response = JsonConvert.DeserializeObject<calnetecResponse>(result);
             if (response.Result)
             {
                 var details = response.DispenseDetails;
@@ -572,9 +576,13 @@ namespace SpecialOrders_Calnetec
         /// </summary>
         public static void GetAllProfileSettings()
         {
-            calnetecResponse response =
-                JsonConvert.DeserializeObject<calnetecResponse>(callCalnetecAPI(Method.Get,
-                    APICalls.AlneVan.ProfileSettings));
+            string result = callCalnetecAPI(Method.Get, APICalls.AlneVan.ProfileSettings);
+            // A failed call (the helper answers "false", e.g. on a 429) keeps the cached settings.
+            if (result == "false")
+            {
+                return;
+            }
+            calnetecResponse response = JsonConvert.DeserializeObject<calnetecResponse>(result);
             getUserBootSettings(response);
             // Load API packages based on DispenseConnectionInfo Response
             getDispenseConfigs(response.dispenseConnectionInfo.dispenseType);
@@ -1365,19 +1373,23 @@ namespace SpecialOrders_Calnetec
 
         public static void RefreshWaitingListData()
         {
-            calnetecResponse orderLists =
-                JsonConvert.DeserializeObject<calnetecResponse>(callCalnetecAPI(Method.Get,
-                    APICalls.WaitingLists.ActiveWaitingLists));
+            string result = callCalnetecAPI(Method.Get, APICalls.WaitingLists.ActiveWaitingLists);
+            // A failed call (the helper answers "false", e.g. on a 429) keeps the cached lists.
+            if (result == "false")
+            {
+                return;
+            }
+            calnetecResponse orderLists = JsonConvert.DeserializeObject<calnetecResponse>(result);
             CalnetecMasterSettings.orderLists = orderLists.orderBatchList;
         }
 
         public static DashboardValuesViewModel? UpdateDashboardData()
         {
             DashboardValuesViewModel? dashboardVM = null;
-            calnetecResponse dashboardResponse =
-                JsonConvert.DeserializeObject<calnetecResponse>(callCalnetecAPI(Method.Get,
-                    APICalls.ListPages.GetMainPageCount));
-            if (!dashboardResponse.Result)
+            string result = callCalnetecAPI(Method.Get, APICalls.ListPages.GetMainPageCount);
+            // A failed call (the helper answers "false", e.g. on a 429) is read as no result.
+            calnetecResponse? dashboardResponse = result == "false" ? null : JsonConvert.DeserializeObject<calnetecResponse>(result);
+            if (dashboardResponse == null || !dashboardResponse.Result)
             {
                 ServiceManager.ShowNotification(text: "Couldn't update Dashboard Values", type: NotificationType.Information);
                 return null;
