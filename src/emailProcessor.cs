@@ -31,7 +31,8 @@ namespace SpecialOrders_Calnetec
             request.Method = Method.Post;
 
             RestResponse response = client.Execute(request);
-            var emailResult = JsonConvert.DeserializeObject<emailResponse>(response.Content);
+            // A timeout or failed connection leaves no content, which reads as an empty result.
+            var emailResult = JsonConvert.DeserializeObject<emailResponse>(response.Content ?? "") ?? new emailResponse();
 
             string mailID = "";
             if (!string.IsNullOrEmpty(emailResult.id))
