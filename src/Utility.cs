@@ -827,7 +827,7 @@ namespace SpecialOrders_Calnetec
             }
             catch (Exception e)
             {
-                LogFile(e.Message, "Failed in load data", "getVersion", 1, "dispense Sync");
+                LogFile(e.Message, "Failed in load data", "getVersion", 1, "dispense Sync", false);
                 return (null, false);
             }
 
