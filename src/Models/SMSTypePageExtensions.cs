@@ -12,7 +12,7 @@ namespace SpecialOrders_Calnetec.Models
         {
             { SMSType.Requested, "Requested to Order" },
             { SMSType.Ordered, "Ordered from Supplier" },
-            { SMSType.Received, "Received in Pharmcy" },
+            { SMSType.Received, "Received in Pharmacy" },
             { SMSType.Collected, "Collected" },
             { SMSType.Reminder, "Standard Order Reminder" },
             { SMSType.WaitingListAdded, "Added to Waiting List" },
