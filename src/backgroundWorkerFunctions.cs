@@ -27,6 +27,10 @@ namespace SpecialOrders_Calnetec
         private static void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e, frmProgress pd)
         {
             pd.Close();
+            if (e.Error != null)
+            {
+                Utility.LogFile(e.Error.Message, "SMS sending failed", "progressBar", e.Error.LineNumber(), "backgroundWorkerFunctions", false, true);
+            }
 
         }
 
