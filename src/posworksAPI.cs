@@ -42,9 +42,9 @@ namespace SpecialOrders_Calnetec
                 newOrder.DateDispensed = orderInfo.DispensedDate;
                 return newOrder;
             }
-            catch
+            catch (Exception e)
             {
-                Utility.LogFile("PosWorksLogging", "Threw to Catch in getOrderFromScript", "getOrderFromScript", 57, "utility", false, false);
+                Utility.LogFile("PosWorksLogging: " + e.Message, "Threw to Catch in getOrderFromScript", "getOrderFromScript", e.LineNumber(), "utility", false, false);
                 return null;
             }
         }
