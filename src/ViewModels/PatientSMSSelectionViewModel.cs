@@ -191,18 +191,20 @@ namespace SpecialOrders_Calnetec.ViewModels
             try
             {
                 int curPercent = 0;
-                // Progress is measured against SMS recipients only, while i counts every selected
-                // patient, so the percentage can pass 100 when phone patients are included, for
-                // example 5 patients with 2 SMS gives 250.
+                // Progress is measured against SMS recipients only, while i counts every SMS and
+                // phone patient, so the percentage can pass 100 when phone patients are included,
+                // for example 5 patients with 2 SMS gives 250.
                 decimal total = SelectedList.Where(p => p.contactPrefID.Equals(1)).ToList().Count();
                 decimal i = 0;
-                // Declared outside the loop, so a failed send logs the message ID of the previous
-                // successful one.
+                // Declared outside the loop and cleared for each patient, so a failed send logs no
+                // message ID.
                 string smsStatus = "";
                 string strLogMessage = "";
+                bool contacted = false;
                 foreach (WaitingListOrderViewModel smsPatient in SelectedList)
                 {
                     checkBackgroundCancellation(e);
+                    smsStatus = "";
 
                     switch (smsPatient.contactPrefID)
                     {
@@ -222,6 +224,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                                 SMSFailed++;
                             }
                             strLogMessage = bulkSMSMessage;
+                            contacted = smsResponse.IsSuccessful == true;
                             break;
                         case 2:
                             phonePxList.Add(new WaitingListOrder()
@@ -232,12 +235,12 @@ namespace SpecialOrders_Calnetec.ViewModels
                                 itemQuantity = smsPatient.itemQuantity
                             });
                             strLogMessage = "Patient was called.";
+                            contacted = true;
                             totalPhoneRecip++;
                             break;
-                        // Other preference values send nothing, yet still reach the log insert
-                        // below with whatever text the previous patient left.
+                        // Other preference values send nothing, so nothing is logged for them.
                         default:
-                            break;
+                            continue;
                     }
 
                     // A logging failure is written to the log file and does not stop the remaining
@@ -250,7 +253,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                             waitingListOrderID = smsPatient.batchOrderID,
                             logMessageText = strLogMessage,
                             logMessageID = smsStatus,
-                            contacted = true,
+                            contacted = contacted,
                             contactType = smsPatient.contactPrefID,
                             scriptNumber = "",
                             firstName = smsPatient.firstName,
