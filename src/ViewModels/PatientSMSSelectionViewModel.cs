@@ -121,12 +121,18 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 ServiceManager.ShowNotification("Process has been cancelled", NotificationType.Warning);
                 _loadingWindow.Close();
+                // Patients queued for a call before the cancel are already logged as called, so
+                // their list is still printed.
+                if (phonePxList.Count != 0)
+                {
+                    Utility.printPDF(phonePxList, "rptPhoneContactList", "Calnetec Phone List", new ReportParameter("itemName", itemName),
+                        new ReportParameter("txtInstructions", "These patients were not messaged during the recent bulk SMS"));
+                }
                 return;
             }
             _loadingWindow.Close();
-            // The summary is skipped when no one was texted or queued for a call; failures alone
-            // do not show it.
-            if (totalSMSRecip + totalPhoneRecip > 0)
+            // The summary is skipped only when no one was texted, failed or queued for a call.
+            if (totalSMSRecip + SMSFailed + totalPhoneRecip > 0)
             {
                 msgBox.Show(CurrentWindow, string.Format("Successful SMS: {0}", totalSMSRecip) + Environment.NewLine
                     + string.Format("Failed SMS: {0}", SMSFailed) + Environment.NewLine
@@ -140,8 +146,6 @@ namespace SpecialOrders_Calnetec.ViewModels
                 new ReportParameter("itemName", itemName),
                 new ReportParameter("txtInstructions", "These patients were not messaged during the recent bulk SMS")
             };
-            // On a cancelled run the handler returns before this point, so patients already queued
-            // for a call are not printed.
             if (phonePxList.Count != 0)
             {
                 Utility.printPDF(phonePxList, "rptPhoneContactList", "Calnetec Phone List", reportParams);
