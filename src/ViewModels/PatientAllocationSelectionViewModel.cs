@@ -200,6 +200,11 @@ namespace SpecialOrders_Calnetec.ViewModels
             else
             {
                 _loadingWindow.Close();
+                // A run stopped by an error still prints the patients it handled, and says so.
+                if (e.Error != null)
+                {
+                    msgBox.Show(CurrentWindow, "The allocation stopped before all patients were done: " + e.Error.Message, MessageBoxButton.OK, false);
+                }
                 ReportParameter[] parameters = new ReportParameter[2];
                 parameters[0] = new ReportParameter("itemName", currentWaitingList.itemName);
                 parameters[1] = new ReportParameter("txtInstructions", $"Please contact these patients by Phone to notify of waiting list item allocation.");
