@@ -187,8 +187,8 @@ namespace SpecialOrders_Calnetec.ViewModels
         }
 
         /// <summary>
-        /// On cancel nothing is printed and the selection window stays hidden. Patients handled
-        /// before the cancel have already had their orders marked allocated.
+        /// On cancel only the phone list is printed and the selection window stays hidden. Patients
+        /// handled before the cancel have already had their orders marked allocated.
         /// </summary>
         void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -196,6 +196,13 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 ServiceManager.ShowNotification("Process has been cancelled", Notification.Wpf.NotificationType.Warning, "", NotificationLayout.Default);
                 _loadingWindow.Close();
+                // Phone patients handled before the cancel are allocated and logged as called, so
+                // their list is still printed.
+                if (phonePxList.Count() != 0)
+                {
+                    Utility.printPDF(phonePxList, "rptPhoneContactList", "Calnetec Phone List", new ReportParameter("itemName", currentWaitingList.itemName),
+                        new ReportParameter("txtInstructions", $"Please contact these patients by Phone to notify of waiting list item allocation."));
+                }
             }
             else
             {
@@ -215,9 +222,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                     Utility.printPDF(phonePxList, "rptPhoneContactList", "Calnetec Phone List", parameters);
                 }
                 Utility.printPDF(allocatedPatients, "rptWaitingListContacted", "Calnetec Contacted List", parameters);
-                // The summary is shown only if at least one SMS went out, so a run in which every
-                // SMS failed shows no failure count.
-                if (SMSSent > 0)
+                // The summary is shown if at least one SMS went out or failed.
+                if (SMSSent + SMSFailed > 0)
                 {
                     msgBox.Show(CurrentWindow, $"Patients contacted: {SMSSent}" + Environment.NewLine + $"Failed SMS: {SMSFailed}", MessageBoxButton.OK, false);
                 }
