@@ -422,9 +422,10 @@ namespace SpecialOrders_Calnetec.ViewModels
                             loadingVM.ProgressValue = curPercent;
                         }));
                     }
-                    // Re-adding happens even when this patient's allocation failed.
-                    // CreateNewWaitingListOrder replaces batchOrderID with the new order's ID.
-                    if (smsPatient.isRepeat)
+                    // Re-adding happens only when this patient's allocation succeeded, so a patient
+                    // is not listed twice. CreateNewWaitingListOrder replaces batchOrderID with the
+                    // new order's ID.
+                    if (smsPatient.isRepeat && isSuccess)
                     {
                         CreateNewWaitingListOrder(smsPatient);
                     }
