@@ -472,6 +472,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
             catch
             {
+                ServiceManager.ShowNotification(NewWaitingListData.firstName + " could not be re-added to the waiting list for " + NewWaitingListData.itemName, Notification.Wpf.NotificationType.Warning, "", NotificationLayout.Default);
                 return false;
             }
 
