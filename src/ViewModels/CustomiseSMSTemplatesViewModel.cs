@@ -260,6 +260,19 @@ namespace SpecialOrders_Calnetec.ViewModels
                     if (response == MessageBoxResult.Yes)
                     {
                         UpdateTemplate();
+                        // A failed save keeps the edits on the template being left.
+                        if (_isTextChanged)
+                        {
+                            RaisePropertyChanged("selectedTemplate");
+                            return;
+                        }
+                        // The reload replaced the list: take the chosen template's new copy, or
+                        // keep an unsaved new template in the list.
+                        value = SMSTemplates.FirstOrDefault(p => p.SMSTemplateID != 0 && p.SMSTemplateID == value?.SMSTemplateID) ?? value;
+                        if (value != null && !SMSTemplates.Contains(value))
+                        {
+                            SMSTemplates = new List<SMSTemplateViewModel>(SMSTemplates) { value };
+                        }
                     }
 
                 }
