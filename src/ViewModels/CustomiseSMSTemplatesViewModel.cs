@@ -217,6 +217,11 @@ namespace SpecialOrders_Calnetec.ViewModels
                 if (response == MessageBoxResult.Yes)
                 {
                     UpdateTemplate();
+                    // A failed save keeps the window open with the edits.
+                    if (isTextChanged)
+                    {
+                        return;
+                    }
                 }
             }
 
