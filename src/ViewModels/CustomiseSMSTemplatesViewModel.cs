@@ -84,9 +84,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                     SMSTemplates = new List<SMSTemplateViewModel>(SMSTemplates);
 
 
-                    // Looked up by name, so with duplicate names the first match wins, which may
-                    // be an older template rather than the one just added.
-                    selectedTemplate = SMSTemplates.Where(p => p.SMSTemplateName.Equals(res1.strMsg)).FirstOrDefault();
+                    selectedTemplate = temp;
                 }
 
 
