@@ -282,7 +282,7 @@ namespace SpecialOrders_Calnetec.ViewModels
 
                 // Cleared before taking the new value so loading its text below does not count as
                 // an edit.
-                _isTextChanged = false;
+                isTextChanged = false;
 
                 _selectedTemplate = value;
                 
