@@ -352,9 +352,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         public bool isTextChanged
         {
             get { return _isTextChanged; }
-            // The event is raised under the field name, so a binding to isTextChanged gets no
-            // notice; only btnSaveVis is refreshed.
-            set { _isTextChanged = value; RaisePropertyChanged("_isTextChanged"); RaisePropertyChanged("btnSaveVis"); }
+            set { _isTextChanged = value; RaisePropertyChanged("isTextChanged"); RaisePropertyChanged("btnSaveVis"); }
         }
 
         private string origText;

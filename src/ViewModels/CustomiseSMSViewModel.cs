@@ -105,7 +105,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             set 
             { 
               isTextChanged = value;
-              RaisePropertyChanged(nameof(isTextChanged));
+              RaisePropertyChanged(nameof(IsTextChanged));
                 RaisePropertyChanged(nameof(btnSaveVis));
             }
         }

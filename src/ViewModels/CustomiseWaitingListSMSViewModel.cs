@@ -184,7 +184,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             set
             {
                 isTextChanged = value;
-                RaisePropertyChanged("isTextChanged");
+                RaisePropertyChanged("IsTextChanged");
                 RaisePropertyChanged("btnSaveVis");
             }
         }
