@@ -416,15 +416,15 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             get
             {
-                // Only one or two messages are reported: 160 counted characters or fewer is 1,
-                // anything more is 2, even for text that needs more.
+                // 160 counted characters or fewer is 1 message; longer text goes in parts of 153
+                // characters each.
                 if (countCharacters <= 160)
                 {
                     return 1;
                 }
                 else
                 {
-                    return 2;
+                    return (countCharacters + 152) / 153;
                 }
             }
         }

@@ -162,8 +162,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                 {
                     return 1;
                 }
-                // Any length above 160 is reported as 2 messages, however long the text is.
-                return 2;
+                // Longer text goes in parts of 153 characters each.
+                return (countCharacters + 152) / 153;
             }
         }
         private SMSType _selectedSMSType;

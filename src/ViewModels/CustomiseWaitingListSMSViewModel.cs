@@ -236,9 +236,9 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             get
             {
-                // Anything over 160 counts as 2, however long it is.
+                // Anything over 160 goes in parts of 153 characters each.
                 if (countCharacters <= 160) { return 1; }
-                else { return 2; }
+                else { return (countCharacters + 152) / 153; }
             }
         }
 
