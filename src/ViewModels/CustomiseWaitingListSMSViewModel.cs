@@ -255,6 +255,12 @@ namespace SpecialOrders_Calnetec.ViewModels
                     if (msgBox.Show(currentWindow, "Would you like to save the current SMS text for " + SelectedSMSType.ToSentence() + " ?", MessageBoxButton.YesNo, false, "") == MessageBoxResult.Yes)
                     {
                         save();
+                        // A failed save stays on this type with the edits.
+                        if (isTextChanged)
+                        {
+                            RaisePropertyChanged("SelectedSMSType");
+                            return;
+                        }
                     }
                 }
                 // This writes the field directly rather than the property, so btnSaveVis is not
