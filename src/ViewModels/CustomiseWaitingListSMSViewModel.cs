@@ -136,13 +136,17 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         private void closeWindow()
         {
-            // This asks only about unsaved edits. Either answer still closes the window
-            // afterwards.
+            // This asks only about unsaved edits. Either answer closes the window afterwards,
+            // unless the save fails.
             if(IsTextChanged)
             {
                 if (msgBox.Show(currentWindow, $"You made a change.  Would you like to save the current SMS text for {SelectedSMSType}?", MessageBoxButton.YesNo, false, "") == MessageBoxResult.Yes)
                 {
                     save();
+                    if (IsTextChanged)
+                    {
+                        return;
+                    }
                 }
 
             }
