@@ -267,9 +267,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                         }
                     }
                 }
-                // This writes the field directly rather than the property, so btnSaveVis is not
-                // raised from here. Setting currentText below may set the flag again.
-                isTextChanged = false;
+                // Setting currentText below may set the flag again.
+                IsTextChanged = false;
                 _selectedSMSType = value;
                 switch (SelectedSMSType)
                 {
