@@ -179,6 +179,12 @@ namespace SpecialOrders_Calnetec.ViewModels
                     if (msgBox.Show(currentWindow, "Would you like to save the current SMS text for " + SelectedSMSType.ToSentence() + " ?", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                     {
                         this.save();
+                        // A failed save stays on this type with the edits.
+                        if (isTextChanged)
+                        {
+                            RaisePropertyChanged(nameof(SelectedSMSType));
+                            return;
+                        }
                     }
                 }
                 // The flag is cleared before CurrentText is assigned below. That assignment then
