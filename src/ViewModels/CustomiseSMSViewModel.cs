@@ -67,6 +67,11 @@ namespace SpecialOrders_Calnetec.ViewModels
                 if (msgBox.Show(currentWindow, "You made a change.  Would you like to save the current SMS text for " + SelectedSMSType + "?", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
                     this.save();
+                    // A failed save keeps the window open with the edits.
+                    if (IsTextChanged)
+                    {
+                        return;
+                    }
                 }
             }
             currentWindow.Close();
