@@ -195,7 +195,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 // The flag is cleared before CurrentText is assigned below. That assignment then
                 // compares against the new origText, so loading a template does not mark it as
                 // changed.
-                isTextChanged = false;
+                IsTextChanged = false;
                 _selectedSMSType = value;
                 origText = SMSList.Where(p => p.SMSTypeEnum.Equals(SelectedSMSType)).FirstOrDefault().SMSText;
                 CurrentText = SMSList.Where(p => p.SMSTypeEnum.Equals(SelectedSMSType)).FirstOrDefault().SMSText;
