@@ -600,9 +600,9 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         private void ReAdd(WaitingListOrderViewModel orderMod)
         {
-            // Duplicate check as in Allocate, but phone is compared without null-coalescing, so
-            // entries with no phone number are compared directly.
-            var ExistingFound = AllOrders.Where(x => x.phone.Equals(orderMod.phone) && x.firstName.Equals(orderMod.firstName) && x.removedBy.Equals(null) && x.isAllocated.Equals(false)).ToList().Count;
+            // Duplicate check as in Allocate; phone numbers are null-coalesced, so entries with no
+            // phone number count as the same number.
+            var ExistingFound = AllOrders.Where(x => (x.phone ?? "") == (orderMod.phone ?? "") && x.firstName.Equals(orderMod.firstName) && x.removedBy.Equals(null) && x.isAllocated.Equals(false)).ToList().Count;
             if (ExistingFound > 0)
             {
                 if (msgBox.Show(CurrentWindow, "There is an already an entry in this waiting list for someone with the same name and phone number. Are you sure you wish to continue re-adding?", MessageBoxButton.YesNo) == MessageBoxResult.No)
