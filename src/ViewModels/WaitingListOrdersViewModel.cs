@@ -223,15 +223,15 @@ namespace SpecialOrders_Calnetec.ViewModels
                             updateOrderListAllocated(selectedOrder);
                         }
 
-                        // The "Called Patient" contact log entry is written whichever answer was
-                        // given to the phone-call question; contacted records that answer.
+                        // The contact log entry is written whichever answer was given to the
+                        // phone-call question; its text and contacted record that answer.
                         try
                         {
                             contactLogInsert log = new contactLogInsert
                             {
                                 messageTypeEnum = Models.Enums.ContactLogMessageType.WaitingListAllocated,
                                 waitingListOrderID = selectedOrder.batchOrderID,
-                                logMessageText = "Called Patient",
+                                logMessageText = Msg == MessageBoxResult.Yes ? "Called Patient" : "Patient not called",
                                 contacted = Msg == MessageBoxResult.Yes,
                                 contactType = 2,
                                 firstName = selectedOrder.firstName,
