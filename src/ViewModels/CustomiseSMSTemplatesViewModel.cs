@@ -84,9 +84,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                     SMSTemplates = new List<SMSTemplateViewModel>(SMSTemplates);
 
 
-                    // Looked up by name, so with duplicate names the first match wins, which may
-                    // be an older template rather than the one just added.
-                    selectedTemplate = SMSTemplates.Where(p => p.SMSTemplateName.Equals(res1.strMsg)).FirstOrDefault();
+                    selectedTemplate = temp;
                 }
 
 
@@ -217,6 +215,11 @@ namespace SpecialOrders_Calnetec.ViewModels
                 if (response == MessageBoxResult.Yes)
                 {
                     UpdateTemplate();
+                    // A failed save keeps the window open with the edits.
+                    if (isTextChanged)
+                    {
+                        return;
+                    }
                 }
             }
 
@@ -260,13 +263,26 @@ namespace SpecialOrders_Calnetec.ViewModels
                     if (response == MessageBoxResult.Yes)
                     {
                         UpdateTemplate();
+                        // A failed save keeps the edits on the template being left.
+                        if (_isTextChanged)
+                        {
+                            RaisePropertyChanged("selectedTemplate");
+                            return;
+                        }
+                        // The reload replaced the list: take the chosen template's new copy, or
+                        // keep an unsaved new template in the list.
+                        value = SMSTemplates.FirstOrDefault(p => p.SMSTemplateID != 0 && p.SMSTemplateID == value?.SMSTemplateID) ?? value;
+                        if (value != null && !SMSTemplates.Contains(value))
+                        {
+                            SMSTemplates = new List<SMSTemplateViewModel>(SMSTemplates) { value };
+                        }
                     }
 
                 }
 
                 // Cleared before taking the new value so loading its text below does not count as
                 // an edit.
-                _isTextChanged = false;
+                isTextChanged = false;
 
                 _selectedTemplate = value;
                 
@@ -336,9 +352,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         public bool isTextChanged
         {
             get { return _isTextChanged; }
-            // The event is raised under the field name, so a binding to isTextChanged gets no
-            // notice; only btnSaveVis is refreshed.
-            set { _isTextChanged = value; RaisePropertyChanged("_isTextChanged"); RaisePropertyChanged("btnSaveVis"); }
+            set { _isTextChanged = value; RaisePropertyChanged("isTextChanged"); RaisePropertyChanged("btnSaveVis"); }
         }
 
         private string origText;
@@ -402,15 +416,15 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             get
             {
-                // Only one or two messages are reported: 160 counted characters or fewer is 1,
-                // anything more is 2, even for text that needs more.
+                // 160 counted characters or fewer is 1 message; longer text goes in parts of 153
+                // characters each.
                 if (countCharacters <= 160)
                 {
                     return 1;
                 }
                 else
                 {
-                    return 2;
+                    return (countCharacters + 152) / 153;
                 }
             }
         }

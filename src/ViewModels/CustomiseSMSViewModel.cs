@@ -67,6 +67,11 @@ namespace SpecialOrders_Calnetec.ViewModels
                 if (msgBox.Show(currentWindow, "You made a change.  Would you like to save the current SMS text for " + SelectedSMSType + "?", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
                     this.save();
+                    // A failed save keeps the window open with the edits.
+                    if (IsTextChanged)
+                    {
+                        return;
+                    }
                 }
             }
             currentWindow.Close();
@@ -105,7 +110,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             set 
             { 
               isTextChanged = value;
-              RaisePropertyChanged(nameof(isTextChanged));
+              RaisePropertyChanged(nameof(IsTextChanged));
                 RaisePropertyChanged(nameof(btnSaveVis));
             }
         }
@@ -162,8 +167,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                 {
                     return 1;
                 }
-                // Any length above 160 is reported as 2 messages, however long the text is.
-                return 2;
+                // Longer text goes in parts of 153 characters each.
+                return (countCharacters + 152) / 153;
             }
         }
         private SMSType _selectedSMSType;
@@ -179,12 +184,18 @@ namespace SpecialOrders_Calnetec.ViewModels
                     if (msgBox.Show(currentWindow, "Would you like to save the current SMS text for " + SelectedSMSType.ToSentence() + " ?", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                     {
                         this.save();
+                        // A failed save stays on this type with the edits.
+                        if (isTextChanged)
+                        {
+                            RaisePropertyChanged(nameof(SelectedSMSType));
+                            return;
+                        }
                     }
                 }
                 // The flag is cleared before CurrentText is assigned below. That assignment then
                 // compares against the new origText, so loading a template does not mark it as
                 // changed.
-                isTextChanged = false;
+                IsTextChanged = false;
                 _selectedSMSType = value;
                 origText = SMSList.Where(p => p.SMSTypeEnum.Equals(SelectedSMSType)).FirstOrDefault().SMSText;
                 CurrentText = SMSList.Where(p => p.SMSTypeEnum.Equals(SelectedSMSType)).FirstOrDefault().SMSText;

@@ -136,13 +136,17 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         private void closeWindow()
         {
-            // This asks only about unsaved edits. Either answer still closes the window
-            // afterwards.
+            // This asks only about unsaved edits. Either answer closes the window afterwards,
+            // unless the save fails.
             if(IsTextChanged)
             {
                 if (msgBox.Show(currentWindow, $"You made a change.  Would you like to save the current SMS text for {SelectedSMSType}?", MessageBoxButton.YesNo, false, "") == MessageBoxResult.Yes)
                 {
                     save();
+                    if (IsTextChanged)
+                    {
+                        return;
+                    }
                 }
 
             }
@@ -184,7 +188,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             set
             {
                 isTextChanged = value;
-                RaisePropertyChanged("isTextChanged");
+                RaisePropertyChanged("IsTextChanged");
                 RaisePropertyChanged("btnSaveVis");
             }
         }
@@ -236,9 +240,9 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             get
             {
-                // Anything over 160 counts as 2, however long it is.
+                // Anything over 160 goes in parts of 153 characters each.
                 if (countCharacters <= 160) { return 1; }
-                else { return 2; }
+                else { return (countCharacters + 152) / 153; }
             }
         }
 
@@ -255,11 +259,16 @@ namespace SpecialOrders_Calnetec.ViewModels
                     if (msgBox.Show(currentWindow, "Would you like to save the current SMS text for " + SelectedSMSType.ToSentence() + " ?", MessageBoxButton.YesNo, false, "") == MessageBoxResult.Yes)
                     {
                         save();
+                        // A failed save stays on this type with the edits.
+                        if (isTextChanged)
+                        {
+                            RaisePropertyChanged("SelectedSMSType");
+                            return;
+                        }
                     }
                 }
-                // This writes the field directly rather than the property, so btnSaveVis is not
-                // raised from here. Setting currentText below may set the flag again.
-                isTextChanged = false;
+                // Setting currentText below may set the flag again.
+                IsTextChanged = false;
                 _selectedSMSType = value;
                 switch (SelectedSMSType)
                 {

@@ -187,8 +187,8 @@ namespace SpecialOrders_Calnetec.ViewModels
         }
 
         /// <summary>
-        /// On cancel nothing is printed and the selection window stays hidden. Patients handled
-        /// before the cancel have already had their orders marked allocated.
+        /// On cancel only the phone list is printed and the selection window stays hidden. Patients
+        /// handled before the cancel have already had their orders marked allocated.
         /// </summary>
         void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -196,10 +196,22 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 ServiceManager.ShowNotification("Process has been cancelled", Notification.Wpf.NotificationType.Warning, "", NotificationLayout.Default);
                 _loadingWindow.Close();
+                // Phone patients handled before the cancel are allocated and logged as called, so
+                // their list is still printed.
+                if (phonePxList.Count() != 0)
+                {
+                    Utility.printPDF(phonePxList, "rptPhoneContactList", "Calnetec Phone List", new ReportParameter("itemName", currentWaitingList.itemName),
+                        new ReportParameter("txtInstructions", $"Please contact these patients by Phone to notify of waiting list item allocation."));
+                }
             }
             else
             {
                 _loadingWindow.Close();
+                // A run stopped by an error still prints the patients it handled, and says so.
+                if (e.Error != null)
+                {
+                    msgBox.Show(CurrentWindow, "The allocation stopped before all patients were done: " + e.Error.Message, MessageBoxButton.OK, false);
+                }
                 ReportParameter[] parameters = new ReportParameter[2];
                 parameters[0] = new ReportParameter("itemName", currentWaitingList.itemName);
                 parameters[1] = new ReportParameter("txtInstructions", $"Please contact these patients by Phone to notify of waiting list item allocation.");
@@ -210,9 +222,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                     Utility.printPDF(phonePxList, "rptPhoneContactList", "Calnetec Phone List", parameters);
                 }
                 Utility.printPDF(allocatedPatients, "rptWaitingListContacted", "Calnetec Contacted List", parameters);
-                // The summary is shown only if at least one SMS went out, so a run in which every
-                // SMS failed shows no failure count.
-                if (SMSSent > 0)
+                // The summary is shown if at least one SMS went out or failed.
+                if (SMSSent + SMSFailed > 0)
                 {
                     msgBox.Show(CurrentWindow, $"Patients contacted: {SMSSent}" + Environment.NewLine + $"Failed SMS: {SMSFailed}", MessageBoxButton.OK, false);
                 }
@@ -411,9 +422,10 @@ namespace SpecialOrders_Calnetec.ViewModels
                             loadingVM.ProgressValue = curPercent;
                         }));
                     }
-                    // Re-adding happens even when this patient's allocation failed.
-                    // CreateNewWaitingListOrder replaces batchOrderID with the new order's ID.
-                    if (smsPatient.isRepeat)
+                    // Re-adding happens only when this patient's allocation succeeded, so a patient
+                    // is not listed twice. CreateNewWaitingListOrder replaces batchOrderID with the
+                    // new order's ID.
+                    if (smsPatient.isRepeat && isSuccess)
                     {
                         CreateNewWaitingListOrder(smsPatient);
                     }
@@ -460,6 +472,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
             catch
             {
+                ServiceManager.ShowNotification(NewWaitingListData.firstName + " could not be re-added to the waiting list for " + NewWaitingListData.itemName, Notification.Wpf.NotificationType.Warning, "", NotificationLayout.Default);
                 return false;
             }
 

@@ -121,12 +121,18 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 ServiceManager.ShowNotification("Process has been cancelled", NotificationType.Warning);
                 _loadingWindow.Close();
+                // Patients queued for a call before the cancel are already logged as called, so
+                // their list is still printed.
+                if (phonePxList.Count != 0)
+                {
+                    Utility.printPDF(phonePxList, "rptPhoneContactList", "Calnetec Phone List", new ReportParameter("itemName", itemName),
+                        new ReportParameter("txtInstructions", "These patients were not messaged during the recent bulk SMS"));
+                }
                 return;
             }
             _loadingWindow.Close();
-            // The summary is skipped when no one was texted or queued for a call; failures alone
-            // do not show it.
-            if (totalSMSRecip + totalPhoneRecip > 0)
+            // The summary is skipped only when no one was texted, failed or queued for a call.
+            if (totalSMSRecip + SMSFailed + totalPhoneRecip > 0)
             {
                 msgBox.Show(CurrentWindow, string.Format("Successful SMS: {0}", totalSMSRecip) + Environment.NewLine
                     + string.Format("Failed SMS: {0}", SMSFailed) + Environment.NewLine
@@ -140,8 +146,6 @@ namespace SpecialOrders_Calnetec.ViewModels
                 new ReportParameter("itemName", itemName),
                 new ReportParameter("txtInstructions", "These patients were not messaged during the recent bulk SMS")
             };
-            // On a cancelled run the handler returns before this point, so patients already queued
-            // for a call are not printed.
             if (phonePxList.Count != 0)
             {
                 Utility.printPDF(phonePxList, "rptPhoneContactList", "Calnetec Phone List", reportParams);
@@ -191,18 +195,20 @@ namespace SpecialOrders_Calnetec.ViewModels
             try
             {
                 int curPercent = 0;
-                // Progress is measured against SMS recipients only, while i counts every selected
-                // patient, so the percentage can pass 100 when phone patients are included, for
-                // example 5 patients with 2 SMS gives 250.
+                // Progress is measured against SMS recipients only, while i counts every SMS and
+                // phone patient, so the percentage can pass 100 when phone patients are included,
+                // for example 5 patients with 2 SMS gives 250.
                 decimal total = SelectedList.Where(p => p.contactPrefID.Equals(1)).ToList().Count();
                 decimal i = 0;
-                // Declared outside the loop, so a failed send logs the message ID of the previous
-                // successful one.
+                // Declared outside the loop and cleared for each patient, so a failed send logs no
+                // message ID.
                 string smsStatus = "";
                 string strLogMessage = "";
+                bool contacted = false;
                 foreach (WaitingListOrderViewModel smsPatient in SelectedList)
                 {
                     checkBackgroundCancellation(e);
+                    smsStatus = "";
 
                     switch (smsPatient.contactPrefID)
                     {
@@ -222,6 +228,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                                 SMSFailed++;
                             }
                             strLogMessage = bulkSMSMessage;
+                            contacted = smsResponse.IsSuccessful == true;
                             break;
                         case 2:
                             phonePxList.Add(new WaitingListOrder()
@@ -232,12 +239,12 @@ namespace SpecialOrders_Calnetec.ViewModels
                                 itemQuantity = smsPatient.itemQuantity
                             });
                             strLogMessage = "Patient was called.";
+                            contacted = true;
                             totalPhoneRecip++;
                             break;
-                        // Other preference values send nothing, yet still reach the log insert
-                        // below with whatever text the previous patient left.
+                        // Other preference values send nothing, so nothing is logged for them.
                         default:
-                            break;
+                            continue;
                     }
 
                     // A logging failure is written to the log file and does not stop the remaining
@@ -250,7 +257,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                             waitingListOrderID = smsPatient.batchOrderID,
                             logMessageText = strLogMessage,
                             logMessageID = smsStatus,
-                            contacted = true,
+                            contacted = contacted,
                             contactType = smsPatient.contactPrefID,
                             scriptNumber = "",
                             firstName = smsPatient.firstName,
