@@ -721,7 +721,9 @@ namespace SpecialOrders_Calnetec.ViewModels
                         editedSMStext = Utility.smsEditCheck(Utility.replaceSMSVariables(Utility.getSMSText(SMSTextSetting), speedScanOrder), isChecked_EditSMS, true);
                         if (string.IsNullOrEmpty(editedSMStext))
                         {
-                            return;
+                            // The order already exists, so a cancelled edit only skips the SMS;
+                            // the log, print and close below still follow.
+                            contacted = false;
                         }
                         else 
                         {
