@@ -1795,13 +1795,12 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 var messageResponse = constructSMS();
 
-                // Cancelling the SMS edit returns after the order already exists on the server.
-                // The order is kept, but no contact, email or schedule step follows, and the
-                // window stays open.
+                // The order already exists on the server, so cancelling the SMS edit only turns
+                // the contact off; the email, schedule and close steps still follow.
                 if (messageResponse.isSuccessful)
                     SMSMessage = messageResponse.message;
                 else
-                    return;
+                    this.isTogContactPx = false;
 
             }
 
