@@ -96,10 +96,10 @@ namespace SpecialOrders_Calnetec
                     if(singleOrder.prefContact == 1)
                     {
 
-                        // The category drives the new status, the collect notes and printing; if
-                        // no active category matches, cat is null and the outer catch ends the
-                        // loop.
-                        Category cat = CalnetecMasterSettings.ActiveCategories.Where(x => x.categoryID.Equals(singleOrder.categoryID)).FirstOrDefault();
+                        // The category drives the new status, the collect notes and printing. As
+                        // in OrderMaster, all categories are searched, so an order whose category
+                        // was since deactivated still finds it.
+                        Category cat = CalnetecMasterSettings.categories.Where(x => x.categoryID.Equals(singleOrder.categoryID)).FirstOrDefault();
 
 
                         singleOrder.locationID = SelectedLocation.locationID;
