@@ -116,13 +116,13 @@ namespace SpecialOrders_Calnetec
 
                         Order_Received mapOrder = Automapper.Map<Order_Received>(singleOrder);
 
-                        // A failed update does not stop the loop: the sheet may still print, but
-                        // the order is then skipped, so no SMS goes for it.
+                        // A failed update does not stop the loop: the order is skipped, so no
+                        // sheet prints and no SMS goes for it.
                         bool finish = CalnetecApi.Update(APICalls.Orders.Received, mapOrder);
 
                         // A collection sheet is printed per order, and only when the order will
                         // actually wait to be collected.
-                        if (cat.printCollectSheet && !cat.skipCollect)
+                        if (finish && cat.printCollectSheet && !cat.skipCollect)
                         {
                             Utility.printPDF(new List<OrderViewModel>() { singleOrder }, "rptCollection", "Calnetec Collection Sheet", null);
                         }
