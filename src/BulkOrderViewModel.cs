@@ -193,8 +193,9 @@ namespace SpecialOrders_Calnetec
             string defSupp = string.Empty;
             if (categoryId.HasValue)
             {
-                // Throws if the category is not among the active categories.
-                defSupp = CalnetecMasterSettings.ActiveCategories
+                // All categories are searched, as in OrderMaster, so orders in a category that
+                // was since deactivated still find it.
+                defSupp = CalnetecMasterSettings.categories
                     .Where(cat => cat.categoryID.Equals(categoryId)).FirstOrDefault().defaultSupplier;
                 }
             CurSupplierString = !string.IsNullOrEmpty(defSupp) ? defSupp : CalnetecMasterSettings.chemistProfile.supplierDefault;
@@ -303,8 +304,8 @@ namespace SpecialOrders_Calnetec
                                 Classes.Automapper.Map<Models.Reports.OrderReceipt>(singleOrder)
                             };
                             // Prints one receipt per order, only when that order's category asks
-                            // for it. Throws if the category is not active.
-                            if (CalnetecMasterSettings.ActiveCategories
+                            // for it, whether or not the category is still active.
+                            if (CalnetecMasterSettings.categories
                                 .Where(cat => cat.categoryID.Equals(singleOrder.categoryID)).FirstOrDefault().printOrderedSheet)
                                 Utility.printPDF(tempOrderList, "rptOrderReceipt", "Calnetec Order Receipt", null);
                         }
@@ -315,7 +316,7 @@ namespace SpecialOrders_Calnetec
                     }
                 }
             }
-            catch (Exception e) { Utility.LogFile(e.Message, "Failed to update Contact Log", "bulk order loop ", Utility.LineNumber(e), "orderMaster", false); }
+            catch (Exception e) { Utility.LogFile(e.Message, "Failed to bulk order", "bulk order loop ", Utility.LineNumber(e), "bulkOrder", false); }
             // Closes even after an error, so orders that were not processed must be reopened by
             // hand.
             Close();
