@@ -202,7 +202,7 @@ namespace SpecialOrders_Calnetec
             }
             catch(Exception ex)
             {
-                Utility.LogFile(ex.Message, "Failed to update Contact Log", "bulk order loop ", Utility.LineNumber(ex), "orderMaster", true, true);
+                Utility.LogFile(ex.Message, "Failed to bulk accept", "bulk accept loop ", Utility.LineNumber(ex), "bulkAccept", true, true);
             }
 
             Close();

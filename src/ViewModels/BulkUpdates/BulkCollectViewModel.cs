@@ -114,7 +114,7 @@ namespace SpecialOrders_Calnetec.ViewModels.BulkUpdates
                             }
                             catch (Exception ex)
                             {
-                                Utility.LogFile(ex.Message, "Failed to update Contact Log", "Confirm Bulk Accept", Utility.LineNumber(ex), "bulkAccept", true, true);
+                                Utility.LogFile(ex.Message, "Failed to update Contact Log", "Confirm Bulk Collect", Utility.LineNumber(ex), "bulkCollect", true, true);
                             }
                         }
                         // Counts successful API updates, whether or not an SMS was sent.
@@ -128,7 +128,7 @@ namespace SpecialOrders_Calnetec.ViewModels.BulkUpdates
             {
                 // An exception here stops the loop; orders already updated stay updated and the
                 // success count is not shown.
-                Utility.LogFile(ex.Message, "Failed to update Contact Log", "bulk order loop ", Utility.LineNumber(ex), "orderMaster");
+                Utility.LogFile(ex.Message, "Failed to bulk collect", "bulk collect loop ", Utility.LineNumber(ex), "bulkCollect");
             }
 
             // The window closes in every case once the staff check has passed, including after
