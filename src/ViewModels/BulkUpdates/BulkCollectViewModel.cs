@@ -67,7 +67,8 @@ namespace SpecialOrders_Calnetec.ViewModels.BulkUpdates
                         //SMS
                         if (CalnetecMasterSettings.chemistProfile.SMSFinalise)
                         {
-                            // The message text comes from the ToCollect template, not Collected.
+                            // ToCollect, the status the order leaves, maps to the Collected text,
+                            // as in the order window.
                             var MyText = Utility.getSMSText(OrderStatus.ToCollect.ToSMSType());
                             MyText = Utility.replaceSMSVariables(MyText, order);
                             //Send SMS if all good
