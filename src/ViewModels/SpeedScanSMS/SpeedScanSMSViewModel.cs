@@ -437,10 +437,10 @@ namespace SpecialOrders_Calnetec.ViewModels.SpeedScanSMS
                 _SMSOptions = value;
                 RaisePropertyChanged("SMSOptions");
 
-                // If the default template ID is not in the list, the result is null and RebuildSMS
-                // skips. With no default, the list must not be empty.
+                // A default template ID that is not in the list (for example a deleted template)
+                // falls back to the first entry, as no default does, so the list must not be empty.
                 selectedTemplate = Models.CalnetecMasterSettings.chemistProfile.defaultSMSTemplate.HasValue
-                ? SMSOptions.Where(p => p.SMSTemplateID == Models.CalnetecMasterSettings.chemistProfile.defaultSMSTemplate.Value).FirstOrDefault()
+                ? SMSOptions.Where(p => p.SMSTemplateID == Models.CalnetecMasterSettings.chemistProfile.defaultSMSTemplate.Value).FirstOrDefault() ?? SMSOptions[0]
                 : SMSOptions[0];
             }
         }
