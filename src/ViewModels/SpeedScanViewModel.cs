@@ -584,6 +584,11 @@ namespace SpecialOrders_Calnetec.ViewModels
                     // The insert runs before any SMS is sent, so a failed SMS still leaves the
                     // patient on the list; the failure only shows up in the contact log.
                     calnetecResponse insertResponse = JsonConvert.DeserializeObject<calnetecResponse>(Utility.callCalnetecAPI(Method.Post, APICalls.WaitingLists.InsertPatientToWaitingList, "", jsonString, "", true, true, ""));
+                    if (!insertResponse.Result)
+                    {
+                        Common.ServiceManager.ShowNotification("Failed to add " + speedScanOrder.firstName + " to the waiting list", NotificationType.Warning, "", NotificationLayout.Default);
+                        return;
+                    }
                     Common.ServiceManager.ShowNotification(speedScanOrder.firstName + " has been added to the waiting list for " + selectedWaitingList.itemName, NotificationType.Information, "", NotificationLayout.Default);
                     if (isChecked_ContactPx == true)
                     {
