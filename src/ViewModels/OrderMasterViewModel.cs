@@ -1622,7 +1622,13 @@ namespace SpecialOrders_Calnetec.ViewModels
                     endpointUpdateString = APICalls.Orders.Deleted;
                     Order_Delete updateOBJ2 = CurOrder.Map<Order_Delete>();
 
-                    CalnetecApi.Update(endpointUpdateString, updateOBJ2);
+                    // The waiting list entry already exists, so an order left active is reported
+                    // and the window stays open for it to be deleted.
+                    if (!CalnetecApi.Update(endpointUpdateString, updateOBJ2))
+                    {
+                        msgBox.Show(CurrentWindow, "The waiting list entry was created, but this order could not be archived. Please delete it.", MessageBoxButton.OK, false);
+                        return;
+                    }
 
                     CloseWindow();
                 }
