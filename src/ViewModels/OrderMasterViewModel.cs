@@ -1419,10 +1419,13 @@ namespace SpecialOrders_Calnetec.ViewModels
         /// <summary>
         /// Undo rewrites orderStatus to an Undo status. getEndpointUpdateString then picks the
         /// matching undo endpoint. isUndo stops SubmitOrder from messaging the patient or printing.
+        /// Both are put back afterwards, so after a refused or failed undo the next Submit is an
+        /// ordinary one.
         /// </summary>
         private void Undo()
         {
             string confirmText;
+            OrderStatus statusBeforeUndo = CurOrder.orderStatus;
             switch (CurOrder.orderStatus)
             {
                 case OrderStatus.ToReceive:
@@ -1449,6 +1452,8 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
             isUndo = true;
             SubmitOrder();
+            CurOrder.orderStatus = statusBeforeUndo;
+            isUndo = false;
         }
         private void Help()
         {
