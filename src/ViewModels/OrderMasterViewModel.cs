@@ -2123,8 +2123,10 @@ namespace SpecialOrders_Calnetec.ViewModels
                         {
                             // Appending rather than replacing keeps any notes the staff typed.
                             // Example: "Left at desk" becomes "Left at desk - Automarked as
-                            // collected".
-                            CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
+                            // collected". getNewOrderStatus has already appended it, so it is
+                            // not added twice.
+                            if (CurOrder.CollectNotes?.EndsWith("Automarked as collected") != true)
+                                CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
                             CurOrder.newOrderStatus = OrderStatus.Collected;
                         }
                         else
@@ -2206,7 +2208,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                             CurOrder.newOrderStatus = OrderStatus.ReadyToPost;
                         else if (isChkFinalised)
                         {
-                            CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
+                            if (CurOrder.CollectNotes?.EndsWith("Automarked as collected") != true)
+                                CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
                             CurOrder.newOrderStatus = OrderStatus.Collected;
                         }
                         else
@@ -2219,7 +2222,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                     }
                     else if (isChkFinalised)
                     {
-                        CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
+                        if (CurOrder.CollectNotes?.EndsWith("Automarked as collected") != true)
+                            CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
                         CurOrder.newOrderStatus = OrderStatus.Collected;
                     }
                     else
