@@ -2463,6 +2463,9 @@ namespace SpecialOrders_Calnetec.ViewModels
             set
             {
                 CurOrder.categoryID = value;
+                // isChkOrdered turns a new request into ToOrder, so the notification below reads
+                // the status from before it.
+                OrderStatus statusBefore = CurOrder.orderStatus;
                 isChkOrdered = currentCategory.isOrdered;
                 CurOrder.payBeforeNotify = currentCategory.payBeforeNotify;
                 RaisePropertyChanged("OrderCategoryID");
@@ -2472,7 +2475,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 if (CurOrder.orderStatus == OrderStatus.ToReceive)
                     if (currentCategory.defaultLocation != null)
                         CurOrder.locationID = currentCategory.defaultLocation.Value;
-                if (isChkOrdered & CurOrder.orderStatus == OrderStatus.NewRequest)
+                if (isChkOrdered & statusBefore == OrderStatus.NewRequest)
                 {                    
                     ServiceManager.ShowNotification("Automatically marked as Ordered", NotificationType.Information);
                 }

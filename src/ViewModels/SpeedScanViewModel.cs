@@ -400,7 +400,9 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 speedScanOrder.categoryID = value;
                 // Setting IsChecked_Ordered also rewrites orderStatus, etaMaxDate and
-                // isChecked_ContactPx, so the checks below see the status the category implies.
+                // isChecked_ContactPx, so the checks below see the status the category implies;
+                // the status before is kept for the notification.
+                OrderStatus statusBefore = speedScanOrder.orderStatus;
                 IsChecked_Ordered = selectedCategory.isOrdered;
                 speedScanOrder.payBeforeNotify = selectedCategory.payBeforeNotify;
                 RaisePropertyChanged("OrderCategoryID");
@@ -412,7 +414,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                         speedScanOrder.locationID = (int)selectedCategory.defaultLocation;
                     }
                 }
-                if (IsChecked_Ordered & speedScanOrder.orderStatus == OrderStatus.NewRequest)
+                if (IsChecked_Ordered & statusBefore == OrderStatus.NewRequest)
                 { // Don't want to notify on change from to Ordered status
                     Common.ServiceManager.ShowNotification("Automatically marked as Ordered", NotificationType.Information, "", NotificationLayout.Default);
                 }
