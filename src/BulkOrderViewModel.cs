@@ -104,7 +104,7 @@ namespace SpecialOrders_Calnetec
                 // Hidden when nothing matches, when the text is empty, or when the single match
                 // equals the text ignoring case, so the list shows only while there is a choice to
                 // make. Collapsed is returned before ToLower can meet a null.
-                if (filteredSupplierList.Count == 0 || ((filteredSupplierList.Count == 1 && (CurSupplierString.ToLower() == filteredSupplierList[0].ToLower())) || string.IsNullOrEmpty(CurSupplierString)))
+                if (filteredSupplierList.Count == 0 || string.IsNullOrEmpty(CurSupplierString) || (filteredSupplierList.Count == 1 && (CurSupplierString.ToLower() == filteredSupplierList[0].ToLower())))
                 {
                     return Visibility.Collapsed;
                 }

@@ -348,9 +348,9 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 if (filteredSupplierList.Count == 0)
                     return Visibility.Collapsed;
-                else if (filteredSupplierList.Count == 1 && CurSupplierString.ToLower().Equals(filteredSupplierList[0].ToLower()))
-                    return Visibility.Collapsed;
                 else if (string.IsNullOrEmpty(CurSupplierString))
+                    return Visibility.Collapsed;
+                else if (filteredSupplierList.Count == 1 && CurSupplierString.ToLower().Equals(filteredSupplierList[0].ToLower()))
                     return Visibility.Collapsed;
                 else if (!isOrderingSectionEnabled)
                     return Visibility.Collapsed;

@@ -382,7 +382,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 // && binds tighter than ||. The list is hidden when nothing matches, when the only
                 // match equals the typed text ignoring case, or when the text is empty. For
                 // example, with "Api" and "ApiCo", typing "api" shows the list.
-                if (filteredSupplierList.Count == 0 || (filteredSupplierList.Count == 1 && CurSupplierString.ToLower() == filteredSupplierList[0].ToLower() || string.IsNullOrEmpty(CurSupplierString)))
+                if (filteredSupplierList.Count == 0 || (string.IsNullOrEmpty(CurSupplierString) || filteredSupplierList.Count == 1 && CurSupplierString.ToLower() == filteredSupplierList[0].ToLower()))
                 {
                     return System.Windows.Visibility.Collapsed;
                 }
