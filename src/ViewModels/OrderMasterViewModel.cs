@@ -1862,10 +1862,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                     if (schedule == null)
                     {
                         ServiceManager.ShowNotification("Failed to get Schedule data", NotificationType.Warning);
-                        return;
                     }
-
-                    if (schedule.ScheduleType == ScheduleTypes.OnceOff)
+                    else if (schedule.ScheduleType == ScheduleTypes.OnceOff)
                     {
                         ScheduleDeactivate deactivateOBJ = new ScheduleDeactivate
                         {
