@@ -96,10 +96,10 @@ namespace SpecialOrders_Calnetec
                     if(singleOrder.prefContact == 1)
                     {
 
-                        // The category drives the new status, the collect notes and printing; if
-                        // no active category matches, cat is null and the outer catch ends the
-                        // loop.
-                        Category cat = CalnetecMasterSettings.ActiveCategories.Where(x => x.categoryID.Equals(singleOrder.categoryID)).FirstOrDefault();
+                        // The category drives the new status, the collect notes and printing. As
+                        // in OrderMaster, all categories are searched, so an order whose category
+                        // was since deactivated still finds it.
+                        Category cat = CalnetecMasterSettings.categories.Where(x => x.categoryID.Equals(singleOrder.categoryID)).FirstOrDefault();
 
 
                         singleOrder.locationID = SelectedLocation.locationID;
@@ -116,13 +116,13 @@ namespace SpecialOrders_Calnetec
 
                         Order_Received mapOrder = Automapper.Map<Order_Received>(singleOrder);
 
-                        // A failed update does not stop the loop: the sheet may still print, but
-                        // the order is then skipped, so no SMS goes for it.
+                        // A failed update does not stop the loop: the order is skipped, so no
+                        // sheet prints and no SMS goes for it.
                         bool finish = CalnetecApi.Update(APICalls.Orders.Received, mapOrder);
 
                         // A collection sheet is printed per order, and only when the order will
                         // actually wait to be collected.
-                        if (cat.printCollectSheet && !cat.skipCollect)
+                        if (finish && cat.printCollectSheet && !cat.skipCollect)
                         {
                             Utility.printPDF(new List<OrderViewModel>() { singleOrder }, "rptCollection", "Calnetec Collection Sheet", null);
                         }
@@ -202,7 +202,7 @@ namespace SpecialOrders_Calnetec
             }
             catch(Exception ex)
             {
-                Utility.LogFile(ex.Message, "Failed to update Contact Log", "bulk order loop ", Utility.LineNumber(ex), "orderMaster", true, true);
+                Utility.LogFile(ex.Message, "Failed to bulk accept", "bulk accept loop ", Utility.LineNumber(ex), "bulkAccept", true, true);
             }
 
             Close();

@@ -348,9 +348,9 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 if (filteredSupplierList.Count == 0)
                     return Visibility.Collapsed;
-                else if (filteredSupplierList.Count == 1 && CurSupplierString.ToLower().Equals(filteredSupplierList[0].ToLower()))
-                    return Visibility.Collapsed;
                 else if (string.IsNullOrEmpty(CurSupplierString))
+                    return Visibility.Collapsed;
+                else if (filteredSupplierList.Count == 1 && CurSupplierString.ToLower().Equals(filteredSupplierList[0].ToLower()))
                     return Visibility.Collapsed;
                 else if (!isOrderingSectionEnabled)
                     return Visibility.Collapsed;
@@ -1419,10 +1419,13 @@ namespace SpecialOrders_Calnetec.ViewModels
         /// <summary>
         /// Undo rewrites orderStatus to an Undo status. getEndpointUpdateString then picks the
         /// matching undo endpoint. isUndo stops SubmitOrder from messaging the patient or printing.
+        /// Both are put back afterwards, so after a refused or failed undo the next Submit is an
+        /// ordinary one.
         /// </summary>
         private void Undo()
         {
             string confirmText;
+            OrderStatus statusBeforeUndo = CurOrder.orderStatus;
             switch (CurOrder.orderStatus)
             {
                 case OrderStatus.ToReceive:
@@ -1449,6 +1452,8 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
             isUndo = true;
             SubmitOrder();
+            CurOrder.orderStatus = statusBeforeUndo;
+            isUndo = false;
         }
         private void Help()
         {
@@ -1622,7 +1627,13 @@ namespace SpecialOrders_Calnetec.ViewModels
                     endpointUpdateString = APICalls.Orders.Deleted;
                     Order_Delete updateOBJ2 = CurOrder.Map<Order_Delete>();
 
-                    CalnetecApi.Update(endpointUpdateString, updateOBJ2);
+                    // The waiting list entry already exists, so an order left active is reported
+                    // and the window stays open for it to be deleted.
+                    if (!CalnetecApi.Update(endpointUpdateString, updateOBJ2))
+                    {
+                        msgBox.Show(CurrentWindow, "The waiting list entry was created, but this order could not be archived. Please delete it.", MessageBoxButton.OK, false);
+                        return;
+                    }
 
                     CloseWindow();
                 }
@@ -1795,13 +1806,12 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 var messageResponse = constructSMS();
 
-                // Cancelling the SMS edit returns after the order already exists on the server.
-                // The order is kept, but no contact, email or schedule step follows, and the
-                // window stays open.
+                // The order already exists on the server, so cancelling the SMS edit only turns
+                // the contact off; the email, schedule and close steps still follow.
                 if (messageResponse.isSuccessful)
                     SMSMessage = messageResponse.message;
                 else
-                    return;
+                    this.isTogContactPx = false;
 
             }
 
@@ -1852,10 +1862,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                     if (schedule == null)
                     {
                         ServiceManager.ShowNotification("Failed to get Schedule data", NotificationType.Warning);
-                        return;
                     }
-
-                    if (schedule.ScheduleType == ScheduleTypes.OnceOff)
+                    else if (schedule.ScheduleType == ScheduleTypes.OnceOff)
                     {
                         ScheduleDeactivate deactivateOBJ = new ScheduleDeactivate
                         {
@@ -2113,8 +2121,10 @@ namespace SpecialOrders_Calnetec.ViewModels
                         {
                             // Appending rather than replacing keeps any notes the staff typed.
                             // Example: "Left at desk" becomes "Left at desk - Automarked as
-                            // collected".
-                            CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
+                            // collected". getNewOrderStatus has already appended it, so it is
+                            // not added twice.
+                            if (CurOrder.CollectNotes?.EndsWith("Automarked as collected") != true)
+                                CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
                             CurOrder.newOrderStatus = OrderStatus.Collected;
                         }
                         else
@@ -2196,7 +2206,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                             CurOrder.newOrderStatus = OrderStatus.ReadyToPost;
                         else if (isChkFinalised)
                         {
-                            CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
+                            if (CurOrder.CollectNotes?.EndsWith("Automarked as collected") != true)
+                                CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
                             CurOrder.newOrderStatus = OrderStatus.Collected;
                         }
                         else
@@ -2209,7 +2220,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                     }
                     else if (isChkFinalised)
                     {
-                        CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
+                        if (CurOrder.CollectNotes?.EndsWith("Automarked as collected") != true)
+                            CurOrder.CollectNotes = string.IsNullOrEmpty(CurOrder.CollectNotes) ? "Automarked as collected" : CurOrder.CollectNotes + " - Automarked as collected";
                         CurOrder.newOrderStatus = OrderStatus.Collected;
                     }
                     else
@@ -2449,6 +2461,9 @@ namespace SpecialOrders_Calnetec.ViewModels
             set
             {
                 CurOrder.categoryID = value;
+                // isChkOrdered turns a new request into ToOrder, so the notification below reads
+                // the status from before it.
+                OrderStatus statusBefore = CurOrder.orderStatus;
                 isChkOrdered = currentCategory.isOrdered;
                 CurOrder.payBeforeNotify = currentCategory.payBeforeNotify;
                 RaisePropertyChanged("OrderCategoryID");
@@ -2458,7 +2473,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 if (CurOrder.orderStatus == OrderStatus.ToReceive)
                     if (currentCategory.defaultLocation != null)
                         CurOrder.locationID = currentCategory.defaultLocation.Value;
-                if (isChkOrdered & CurOrder.orderStatus == OrderStatus.NewRequest)
+                if (isChkOrdered & statusBefore == OrderStatus.NewRequest)
                 {                    
                     ServiceManager.ShowNotification("Automatically marked as Ordered", NotificationType.Information);
                 }

@@ -382,7 +382,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 // && binds tighter than ||. The list is hidden when nothing matches, when the only
                 // match equals the typed text ignoring case, or when the text is empty. For
                 // example, with "Api" and "ApiCo", typing "api" shows the list.
-                if (filteredSupplierList.Count == 0 || (filteredSupplierList.Count == 1 && CurSupplierString.ToLower() == filteredSupplierList[0].ToLower() || string.IsNullOrEmpty(CurSupplierString)))
+                if (filteredSupplierList.Count == 0 || (string.IsNullOrEmpty(CurSupplierString) || filteredSupplierList.Count == 1 && CurSupplierString.ToLower() == filteredSupplierList[0].ToLower()))
                 {
                     return System.Windows.Visibility.Collapsed;
                 }
@@ -400,7 +400,9 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 speedScanOrder.categoryID = value;
                 // Setting IsChecked_Ordered also rewrites orderStatus, etaMaxDate and
-                // isChecked_ContactPx, so the checks below see the status the category implies.
+                // isChecked_ContactPx, so the checks below see the status the category implies;
+                // the status before is kept for the notification.
+                OrderStatus statusBefore = speedScanOrder.orderStatus;
                 IsChecked_Ordered = selectedCategory.isOrdered;
                 speedScanOrder.payBeforeNotify = selectedCategory.payBeforeNotify;
                 RaisePropertyChanged("OrderCategoryID");
@@ -412,7 +414,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                         speedScanOrder.locationID = (int)selectedCategory.defaultLocation;
                     }
                 }
-                if (IsChecked_Ordered & speedScanOrder.orderStatus == OrderStatus.NewRequest)
+                if (IsChecked_Ordered & statusBefore == OrderStatus.NewRequest)
                 { // Don't want to notify on change from to Ordered status
                     Common.ServiceManager.ShowNotification("Automatically marked as Ordered", NotificationType.Information, "", NotificationLayout.Default);
                 }
@@ -584,6 +586,11 @@ namespace SpecialOrders_Calnetec.ViewModels
                     // The insert runs before any SMS is sent, so a failed SMS still leaves the
                     // patient on the list; the failure only shows up in the contact log.
                     calnetecResponse insertResponse = JsonConvert.DeserializeObject<calnetecResponse>(Utility.callCalnetecAPI(Method.Post, APICalls.WaitingLists.InsertPatientToWaitingList, "", jsonString, "", true, true, ""));
+                    if (!insertResponse.Result)
+                    {
+                        Common.ServiceManager.ShowNotification("Failed to add " + speedScanOrder.firstName + " to the waiting list", NotificationType.Warning, "", NotificationLayout.Default);
+                        return;
+                    }
                     Common.ServiceManager.ShowNotification(speedScanOrder.firstName + " has been added to the waiting list for " + selectedWaitingList.itemName, NotificationType.Information, "", NotificationLayout.Default);
                     if (isChecked_ContactPx == true)
                     {
@@ -721,7 +728,9 @@ namespace SpecialOrders_Calnetec.ViewModels
                         editedSMStext = Utility.smsEditCheck(Utility.replaceSMSVariables(Utility.getSMSText(SMSTextSetting), speedScanOrder), isChecked_EditSMS, true);
                         if (string.IsNullOrEmpty(editedSMStext))
                         {
-                            return;
+                            // The order already exists, so a cancelled edit only skips the SMS;
+                            // the log, print and close below still follow.
+                            contacted = false;
                         }
                         else 
                         {
