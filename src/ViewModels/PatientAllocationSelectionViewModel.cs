@@ -443,7 +443,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         #region Actions
         /// <summary>
         /// Puts the patient on the waiting list again with a new order and can send the added SMS.
-        /// It returns false only when the insert call or its response fails; SMS and log failures
+        /// It returns false only when the insert call fails or is refused; SMS and log failures
         /// still return true.
         /// </summary>
         bool CreateNewWaitingListOrder(PatientAllocationListViewModel NewWaitingListData)
@@ -459,6 +459,8 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 string json = JsonConvert.SerializeObject(req, Newtonsoft.Json.Formatting.Indented);
                 calnetecResponse _newOrder = JsonConvert.DeserializeObject<calnetecResponse>(Utility.callCalnetecAPI(RestSharp.Method.Post, APICalls.WaitingLists.InsertPatientToWaitingList, "", json));
+                // An insert the server refuses is a failed one, handled below.
+                if (!_newOrder.Result) throw new InvalidOperationException("Waiting list insert refused");
                 int tempBatchOrderID = _newOrder.newOrderID;
                 NewWaitingListData.batchOrderID = tempBatchOrderID;
 
