@@ -461,11 +461,10 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             get
             {
-                // FirstOrDefault returns null when no active category has this ID, and reading
-                // categoryName from it then throws NullReferenceException; a category that is no
-                // longer active therefore fails here. Not notified when categoryID changes.
+                // Null when no active category has this ID, such as a category that is no longer
+                // active. Not notified when categoryID changes.
                 return CalnetecMasterSettings.ActiveCategories
-                    .Where(x => x.categoryID.Equals(categoryID)).FirstOrDefault().categoryName;
+                    .Where(x => x.categoryID.Equals(categoryID)).FirstOrDefault()?.categoryName;
             }
         }
 

@@ -64,5 +64,25 @@ namespace SpecialOrders_Calnetec.Tests
         {
             Assert.Equal(expected, new ScheduleViewModel { OrderLimit = limit }.Text_OrderLimit);
         }
+
+        [Fact]
+        public void ScheduleOfAnInactiveCategoryShowsNoCategoryName()
+        {
+            var saved = CalnetecMasterSettings.categories;
+            CalnetecMasterSettings.categories = new System.Collections.Generic.List<Category>
+            {
+                new Category { categoryID = 1, categoryName = "Fridge", active = true },
+                new Category { categoryID = 2, categoryName = "Old", active = false }
+            };
+            try
+            {
+                Assert.Equal("Fridge", new ScheduleViewModel { categoryID = 1 }.categoryName);
+                Assert.Null(new ScheduleViewModel { categoryID = 2 }.categoryName);
+            }
+            finally
+            {
+                CalnetecMasterSettings.categories = saved;
+            }
+        }
     }
 }
