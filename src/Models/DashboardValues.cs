@@ -28,10 +28,10 @@ namespace SpecialOrders_Calnetec.Models
 		public int AwaitingPayment { get; set; }
 		public int OnHold { get; set; }
 		/// <summary>
-		/// Counts schedules due today or earlier. It assumes every schedule in the list has a
-		/// nextScheduleDate, because .Value throws on null.
+		/// Counts schedules due today or earlier; a schedule with no nextScheduleDate is not
+		/// counted.
 		/// </summary>
-		public int ScheduleAlerts { get { return ScheduleList.Count > 0 ? ScheduleList.Where(x => x.nextScheduleDate.Value.Date <= DateTime.Today).Count() : 0; } }
+		public int ScheduleAlerts { get { return ScheduleList.Count > 0 ? ScheduleList.Where(x => x.nextScheduleDate?.Date <= DateTime.Today).Count() : 0; } }
         /// <summary>
         /// Scheduled Message Count
         /// </summary>

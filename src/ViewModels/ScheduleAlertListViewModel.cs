@@ -32,10 +32,10 @@ namespace SpecialOrders_Calnetec.ViewModels
 
             List<Schedule> list = CalnetecApi.Select<List<Schedule>>(RestSharp.Method.Get, APICalls.Schedules.GetAlertList, "");
 
-            // Only schedules due today or overdue, sorted by last name then first name. A null
-            // nextScheduleDate would throw here. A null list leaves the screen empty.
+            // Only schedules due today or overdue, sorted by last name then first name. A schedule
+            // with no nextScheduleDate is left out. A null list leaves the screen empty.
             if (list != null)
-                scheduleList = Automapper.Map<List<ScheduleViewModel>>(list.OrderBy(x => x.lastName).ThenBy(x => x.firstName).Where(x => x.nextScheduleDate.Value.Date <= DateTime.Today));
+                scheduleList = Automapper.Map<List<ScheduleViewModel>>(list.OrderBy(x => x.lastName).ThenBy(x => x.firstName).Where(x => x.nextScheduleDate?.Date <= DateTime.Today));
 
             ScheduleList = scheduleList; 
         }

@@ -84,5 +84,21 @@ namespace SpecialOrders_Calnetec.Tests
                 CalnetecMasterSettings.categories = saved;
             }
         }
+
+        [Fact]
+        public void DashboardCountsDueSchedulesAndSkipsOnesWithNoNextDate()
+        {
+            var values = new DashboardButtonValues
+            {
+                ScheduleList = new System.Collections.Generic.List<Schedule>
+                {
+                    new Schedule { nextScheduleDate = DateTime.Today.AddDays(-1) },
+                    new Schedule { nextScheduleDate = null },
+                    new Schedule { nextScheduleDate = DateTime.Today.AddDays(3) }
+                }
+            };
+
+            Assert.Equal(1, values.ScheduleAlerts);
+        }
     }
 }
