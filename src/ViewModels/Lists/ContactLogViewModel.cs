@@ -61,6 +61,8 @@ namespace SpecialOrders_Calnetec.ViewModels.Lists
 
         private void filter()
         {
+            // A new search starts again at its first page.
+            pageNumber = 1;
             this.loadData();
         }
 
