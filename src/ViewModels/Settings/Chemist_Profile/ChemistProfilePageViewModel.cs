@@ -215,11 +215,11 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings.Chemist_Profile
             }
         }
         /// <summary>
-        /// Accepts exactly 10 characters, e.g. a landline with area code; a null phone throws here.
+        /// Accepts exactly 10 characters, e.g. a landline with area code; a null phone is refused.
         /// </summary>
         private bool checkPhone(string phone)
         {
-            if (phone.Length != 10)
+            if (phone?.Length != 10)
             {
                 msgBox.Show(curWindow, "Please check your phone number" + System.Environment.NewLine + System.Environment.NewLine +
                     "Land lines should also include area code");
