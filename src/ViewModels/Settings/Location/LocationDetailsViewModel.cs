@@ -40,8 +40,8 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings.Location
             if (locationID == 0)
             {
                 // New locations go to the end of the list order, one past the highest active
-                // order; Max throws if there are no active locations.
-                LocationViewModel = new LocationViewModel { locationOrder = models.CalnetecMasterSettings.activeLocations.Max(p => p.locationOrder) + 1 };
+                // order; with no active locations the order is 1.
+                LocationViewModel = new LocationViewModel { locationOrder = models.CalnetecMasterSettings.activeLocations.Select(p => p.locationOrder).DefaultIfEmpty().Max() + 1 };
             }
             else
             {
