@@ -587,9 +587,9 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
             var coupon = stripe.checkCouponExists(enteredCoupon);
             // && binds tighter than ||. Any existing coupon other than the referral one is
-            // accepted, and the referral coupon is accepted only while referral staff is set. In
-            // the second case coupon may be null, and then coupon.name below throws.
-            if (coupon!=null && enteredCoupon != ReferralCouponName || (enteredCoupon == ReferralCouponName && selectedReferralStaff != null ))
+            // accepted, and the referral coupon is accepted only if it exists and while referral
+            // staff is set.
+            if (coupon!=null && enteredCoupon != ReferralCouponName || (coupon != null && enteredCoupon == ReferralCouponName && selectedReferralStaff != null ))
             {                
                 if (enteredCoupon != ReferralCouponName)
                 {
