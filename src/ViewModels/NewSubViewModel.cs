@@ -248,13 +248,13 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             get
             {
-                // When no coupon is applied, the discount falls back to the yearly coupon, which
-                // must exist and have percent_off set.
+                // When no coupon is applied, the discount falls back to the yearly coupon; with
+                // neither, the full price shows.
                 var tmpCoupon = currentStripeCoupon == null ? yearlyDiscountCoupon : currentStripeCoupon;
 
                 // The amount is in cents, so for example 120000 cents with 20% off gives 1200 *
-                // 0.8 = 960.00.
-                return (((decimal)plans.Where(p => p.interval.Equals(Models.StripeSubscriptionTypeEnum.year.ToString())).FirstOrDefault().amount / 100) * (1 - ((decimal)tmpCoupon.percent_off.Value / 100)));
+                // 0.8 = 960.00; a fixed-amount coupon takes its amount_off cents off instead.
+                return (((decimal)plans.Where(p => p.interval.Equals(Models.StripeSubscriptionTypeEnum.year.ToString())).FirstOrDefault().amount / 100) * (1 - ((decimal)(tmpCoupon?.percent_off ?? 0) / 100)) - (decimal)(tmpCoupon?.amount_off ?? 0) / 100);
             }
         }
 

@@ -154,9 +154,9 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         /// <summary>
         /// Yearly price in dollars after the active coupon, or after the yearly coupon when none is
-        /// active. For example, amount 50000 cents with 20% off gives 500 × 0.8 = 400.00. Throws if
-        /// both coupons are null, if percent_off has no value (such as a fixed-amount coupon), or
-        /// if no yearly plan exists.
+        /// active. For example, amount 50000 cents with 20% off gives 500 × 0.8 = 400.00; a
+        /// fixed-amount coupon takes its amount_off cents off instead, and with neither coupon the
+        /// full price shows. Throws if no yearly plan exists.
         /// </summary>
         public decimal discountedValue
         {
@@ -171,7 +171,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 {
                     x = currentStripeCoupon;
                 }
-                return ((decimal)this.plans.Where(p => p.interval.Equals(StripeSubscriptionTypeEnum.year.ToString())).FirstOrDefault().amount / 100) * (1 - ((decimal)x.percent_off.Value / 100));
+                return ((decimal)this.plans.Where(p => p.interval.Equals(StripeSubscriptionTypeEnum.year.ToString())).FirstOrDefault().amount / 100) * (1 - ((decimal)(x?.percent_off ?? 0) / 100)) - (decimal)(x?.amount_off ?? 0) / 100;
             }
         }
 
