@@ -724,6 +724,9 @@ namespace SpecialOrders_Calnetec.ViewModels
 
                 CalnetecMasterSettings.globalWarningInfo.globalWarning = value.globalWarningInfo.globalWarning;
                 CalnetecMasterSettings.globalWarningInfo.globalWarningButtonLink = value.globalWarningInfo.globalWarningButtonLink;
+                RaisePropertyChanged(nameof(GlobalWarning));
+                RaisePropertyChanged(nameof(Vis_GlobalWarning));
+                RaisePropertyChanged(nameof(Vis_GlobalWarningLink));
             }
         }
 
