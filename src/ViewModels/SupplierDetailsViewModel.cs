@@ -15,11 +15,7 @@ namespace SpecialOrders_Calnetec.ViewModels
     public class SupplierDetailsViewModel : ViewModelBase
     {
         private bool _isNewRecord;
-        /// <summary>
-        /// Static, so the value is shared by every instance; opening a second dialog overwrites the
-        /// ID the first one uses for save and deactivate.
-        /// </summary>
-        private static int supplierID;
+        private int supplierID;
         private SupplierViewModel _supplierViewModel;
         public Window currentWindow;
         private string supplierName;

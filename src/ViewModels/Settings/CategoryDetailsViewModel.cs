@@ -19,11 +19,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings
     /// </summary>
     public class CategoryDetailsViewModel : ViewModelBase
     {
-        /// <summary>
-        /// Static, so the ID is shared by every instance; opening a second details window replaces
-        /// it for the first, which then saves and styles against the newer ID.
-        /// </summary>
-        private static Int32 categoryID;
+        private Int32 categoryID;
         public Window currentWindow;
 
         #region Constructors

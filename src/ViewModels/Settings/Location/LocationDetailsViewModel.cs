@@ -16,11 +16,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings.Location
     /// </summary>
     public class LocationDetailsViewModel : ViewModelBase
     {
-        /// <summary>
-        /// Static, so the ID is shared by every instance; opening a second dialog overwrites the ID
-        /// the first one uses for save, deactivate and button state.
-        /// </summary>
-        private static int locationID;
+        private int locationID;
         private LocationViewModel _locationViewModel;
         public Window currentWindow;
         public LocationDetailsViewModel(int _locationID, Window _currentWindow)
