@@ -208,15 +208,14 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
             set
             {
-                // Checks the current order value before the new one is assigned, so the warning
-                // reflects the old value, and the value is stored either way.
+                // The new value is stored either way, then checked.
+                SupplierViewModel.SupplierOrder = value;
+                RaisePropertyChanged("SupplierOrder");
+
                 if (!IsValidateText)
                 {
                     ServiceManager.ShowNotification("Invalid Order List Input", Notification.Wpf.NotificationType.Warning, "", Models.Enums.NotificationLayout.Default);
                 }
-
-                SupplierViewModel.SupplierOrder = value;
-                RaisePropertyChanged("SupplierOrder");
             }
         }
 
