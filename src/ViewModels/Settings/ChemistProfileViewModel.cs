@@ -2,7 +2,7 @@ using System;
 
 namespace SpecialOrders_Calnetec.ViewModels.Settings
 {
-    using System.Drawing;
+    using System.Windows.Media;
     using System.Windows;
     using SpecialOrders_Calnetec.Models;
     using SpecialOrders_Calnetec.ViewModels.Common;
@@ -231,10 +231,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings
                 }
             }
         }
-        /// <summary>
-        /// This returns a System.Drawing brush, not a WPF one.
-        /// </summary>
-        public System.Drawing.Brush StatusColour
+        public Brush StatusColour
         {
             get
             {
