@@ -287,7 +287,8 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         private void Refresh()
         {
-            CurrentDBValues = Utility.UpdateDashboardData();
+            // A failed update has already said so and gives null; the last values stay shown.
+            CurrentDBValues = Utility.UpdateDashboardData() ?? CurrentDBValues;
         }
 
         private void NewRequest()
