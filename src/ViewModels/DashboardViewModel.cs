@@ -728,6 +728,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 RaisePropertyChanged(nameof(GlobalWarning));
                 RaisePropertyChanged(nameof(Vis_GlobalWarning));
                 RaisePropertyChanged(nameof(Vis_GlobalWarningLink));
+                RaisePropertyChanged(nameof(SubscriptionWarning));
             }
         }
 
