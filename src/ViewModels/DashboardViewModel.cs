@@ -287,7 +287,8 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         private void Refresh()
         {
-            CurrentDBValues = Utility.UpdateDashboardData();
+            // A failed update has already said so and gives null; the last values stay shown.
+            CurrentDBValues = Utility.UpdateDashboardData() ?? CurrentDBValues;
         }
 
         private void NewRequest()
@@ -724,6 +725,10 @@ namespace SpecialOrders_Calnetec.ViewModels
 
                 CalnetecMasterSettings.globalWarningInfo.globalWarning = value.globalWarningInfo.globalWarning;
                 CalnetecMasterSettings.globalWarningInfo.globalWarningButtonLink = value.globalWarningInfo.globalWarningButtonLink;
+                RaisePropertyChanged(nameof(GlobalWarning));
+                RaisePropertyChanged(nameof(Vis_GlobalWarning));
+                RaisePropertyChanged(nameof(Vis_GlobalWarningLink));
+                RaisePropertyChanged(nameof(SubscriptionWarning));
             }
         }
 

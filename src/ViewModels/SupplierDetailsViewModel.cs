@@ -15,11 +15,7 @@ namespace SpecialOrders_Calnetec.ViewModels
     public class SupplierDetailsViewModel : ViewModelBase
     {
         private bool _isNewRecord;
-        /// <summary>
-        /// Static, so the value is shared by every instance; opening a second dialog overwrites the
-        /// ID the first one uses for save and deactivate.
-        /// </summary>
-        private static int supplierID;
+        private int supplierID;
         private SupplierViewModel _supplierViewModel;
         public Window currentWindow;
         private string supplierName;
@@ -212,15 +208,14 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
             set
             {
-                // Checks the current order value before the new one is assigned, so the warning
-                // reflects the old value, and the value is stored either way.
+                // The new value is stored either way, then checked.
+                SupplierViewModel.SupplierOrder = value;
+                RaisePropertyChanged("SupplierOrder");
+
                 if (!IsValidateText)
                 {
                     ServiceManager.ShowNotification("Invalid Order List Input", Notification.Wpf.NotificationType.Warning, "", Models.Enums.NotificationLayout.Default);
                 }
-
-                SupplierViewModel.SupplierOrder = value;
-                RaisePropertyChanged("SupplierOrder");
             }
         }
 

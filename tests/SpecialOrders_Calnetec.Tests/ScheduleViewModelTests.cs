@@ -64,5 +64,41 @@ namespace SpecialOrders_Calnetec.Tests
         {
             Assert.Equal(expected, new ScheduleViewModel { OrderLimit = limit }.Text_OrderLimit);
         }
+
+        [Fact]
+        public void ScheduleOfAnInactiveCategoryShowsNoCategoryName()
+        {
+            var saved = CalnetecMasterSettings.categories;
+            CalnetecMasterSettings.categories = new System.Collections.Generic.List<Category>
+            {
+                new Category { categoryID = 1, categoryName = "Fridge", active = true },
+                new Category { categoryID = 2, categoryName = "Old", active = false }
+            };
+            try
+            {
+                Assert.Equal("Fridge", new ScheduleViewModel { categoryID = 1 }.categoryName);
+                Assert.Null(new ScheduleViewModel { categoryID = 2 }.categoryName);
+            }
+            finally
+            {
+                CalnetecMasterSettings.categories = saved;
+            }
+        }
+
+        [Fact]
+        public void DashboardCountsDueSchedulesAndSkipsOnesWithNoNextDate()
+        {
+            var values = new DashboardButtonValues
+            {
+                ScheduleList = new System.Collections.Generic.List<Schedule>
+                {
+                    new Schedule { nextScheduleDate = DateTime.Today.AddDays(-1) },
+                    new Schedule { nextScheduleDate = null },
+                    new Schedule { nextScheduleDate = DateTime.Today.AddDays(3) }
+                }
+            };
+
+            Assert.Equal(1, values.ScheduleAlerts);
+        }
     }
 }

@@ -16,11 +16,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings.Location
     /// </summary>
     public class LocationDetailsViewModel : ViewModelBase
     {
-        /// <summary>
-        /// Static, so the ID is shared by every instance; opening a second dialog overwrites the ID
-        /// the first one uses for save, deactivate and button state.
-        /// </summary>
-        private static int locationID;
+        private int locationID;
         private LocationViewModel _locationViewModel;
         public Window currentWindow;
         public LocationDetailsViewModel(int _locationID, Window _currentWindow)
@@ -40,8 +36,8 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings.Location
             if (locationID == 0)
             {
                 // New locations go to the end of the list order, one past the highest active
-                // order; Max throws if there are no active locations.
-                LocationViewModel = new LocationViewModel { locationOrder = models.CalnetecMasterSettings.activeLocations.Max(p => p.locationOrder) + 1 };
+                // order; with no active locations the order is 1.
+                LocationViewModel = new LocationViewModel { locationOrder = models.CalnetecMasterSettings.activeLocations.Select(p => p.locationOrder).DefaultIfEmpty().Max() + 1 };
             }
             else
             {
