@@ -661,7 +661,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 // The suggestion list is hidden when nothing matches, when the only match equals
                 // the text ignoring case, or when the text is empty.
-                if (filteredSupplierList.Count == 0 || (filteredSupplierList.Count == 1 && this.CurSupplierString.ToLower() == filteredSupplierList[0].ToLower()) || string.IsNullOrEmpty(this.CurSupplierString))
+                if (filteredSupplierList.Count == 0 || string.IsNullOrEmpty(this.CurSupplierString) || (filteredSupplierList.Count == 1 && this.CurSupplierString.ToLower() == filteredSupplierList[0].ToLower()))
                     return Visibility.Collapsed;
                 else
                     return Visibility.Visible;
