@@ -736,7 +736,7 @@ namespace SpecialOrders_Calnetec
             switch (CalnetecMasterSettings.dispenseConnectionInfo.dispenseType)
             {
                 case DispenseProviderIDs.Posworks: // Posworks
-                    connectable = posworksAPI.testPosworks(useSQLConnection: true);
+                    connectable = posworksAPI.testPosworks(useNamedPipes: true);
                     return connectable;
                 case DispenseProviderIDs.Minfos: // Minfos
                     connectable = minfosAPI.testMinfos();
@@ -748,7 +748,7 @@ namespace SpecialOrders_Calnetec
                     connectable = corumAPI.testCorum();
                     return connectable;
                 case DispenseProviderIDs.PosworksIP: // Posworks IP Settings
-                    connectable = posworksAPI.testPosworks(useSQLConnection: false);
+                    connectable = posworksAPI.testPosworks(useNamedPipes: false);
                     return connectable;
                 case DispenseProviderIDs.FredClassic: // Fred Classic on Windows Client
                     connectable = fredClassicAPI.testFred();

@@ -15,9 +15,7 @@ namespace SpecialOrders_Calnetec
         {
             using (IDbConnection connection = new SqlConnection(CalnetecLocalSettings.dbConString))
             {
-                var demographicTotals = connection.Query<posworksPatientData>("SELECT * FROM zephyr.Patient WHERE PatientId = @patientID", new { patientID }).FirstOrDefault();
-
-                return demographicTotals;
+                return connection.Query<posworksPatientData>("SELECT * FROM zephyr.Patient WHERE PatientId = @patientID", new { patientID }).FirstOrDefault();
             }
         }
         public static Script getOrderFromScript(string scriptNumber)
@@ -53,16 +51,14 @@ namespace SpecialOrders_Calnetec
         {
             using (IDbConnection connection = new SqlConnection(CalnetecLocalSettings.dbConString))
             {
-                var demographicTotals = connection.Query<posworksScriptData>("SELECT * FROM zephyr.Script WHERE scriptID = @scriptID", new { scriptID = scriptNumber }).FirstOrDefault();
-
-                return demographicTotals;
+                return connection.Query<posworksScriptData>("SELECT * FROM zephyr.Script WHERE scriptID = @scriptID", new { scriptID = scriptNumber }).FirstOrDefault();
             }
         }
 
-        public static bool testPosworks(bool useSQLConnection = true)
+        public static bool testPosworks(bool useNamedPipes = true)
         {
             string connectionString;
-            if (useSQLConnection)
+            if (useNamedPipes)
             {
                 connectionString = "Data Source= np:\\\\" +
                                    CalnetecMasterSettings.dispenseConnectionInfo.ServerName + "\\pipe\\MSSQL$POSWORKS\\sql\\query;" +
@@ -83,10 +79,7 @@ namespace SpecialOrders_Calnetec
         {
             using (SqlConnection connection = new SqlConnection(CalnetecLocalSettings.dbConString))
             {
-                var demographicTotals = connection.Query<posworksPatientData>("SELECT * FROM zephyr.Patient WHERE LastName LIKE @lastName AND FirstName LIKE @firstName", new { lastName = lastName + "%", firstName = firstName + "%" }).ToList();
-
-
-                return demographicTotals;
+                return connection.Query<posworksPatientData>("SELECT * FROM zephyr.Patient WHERE LastName LIKE @lastName AND FirstName LIKE @firstName", new { lastName = lastName + "%", firstName = firstName + "%" }).ToList();
             }
         }
         public static List<Customer> searchPatientPosworks(string firstName, string lastName)
