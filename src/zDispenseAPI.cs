@@ -49,10 +49,8 @@ namespace SpecialOrders_Calnetec
         {
             using (SHA256 sha = SHA256.Create())
             {
-                var hasher = sha;
-
                 // ComputeHash - returns byte array  
-                byte[] bytes = hasher.ComputeHash(Encoding.UTF8.GetBytes(text));
+                byte[] bytes = sha.ComputeHash(Encoding.UTF8.GetBytes(text));
 
                 // Convert byte array to a string   
                 return BitConverter.ToString(bytes).Replace("-", string.Empty);
@@ -82,8 +80,7 @@ namespace SpecialOrders_Calnetec
 
                 if (response.StatusCode == 0)
                 {
-                    var ErrorCode = response.ResponseStatus;
-                    msgBox.Show(Utility.getBestWindow(), "ZDispense connection failed. " + ErrorCode.ToString(), MessageBoxButton.OK);
+                    msgBox.Show(Utility.getBestWindow(), "ZDispense connection failed. " + response.ResponseStatus.ToString(), MessageBoxButton.OK);
                     return "false";
                 }
 
@@ -173,7 +170,6 @@ namespace SpecialOrders_Calnetec
 
                 var patientData = getCustomerData(orderData.patientID);
 
-                TextInfo textInfo = System.Globalization.CultureInfo.CurrentCulture.TextInfo;
                 newOrder.firstName = patientData.firstName.ToTitleCase();
                 newOrder.lastName = patientData.surname.ToTitleCase();
                 newOrder.itemName = orderData.drugDispensedName.ToTitleCase();
