@@ -22,7 +22,7 @@ namespace SpecialOrders_Calnetec.Classes
 
                 case ScheduleTypes.OnDayX:
                     // It will be either that month or next month
-                    int justChecking = TestDate.Day;
+                    int test_day = TestDate.Day;
                     int test_month = TestDate.Month;
                     int test_year = TestDate.Year;
 
@@ -34,7 +34,7 @@ namespace SpecialOrders_Calnetec.Classes
 
                     // If TestDate is already on (or past) the capped target day, the date moves to
                     // next month, so the same date never repeats.
-                    if (justChecking < day)
+                    if (test_day < day)
                     {
                         newTime = new DateTime(test_year,test_month,day);
                     }
