@@ -19,10 +19,10 @@ public static class OrderStatusToSMSExtentions
     };
 
     /// <summary>
-    /// Covers every status that SMSTypeMap covers, plus AwaitingPayment, Collected and Overdue, so
+    /// Covers every status that StatusToSMSTypeMap covers, plus AwaitingPayment, Collected and Overdue, so
     /// contact logging works for statuses that cannot be texted.
     /// </summary>
-    private static readonly Dictionary<OrderStatus, ContactLogMessageType> EnumToSentenceMap = new()
+    private static readonly Dictionary<OrderStatus, ContactLogMessageType> StatusToContactLogMessageTypeMap = new()
     {
         { OrderStatus.NewRequest, ContactLogMessageType.Request },
         { OrderStatus.ToOrder, ContactLogMessageType.Order },
@@ -48,8 +48,8 @@ public static class OrderStatusToSMSExtentions
 
     public static ContactLogMessageType ToContactLogMessageType(this OrderStatus enumValue)
     {
-        if (EnumToSentenceMap.TryGetValue(enumValue, out var sentence))
-            return sentence;
+        if (StatusToContactLogMessageTypeMap.TryGetValue(enumValue, out var messageType))
+            return messageType;
 
         throw new InvalidOperationException($"No mapping defined for OrderStatus '{enumValue}' to SMSType.");
     }
