@@ -82,11 +82,11 @@ public struct AMobilePhone
 public class AWard
 {
     [JsonProperty("@i:nil")]
-    [JsonConverter(typeof(FluffyParseStringConverter))]
+    [JsonConverter(typeof(ParseStringConverter))]
     public bool INil { get; set; }
 }
 
-internal class FluffyParseStringConverter : JsonConverter
+internal class ParseStringConverter : JsonConverter
 {
     public override bool CanConvert(Type t)
     {
@@ -120,7 +120,7 @@ internal class FluffyParseStringConverter : JsonConverter
         return;
     }
 
-    public static readonly FluffyParseStringConverter Singleton = new FluffyParseStringConverter();
+    public static readonly ParseStringConverter Singleton = new ParseStringConverter();
 }
 
 internal class AMobilePhoneConverter : JsonConverter
