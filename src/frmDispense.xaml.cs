@@ -31,7 +31,7 @@ namespace SpecialOrders_Calnetec
 			this.bindCmbDispenseSystem();
 			// A dispense type of 0 means none is set up yet, so all provider-specific fields are
 			// hidden until one is chosen.
-			if((int)CalnetecMasterSettings.dispenseConnectionInfo.dispenseType != 0)
+			if(CalnetecMasterSettings.dispenseConnectionInfo.dispenseType != DispenseProviderIDs.None)
             {
 				this.cmbDispenseSystem.SelectedValue = (int)CalnetecMasterSettings.dispenseConnectionInfo.dispenseType;
 				this.checkVisibilities();
@@ -56,7 +56,7 @@ namespace SpecialOrders_Calnetec
 		}
 
 		/// <summary>
-		/// Providers 3 and 7 cannot connect without a key, so saving stops before any setting is
+		/// ZDispense and FRED Next cannot connect without a key, so saving stops before any setting is
 		/// changed when the key box is empty.
 		/// </summary>
 		private void btnSave_Click(object sender, RoutedEventArgs e)
@@ -68,7 +68,7 @@ namespace SpecialOrders_Calnetec
 				return;
 			}
 			if (
-					int.Parse(this.cmbDispenseSystem.SelectedValue.ToString()) == 3
+					int.Parse(this.cmbDispenseSystem.SelectedValue.ToString()) == (int)DispenseProviderIDs.ZDispense
 					&& String.IsNullOrEmpty(this.txtClientKey.Text)
 				)
 			{
@@ -76,7 +76,7 @@ namespace SpecialOrders_Calnetec
 				return;
 			}
 			if (
-					int.Parse(this.cmbDispenseSystem.SelectedValue.ToString()) == 7
+					int.Parse(this.cmbDispenseSystem.SelectedValue.ToString()) == (int)DispenseProviderIDs.FredNext
 					&& String.IsNullOrEmpty(this.txtClientKey.Text)
 				)
 			{
@@ -120,10 +120,9 @@ namespace SpecialOrders_Calnetec
 				Newtonsoft.Json.Formatting.Indented);
 			string result = Utility.callCalnetecAPI(Method.Post, APICalls.AlneVan.UpdateChemistDispenseSettings, "", postData, "", true, true, "");
 			calnetecResponse res = JsonConvert.DeserializeObject<calnetecResponse>(result);
-			bool saveRes = res.Result;
 			// On a failed save the window stays open so the user can retry, although the local
 			// settings above have already changed.
-			if (!saveRes)
+			if (!res.Result)
 			{
 				msgBox.Show(this, "Integration info failed to save.", MessageBoxButton.OK);
 				return;
