@@ -102,7 +102,7 @@ namespace SpecialOrders_Calnetec
         {
             pageData = new WaitingListOrder
             {
-                contactPrefID = 1,
+                contactPrefID = (int)ContactPref.SMS,
                 orderBatchID = currentWaitingList.orderBatchID,
                 itemQuantity = 1,
                 itemName = currentWaitingList.itemName
@@ -153,25 +153,24 @@ namespace SpecialOrders_Calnetec
                     string result = Utility.callCalnetecAPI(Method.Post,
                     APICalls.WaitingLists.InsertPatientToWaitingList, "", json, "", true, true);
 
-                    var successOrder = JsonConvert.DeserializeObject<calnetecResponse>(result);
+                    var insertResponse = JsonConvert.DeserializeObject<calnetecResponse>(result);
                     // A failed insert keeps the window open with what was typed, so it can be saved again.
-                    if (!successOrder.Result)
+                    if (!insertResponse.Result)
                     {
                         ServiceManager.ShowNotification("Failed to add " + txtFirstName.Text + " to the waiting list",
                         NotificationType.Warning, "", NotificationLayout.Default);
                         return;
                     }
 
-                    int newOrderID = successOrder.newOrderID;
                     // The new ID is stored before the SMS step so the contact log below links to
                     // the order just created.
-                    pageData.batchOrderID = newOrderID;
+                    pageData.batchOrderID = insertResponse.newOrderID;
                     ServiceManager.ShowNotification(txtFirstName.Text + " has been added to the waiting list for " + pageData.itemName,
                     NotificationType.Information, "", NotificationLayout.Default);
 
-                    // SMS is only attempted for a new order with contact preference 1 and the
+                    // SMS is only attempted for a new order with contact preference SMS and the
                     // contact toggle on; edits never send.
-                    if (togContact.IsChecked == true && (int)cmbPrefContact.SelectedValue == 1)
+                    if (togContact.IsChecked == true && (int)cmbPrefContact.SelectedValue == (int)ContactPref.SMS)
                     {
                         // If no custom SMS, use default text
                         var templateSms = string.IsNullOrEmpty(currentWaitingList.customAddedSMS) ? Utility.getSMSText(SMSType.WaitingListAdded) : currentWaitingList.customAddedSMS;
@@ -216,7 +215,7 @@ namespace SpecialOrders_Calnetec
                                 logMessageText = validSms,
                                 logMessageID = smsLogID,
                                 contacted = contactSuccess,
-                                contactType = 1,
+                                contactType = (int)ContactPref.SMS,
                                 firstName = pageData.firstName,
                                 lastName = pageData.lastName,
                                 logOrigin = ContactLogOriginEnum.WaitingList
@@ -239,9 +238,9 @@ namespace SpecialOrders_Calnetec
                     string result = Utility.callCalnetecAPI(Method.Post,
                     APICalls.WaitingLists.UpdateOrder, "", json, "", true, true);
 
-                    var s = JsonConvert.DeserializeObject<calnetecResponse>(result);
+                    var updateResponse = JsonConvert.DeserializeObject<calnetecResponse>(result);
 
-                    if (s.Result == true)
+                    if (updateResponse.Result == true)
                     {
                         ServiceManager.ShowNotification(txtFirstName.Text + "'s waiting list order has been updated.",
                         NotificationType.Information, "", NotificationLayout.Default);
