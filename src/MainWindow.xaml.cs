@@ -108,9 +108,9 @@ namespace SpecialOrders_Calnetec
             // Leading zero padding is removed before lookup, e.g. "00000012345" becomes "12345".
             // An all-zero code gives an empty string, which Convert.ToInt32 would reject.
             string input = barcode.TrimStart(new char[] { '0' });
-            Models.Order filteredOrders = CalnetecApi.Select<Models.Order>(Method.Get, APICalls.Orders.Get, input, null, "");
+            Models.Order order = CalnetecApi.Select<Models.Order>(Method.Get, APICalls.Orders.Get, input, null, "");
             // Only null counts as not found.
-            if (filteredOrders != null)
+            if (order != null)
             {
                 frmOrderMaster frmOrderDetails = new frmOrderMaster(Convert.ToInt32(input), null, null);
                 frmOrderDetails.ShowDialog();
