@@ -41,15 +41,13 @@ namespace SpecialOrders_Calnetec
         private void txtFirstName_LostFocus(object sender, RoutedEventArgs e)
         {
             var obj = (sender as TextBox);
-            var adjustedText = obj.Text;
-            obj.Text = adjustedText.ToTitleCase();
+            obj.Text = obj.Text.ToTitleCase();
         }
 
         private void txtLastName_LostFocus(object sender, RoutedEventArgs e)
         {
             var obj = (sender as TextBox);
-            var adjustedText = obj.Text;
-            obj.Text = adjustedText.ToTitleCase();
+            obj.Text = obj.Text.ToTitleCase();
         }
 
         /// <summary>
@@ -83,8 +81,7 @@ namespace SpecialOrders_Calnetec
         private void txtColour_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
             var obj = (sender as TextBox);
-            var adjustedText = obj.Text;
-            obj.Text = adjustedText.ToTitleCase();
+            obj.Text = obj.Text.ToTitleCase();
         }
     }
 }
