@@ -21,7 +21,7 @@ namespace SpecialOrders_Calnetec
         {
             InitializeComponent();
         }
-        private void btnLogin_Click(object sender, RoutedEventArgs e)
+        private void btnVerify_Click(object sender, RoutedEventArgs e)
         {
             // The text box caps input at six characters, so this only rejects shorter entries; it
             // does not check that they are digits.
