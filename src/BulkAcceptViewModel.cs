@@ -91,9 +91,9 @@ namespace SpecialOrders_Calnetec
                 // orders already updated and skips the rest.
                 foreach(OrderViewModel singleOrder in currentList)
                 {
-                    // Only orders whose preferred contact is 1 are accepted here; every other
+                    // Only orders whose preferred contact is SMS are accepted here; every other
                     // order gets a message asking for it to be opened on its own.
-                    if(singleOrder.prefContact == 1)
+                    if(singleOrder.prefContact == (int)ContactPref.SMS)
                     {
 
                         // The category drives the new status, the collect notes and printing. As

@@ -92,7 +92,7 @@ namespace SpecialOrders_Calnetec
             get
             {
                 return supplierListString
-                    .Where(s => s.ToString().StartsWith(CurSupplierString ?? "", StringComparison.OrdinalIgnoreCase))
+                    .Where(s => s.StartsWith(CurSupplierString ?? "", StringComparison.OrdinalIgnoreCase))
                     .ToList();
             }
         }
@@ -236,9 +236,9 @@ namespace SpecialOrders_Calnetec
             {
                 foreach (OrderViewModel singleOrder in currentList)
                 {
-                    // Only orders whose preferred contact is 1 are bulk-updated. Every other order
+                    // Only orders whose preferred contact is SMS are bulk-updated. Every other order
                     // is reported and skipped.
-                    if (singleOrder.prefContact == 1)
+                    if (singleOrder.prefContact == (int)ContactPref.SMS)
                     {
                         singleOrder.etaMaxDate = ETA;
                         singleOrder.supplier = CurSupplierString;
@@ -290,7 +290,7 @@ namespace SpecialOrders_Calnetec
                                         logMessageText = smsText,
                                         logMessageID = responseId,
                                         contacted = responseIsSuccess,
-                                        contactType = 1,
+                                        contactType = (int)ContactPref.SMS,
                                         scriptNumber = singleOrder.scriptNumber,
                                         firstName = singleOrder.firstName,
                                         lastName = singleOrder.lastName,

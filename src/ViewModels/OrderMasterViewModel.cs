@@ -192,12 +192,12 @@ namespace SpecialOrders_Calnetec.ViewModels
                     case OrderStatus.ToOrder:
                         if (isNewRecord)
                             return Visibility.Collapsed;
-                        else if (CurOrder.prefContact == 1)
+                        else if (CurOrder.prefContact == (int)ContactPref.SMS)
                             return Visibility.Visible;
                         else
                             return Visibility.Collapsed;
                     default:
-                        if (CurOrder.prefContact == 1)
+                        if (CurOrder.prefContact == (int)ContactPref.SMS)
                             return Visibility.Visible;
                         else return Visibility.Collapsed;
                 }
@@ -208,8 +208,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             get
             {
-                // Preference 1 is treated as SMS here and in ManualSMSVisability.
-                if (CurOrder.prefContact == 1) //SMS Preferance
+                if (CurOrder.prefContact == (int)ContactPref.SMS) //SMS Preferance
                 {
                     if (isTogContactPx)
                         return Visibility.Visible;
@@ -1077,8 +1076,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
             else
             {
-                string _scriptNumber = scriptNumber;
-                CurOrder = GetOrderData(null, _scriptNumber);
+                CurOrder = GetOrderData(null, scriptNumber);
 
             }
 
@@ -1480,7 +1478,7 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         /// <summary>
         /// The manual SMS starts from empty text with editing forced on. An empty result means
-        /// cancel. Only a successful send is logged, as contact type 1.
+        /// cancel. Only a successful send is logged, as an SMS contact.
         /// </summary>
         private void ManualSMS()
         {
@@ -1509,7 +1507,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                         logMessageText = editedMessage,
                         logMessageID = smsMessageID,
                         contacted = true,
-                        contactType = 1,
+                        contactType = (int)ContactPref.SMS,
                         scriptNumber = CurOrder.scriptNumber,
                         firstName = CurOrder.firstName,
                         lastName = CurOrder.lastName,
@@ -2383,7 +2381,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             get
             {
-                return supplierListString.Where(s => s.ToString().StartsWith(CurSupplierString ?? "", StringComparison.OrdinalIgnoreCase)).ToList();
+                return supplierListString.Where(s => s.StartsWith(CurSupplierString ?? "", StringComparison.OrdinalIgnoreCase)).ToList();
             }
         }
 

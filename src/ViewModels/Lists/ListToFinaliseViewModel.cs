@@ -127,7 +127,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Lists
                     logMessageText = smsText,
                     logMessageID = response.MessageId,
                     contacted = response.IsSuccessful,
-                    contactType = 1,
+                    contactType = (int)ContactPref.SMS,
                     scriptNumber = order.scriptNumber,
                     firstName = order.firstName,
                     lastName = order.lastName,
