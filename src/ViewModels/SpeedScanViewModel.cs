@@ -317,7 +317,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             // Null typed text counts as "", so every supplier matches and the full list is
             // returned.
-            get { return supplierListString.Where(s => s.ToString().StartsWith(CurSupplierString ?? "", StringComparison.OrdinalIgnoreCase)).ToList(); }
+            get { return supplierListString.Where(s => s.StartsWith(CurSupplierString ?? "", StringComparison.OrdinalIgnoreCase)).ToList(); }
         }
 
         #region Supplier Dropdown
@@ -494,7 +494,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 orderStatus = OrderStatus.NewRequest,
                 scriptNumber = script.scriptNumber,
                 orderComments = script.comment,
-                prefContact = 1, //SMS as default pref method
+                prefContact = (int)ContactPref.SMS,
                 itemQuantity = 1
             };
 
@@ -543,7 +543,6 @@ namespace SpecialOrders_Calnetec.ViewModels
                 if (SelectedSpeedScanType == SpeedScanTypes.WaitingList)
                 {
                     // orderBatchID of the chosen list is the batch for the new entry.
-                    int WaitingListPatientID = selectedWaitingList.orderBatchID;
                     WaitingListOrder wlOrder = new WaitingListOrder
                     {
                         contactPrefID = speedScanOrder.prefContact,
@@ -552,7 +551,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                         lastName = speedScanOrder.lastName,
                         phone = speedScanOrder.phone,
                         itemQuantity = speedScanOrder.itemQuantity,
-                        orderBatchID = WaitingListPatientID,
+                        orderBatchID = selectedWaitingList.orderBatchID,
                         itemName = selectedWaitingList.itemName,
                         staffID = CurStaff.staffID,
                         orderCreated = DateTime.Now,
@@ -637,7 +636,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                         {
                             // A contact log failure is only written to the log file; the patient
                             // is already added and the window closes below.
-                            Utility.LogFile(ex.Message, "Failed to update Contact Log", "Submit Speed Scan", (int)Utility.LineNumber(ex), "Speed Scan", true, true);
+                            Utility.LogFile(ex.Message, "Failed to update Contact Log", "Submit Speed Scan", Utility.LineNumber(ex), "Speed Scan", true, true);
                         }
                     }
 
@@ -651,7 +650,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                     speedScanOrder.requestedBy = CurStaff.staffID;
                     speedScanOrder.isFullyPaid = IsChecked_Paid;
 
-                    object SpeedScanClassProperties; // Ordered and Requested SpeedScan orders map to different classes, so the mapped order is held as an object
+                    object insertRequest; // Ordered and Requested SpeedScan orders map to different classes, so the mapped order is held as an object
                     string URL;
 
                     if (IsChecked_Ordered)
@@ -665,17 +664,17 @@ namespace SpecialOrders_Calnetec.ViewModels
                         speedScanOrder.newOrderStatus = OrderStatus.ToReceive;
                         speedScanOrder.orderStatus = OrderStatus.ToOrder;
                         URL = APICalls.Orders.InsertSpeedScanOrdered;
-                        SpeedScanClassProperties = Automapper.Map<OrderNewRequestOrdered_SpeedScan>(speedScanOrder);
+                        insertRequest = Automapper.Map<OrderNewRequestOrdered_SpeedScan>(speedScanOrder);
                     }
                     else
                     {
                         speedScanOrder.newOrderStatus = OrderStatus.ToOrder;
                         speedScanOrder.orderStatus = OrderStatus.NewRequest;
                         URL = APICalls.Orders.InsertSpeedScanRequested;
-                        SpeedScanClassProperties = Automapper.Map<OrderNewRequest_SpeedScan>(speedScanOrder);
+                        insertRequest = Automapper.Map<OrderNewRequest_SpeedScan>(speedScanOrder);
                     }
 
-                    (bool isOK, int? pid) = CalnetecApi.Insert(URL, SpeedScanClassProperties); // Here we post the order details to the db, and get back the OrderID of the new order.
+                    (bool isOK, int? pid) = CalnetecApi.Insert(URL, insertRequest); // Here we post the order details to the db, and get back the OrderID of the new order.
                     if (isOK)
                     {
                         // success is set without a change notification, so callers read it after
@@ -824,7 +823,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
             catch (Exception ex)
             {
-                Utility.LogFile(ex.Message, "Failed to update Contact Log", "Submit " + speedScanOrder.orderStatus.ToString(), (int)Utility.LineNumber(ex), "orderMaster", true, true);
+                Utility.LogFile(ex.Message, "Failed to update Contact Log", "Submit " + speedScanOrder.orderStatus.ToString(), Utility.LineNumber(ex), "orderMaster", true, true);
             }
 
             if (!string.IsNullOrWhiteSpace(Notification))
@@ -968,7 +967,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             catch (Exception ex)
             {
                 // Any exception counts as failed validation, so Submit does nothing further.
-                Utility.LogFile(ex.Message, "Failed checking required fields", "Required Field check - SpeedScan ", (int)Utility.LineNumber(ex), "speedScan", true, true);
+                Utility.LogFile(ex.Message, "Failed checking required fields", "Required Field check - SpeedScan ", Utility.LineNumber(ex), "speedScan", true, true);
                 return false;
             }
         }

@@ -54,7 +54,7 @@ namespace SpecialOrders_Calnetec.ViewModels.SpeedScanSMS
             ContactLogCommand = new RelayCommand(viewContactLog);
             CancelCommand = new RelayCommand(CloseWindow);
             InsertCollectMessageCommand = new RelayCommand(RebuildSMS);
-            CustomiseTemplatesCommand = new RelayCommand(customerTemplates);
+            CustomiseTemplatesCommand = new RelayCommand(CustomiseTemplates);
             AddScriptCommand = new RelayCommand(AddScript);
             RemoveCommand = new RelayCommand<ScriptViewModel>(Remove);
             UnlockCommand = new RelayCommand(Unlock);
@@ -232,12 +232,10 @@ namespace SpecialOrders_Calnetec.ViewModels.SpeedScanSMS
            
             if (selectedTemplate != null)
             {
-                string msg = selectedTemplate.SMSText;
-                
-                smsMessage = Utility.replaceSMSVariables(msg, this.selectedScript);
+                smsMessage = Utility.replaceSMSVariables(selectedTemplate.SMSText, this.selectedScript);
             }
         }
-        private void customerTemplates()
+        private void CustomiseTemplates()
         {
 
             frmCustomiseSMSTemplates customiseSMSPopup = new frmCustomiseSMSTemplates();
@@ -303,7 +301,7 @@ namespace SpecialOrders_Calnetec.ViewModels.SpeedScanSMS
                     Models.Requests.SMSSchedule_Insert scheduled_message = new Models.Requests.SMSSchedule_Insert();
                     scheduled_message.MessageType = selectedTemplate.SMSTemplateName;
                     scheduled_message.MessageText = newMsg;
-                    scheduled_message.contactType = 1;
+                    scheduled_message.contactType = (int)Models.ContactPref.SMS;
                     scheduled_message.scriptNumber = script.scriptNumber;
                     scheduled_message.firstName = script.firstName;
                     scheduled_message.lastName = script.lastName;
@@ -363,7 +361,7 @@ namespace SpecialOrders_Calnetec.ViewModels.SpeedScanSMS
                             log.logMessageText = newMsg;
                             log.logMessageID = msgID;
                             log.contacted = true;
-                            log.contactType = 1;
+                            log.contactType = (int)Models.ContactPref.SMS;
                             log.scriptNumber = script.scriptNumber;
                             log.firstName = script.firstName;
                             log.lastName = script.lastName;
