@@ -41,11 +41,10 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             var apiResponse = Utility.callCalnetecAPI(Method.Get, APICalls.ListPages.GetToReceive);
             List<Models.Order> orders = JsonConvert.DeserializeObject<calnetecResponse>(apiResponse).orders;
-            List<OrderViewModel> ret = Automapper.Map<List<OrderViewModel>>(orders);
 
             // OrderList has to be assigned before filterList runs, because filtering starts from
             // it.
-            OrderList = ret;
+            OrderList = Automapper.Map<List<OrderViewModel>>(orders);
             filterList();
         }
 
@@ -110,8 +109,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             var selectedOrders = filteredOrderList.Where(x => x.isSelected.Equals(true)).ToList();
             if (selectedOrders.Count() == 0)
             {
-                var message = "Please check boxes of orders you want to Bulk Collect then try again.";
-                ServiceManager.ShowNotification(message, NotificationType.Warning);
+                ServiceManager.ShowNotification("Please check boxes of orders you want to Bulk Collect then try again.", NotificationType.Warning);
                 return;
             }
 
@@ -280,8 +278,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             get
             {
                 // Read on every get, so the categories always reflect the current master settings.
-                var output = CalnetecMasterSettings.ActiveCategories;
-                return output;
+                return CalnetecMasterSettings.ActiveCategories;
             }
         }
     }

@@ -69,16 +69,15 @@ namespace SpecialOrders_Calnetec.ViewModels.BulkUpdates
                         {
                             // ToCollect, the status the order leaves, maps to the Collected text,
                             // as in the order window.
-                            var MyText = Utility.getSMSText(OrderStatus.ToCollect.ToSMSType());
-                            MyText = Utility.replaceSMSVariables(MyText, order);
+                            var smsText = Utility.getSMSText(OrderStatus.ToCollect.ToSMSType());
+                            smsText = Utility.replaceSMSVariables(smsText, order);
                             //Send SMS if all good
                             string messageId = null;
-                            string resultMessage;
                             bool isSent = false;
                             var results = SMSDispatcher.SendSMS(new PH.Common.SMS.SMSRequest()
                             {
                                 PhoneNumber = order.phone,
-                                Message = MyText
+                                Message = smsText
                             });
                             // A failed send is still logged below, with contacted set to false and
                             // no message ID.
@@ -86,8 +85,7 @@ namespace SpecialOrders_Calnetec.ViewModels.BulkUpdates
                             {
                                 messageId = results.MessageId;
                                 isSent = true;
-                                resultMessage = "Patient has been updated by SMS.";
-                                ViewModels.Common.ServiceManager.ShowNotification(resultMessage, NotificationType.Information);
+                                ViewModels.Common.ServiceManager.ShowNotification("Patient has been updated by SMS.", NotificationType.Information);
                             }
                             else
                             {
@@ -104,7 +102,7 @@ namespace SpecialOrders_Calnetec.ViewModels.BulkUpdates
                                     messageTypeEnum = ContactLogMessageType.Collect,
                                     orderID = order.orderID,
                                     chemOrderID = order.chemOrderID,
-                                    logMessageText = MyText,
+                                    logMessageText = smsText,
                                     logMessageID = messageId,
                                     contacted = isSent,
                                     contactType = order.prefContact,

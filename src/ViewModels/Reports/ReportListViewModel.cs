@@ -35,28 +35,28 @@ namespace SpecialOrders_Calnetec.ViewModels.Reports
             // formatted for the service.
             var request = Classes.Automapper.Map<ReportRequest>(ReportViewModel);
 
-            object param;
+            object reportData;
         
             switch (SelectedReportType)
             {
                 case ReportType.rptCategoryCount:
                     // Each report type needs its own row type so the dataset matches its report
                     // definition.
-                    param = CalnetecApi.Select<List<ReportCategoryData>>(Method.Post, ReportTypeExtensions.ToEndpoint(SelectedReportType), "", request);
+                    reportData = CalnetecApi.Select<List<ReportCategoryData>>(Method.Post, ReportTypeExtensions.ToEndpoint(SelectedReportType), "", request);
                     break;
                 case ReportType.rptOrderHistory:
-                    param = CalnetecApi.Select<List<orderedItem>>(Method.Post, ReportTypeExtensions.ToEndpoint(SelectedReportType), "", request);
+                    reportData = CalnetecApi.Select<List<orderedItem>>(Method.Post, ReportTypeExtensions.ToEndpoint(SelectedReportType), "", request);
                     break;
                 case ReportType.rptOrderedItems:
-                    param = CalnetecApi.Select<List<orderedItem>>(Method.Post, ReportTypeExtensions.ToEndpoint(SelectedReportType), "", request);
+                    reportData = CalnetecApi.Select<List<orderedItem>>(Method.Post, ReportTypeExtensions.ToEndpoint(SelectedReportType), "", request);
                     break;
                 default:
-                    param = null;
+                    reportData = null;
                     break;
             }
             // Only a null result or an unknown type stops here; an empty list still renders an
             // empty report.
-            if (param == null)
+            if (reportData == null)
             {
                 msgBox.Show(currentWindow, "No Data to Report");
                 return;
@@ -70,7 +70,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Reports
                 // Reset clears the previous report's data sources before the new one is added.
                 viewer.Reset();
                 // The dataset name must match the name used inside every report definition.
-                var reportDataSource = new ReportDataSource("calnetecDataset", param);
+                var reportDataSource = new ReportDataSource("calnetecDataset", reportData);
                 viewer.LocalReport.DataSources.Add(reportDataSource);
 
                 // The enum name selects the embedded report file, so each ReportType value needs a

@@ -28,7 +28,6 @@ namespace SpecialOrders_Calnetec.ViewModels.Search
 
         public void loadData(searchType SearchType, string searchVar)
         {
-            List<models.Order> orderList;
             calnetecResponse response = new calnetecResponse();
             switch (SearchType)
             {
@@ -52,9 +51,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Search
 
             // An unrecognised search type leaves an empty response, so the list comes from its
             // default orders value.
-            orderList = response.orders;
-
-            listData = Classes.Automapper.Map<List<OrderViewModel>>(orderList);
+            listData = Classes.Automapper.Map<List<OrderViewModel>>(response.orders);
         }
 
         public List<OrderViewModel> listData
