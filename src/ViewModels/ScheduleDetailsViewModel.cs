@@ -30,7 +30,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             currentWindow = _currentWindow;
             ScheduleTarget = _ScheduleTarget;
             this.SubmitCommand = new RelayCommand(Submit);
-            this.DeleteCommand = new RelayCommand(DeleteOrder);
+            this.DeleteCommand = new RelayCommand(DeleteSchedule);
             this.AddSupplierCommand = new RelayCommand(AddSupplier);
             this.CheckSupplierCommand = new RelayCommand(CheckSupplier);
             this.SelectSupplierCommand = new RelayCommand(SelectFirstSupplier);
@@ -77,9 +77,8 @@ namespace SpecialOrders_Calnetec.ViewModels
         private void loadData(int ScheduleID)
         {
             // The schedule is fetched synchronously, so the constructor waits for the web service.
-            Schedule t = CalnetecApi.Select<Schedule>(Method.Get, APICalls.Schedules.Get, ScheduleID.ToString());
-            ScheduleViewModel tmp = Automapper.Map<ScheduleViewModel>(t);
-            CurSchedule = tmp;
+            Schedule schedule = CalnetecApi.Select<Schedule>(Method.Get, APICalls.Schedules.Get, ScheduleID.ToString());
+            CurSchedule = Automapper.Map<ScheduleViewModel>(schedule);
         }
 
         private void Submit()
@@ -419,7 +418,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             Utility.openURL("https://www.specialorders.example/scheduler/");
         }
 
-        private void DeleteOrder()
+        private void DeleteSchedule()
         {
             if (msgBox.Show(currentWindow, $"This will delete the schedule and no longer show reminders to create orders. Are you sure?",
                 MessageBoxButton.YesNo) == MessageBoxResult.Yes)
@@ -641,7 +640,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         /// Suppliers are matched by case-insensitive prefix. Null text counts as empty, which
         /// matches every supplier.
         /// </summary>
-        public List<string> filteredSupplierList => supplierListString.Where(s => s.ToString().StartsWith(CurSupplierString ?? "", StringComparison.OrdinalIgnoreCase)).ToList();
+        public List<string> filteredSupplierList => supplierListString.Where(s => s.StartsWith(CurSupplierString ?? "", StringComparison.OrdinalIgnoreCase)).ToList();
         private void SelectFirstSupplier()
         {
             // Picks the first prefix match, such as on Enter, but only once something has been
@@ -728,8 +727,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 // Each preview date is computed from the one before it, so a change to the type,
                 // frequency or start date must raise all four date properties.
-                DateTime I = ScheduleCalculator.GetNextDate(scheduleType, firstDateValue, Frequency);
-                return I;
+                return ScheduleCalculator.GetNextDate(scheduleType, firstDateValue, Frequency);
             }
         }
         private DateTime secondDateValue
