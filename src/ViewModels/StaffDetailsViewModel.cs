@@ -169,8 +169,8 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 var _staff = Automapper.Map<StaffInsert>(currentStaff);
 
-                var jsonStr = CalnetecApi.Insert(APICalls.CalnetecStaff.Insert, _staff);
-                if (jsonStr.Item1)
+                var insertResult = CalnetecApi.Insert(APICalls.CalnetecStaff.Insert, _staff);
+                if (insertResult.Item1)
                 {
                     ServiceManager.ShowNotification($"{currentStaff.staffName } has been successfully added",
                         Notification.Wpf.NotificationType.Information);

@@ -31,19 +31,19 @@ namespace SpecialOrders_Calnetec.ViewModels
         void LoadStaffData()
         {
             // The API flag means active only, so it is the inverse of showInactive.
-            bool _bool;
+            bool activeOnly;
             if (showInactive)
             {
-                _bool = false;
+                activeOnly = false;
             }
             else
             {
-                _bool = true;
+                activeOnly = true;
             }
 
 
             var _staff = CalnetecApi.Select<List<Staff>>(RestSharp.Method.Get, APICalls.CalnetecStaff.GetList,
-                    _bool.ToString(), null);
+                    activeOnly.ToString(), null);
 
             filteredStaffList = Automapper.Map<List<StaffViewModel>>(_staff);
             // The shared staff cache is only refreshed from the active list, so it never holds the
