@@ -98,7 +98,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             if(TogIsLowRes != CalnetecLocalSettings.RegistryLevel.isLowRes)
                 ServiceManager.ShowNotification("To finish applying the change in UI setting, please close and reopen Calnetec.", Notification.Wpf.NotificationType.Information, "", NotificationLayout.Default);
 
-            CalnetecLocalSettings.RegistryLevel.A4Printer = SelectedA4Printer?.ToString();
+            CalnetecLocalSettings.RegistryLevel.A4Printer = SelectedA4Printer;
             CalnetecLocalSettings.RegistryLevel.playAudio = _togAudioIsChecked;
             CalnetecLocalSettings.RegistryLevel.speedScanOrder = _togSpeedScan;
             CalnetecLocalSettings.RegistryLevel.speedScanSMS = _togSpeedScanSMS;

@@ -68,8 +68,8 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings
         /// </summary>
         private void LoadCategoryData(Int32 categoryID)
         {
-            Models.Category dapperData = CalnetecApi.Select<Models.Category>(Method.Get, APICalls.Category.Get, categoryID.ToString());
-            CategoryViewModel = Automapper.Map<CategoryViewModel>(dapperData);
+            Models.Category category = CalnetecApi.Select<Models.Category>(Method.Get, APICalls.Category.Get, categoryID.ToString());
+            CategoryViewModel = Automapper.Map<CategoryViewModel>(category);
         }
         private void ClearLocation()
         {
@@ -285,8 +285,7 @@ namespace SpecialOrders_Calnetec.ViewModels.Settings
         {
             get
             {
-                Boolean ret = Utility.IsValidEmail(EmailAddress);
-                return ret;
+                return Utility.IsValidEmail(EmailAddress);
             }
         }
         private Boolean IsSpeedScanDefaultCategory { get { 
