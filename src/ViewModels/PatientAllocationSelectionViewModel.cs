@@ -311,10 +311,10 @@ namespace SpecialOrders_Calnetec.ViewModels
                     // sent, order allocated, patient re-added, and re-add SMS sent.
                     System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        loadingVM.Variable1 = false;
-                        loadingVM.Variable2 = false;
-                        loadingVM.Variable3 = false;
-                        loadingVM.Variable4 = false;
+                        loadingVM.SMSSent = false;
+                        loadingVM.OrderAllocated = false;
+                        loadingVM.PatientReAdded = false;
+                        loadingVM.ReAddSMSSent = false;
                         loadingVM.ProgressLabel = smsPatient.firstName + " " + smsPatient.lastName;
                     }));
                     isSuccess = false;
@@ -343,7 +343,7 @@ namespace SpecialOrders_Calnetec.ViewModels
 
                                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                                 {
-                                    loadingVM.Variable1 = true;
+                                    loadingVM.SMSSent = true;
                                 }));
 
                                 // A failure to write the contact log is recorded in the log file
@@ -418,7 +418,7 @@ namespace SpecialOrders_Calnetec.ViewModels
 
                         System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
-                            loadingVM.Variable2 = true;
+                            loadingVM.OrderAllocated = true;
                             loadingVM.ProgressValue = curPercent;
                         }));
                     }
@@ -466,7 +466,7 @@ namespace SpecialOrders_Calnetec.ViewModels
 
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    loadingVM.Variable3 = true;
+                    loadingVM.PatientReAdded = true;
                 }));
 
                 ServiceManager.ShowNotification(NewWaitingListData.firstName + " has been added to the waiting list for " + NewWaitingListData.itemName, Notification.Wpf.NotificationType.Information, "", NotificationLayout.Default);
@@ -501,7 +501,7 @@ namespace SpecialOrders_Calnetec.ViewModels
 
                     System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        loadingVM.Variable4 = true;
+                        loadingVM.ReAddSMSSent = true;
                     }));
                 }
                 else

@@ -18,13 +18,13 @@ namespace SpecialOrders_Calnetec.ViewModels.Common
         bool _CancelledLoading;
         Int32 _ProgressValue;
         /// <summary>
-        /// Variable1 to Variable4 are plain bound flags with no logic here; their meaning is set by
-        /// the caller.
+        /// SMSSent to ReAddSMSSent are plain bound flags with no logic here; the caller sets each one
+        /// as that step of a patient's allocation is done.
         /// </summary>
-        bool _Variable1;
-        bool _Variable2;
-        bool _Variable3;
-        bool _Variable4;
+        bool _SMSSent;
+        bool _OrderAllocated;
+        bool _PatientReAdded;
+        bool _ReAddSMSSent;
         string _ProgressLabel;
 
         public PatientAllocationProgressViewModel(Window _curWindow, BackgroundWorker _backgroundWorker)
@@ -67,43 +67,43 @@ namespace SpecialOrders_Calnetec.ViewModels.Common
             }
         }
 
-        public bool Variable1
+        public bool SMSSent
         {
-            get { return _Variable1; }
+            get { return _SMSSent; }
             set
             {
-                _Variable1 = value;
-                RaisePropertyChanged("Variable1");
+                _SMSSent = value;
+                RaisePropertyChanged("SMSSent");
             }
         }
 
-        public bool Variable2
+        public bool OrderAllocated
         {
-            get { return _Variable2; }
+            get { return _OrderAllocated; }
             set
             {
-                _Variable2 = value;
-                RaisePropertyChanged("Variable2");
+                _OrderAllocated = value;
+                RaisePropertyChanged("OrderAllocated");
             }
         }
 
-        public bool Variable3
+        public bool PatientReAdded
         {
-            get { return _Variable3; }
+            get { return _PatientReAdded; }
             set
             {
-                _Variable3 = value;
-                RaisePropertyChanged("Variable3");
+                _PatientReAdded = value;
+                RaisePropertyChanged("PatientReAdded");
             }
         }
 
-        public bool Variable4
+        public bool ReAddSMSSent
         {
-            get { return _Variable4; }
+            get { return _ReAddSMSSent; }
             set
             {
-                _Variable4 = value;
-                RaisePropertyChanged("Variable4");
+                _ReAddSMSSent = value;
+                RaisePropertyChanged("ReAddSMSSent");
             }
         }
 
