@@ -176,7 +176,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             }
             // The count covers only contactPrefID 1 (SMS) patients; phone-preference patients are
             // selected too but not counted here.
-            if (msgBox.Show(CurrentWindow, string.Format("You will now SMS {0} people, are you sure?", SelectedList.Where(p => p.contactPrefID.Equals(1)).ToList().Count), MessageBoxButton.YesNo) == MessageBoxResult.No)
+            if (msgBox.Show(CurrentWindow, string.Format("You will now SMS {0} people, are you sure?", SelectedList.Where(p => p.contactPrefID.Equals((int)ContactPref.SMS)).ToList().Count), MessageBoxButton.YesNo) == MessageBoxResult.No)
             {
                 return;
             }
@@ -198,21 +198,21 @@ namespace SpecialOrders_Calnetec.ViewModels
                 // Progress is measured against SMS recipients only, while i counts every SMS and
                 // phone patient, so the percentage can pass 100 when phone patients are included,
                 // for example 5 patients with 2 SMS gives 250.
-                decimal total = SelectedList.Where(p => p.contactPrefID.Equals(1)).ToList().Count();
+                decimal total = SelectedList.Where(p => p.contactPrefID.Equals((int)ContactPref.SMS)).ToList().Count();
                 decimal i = 0;
                 // Declared outside the loop and cleared for each patient, so a failed send logs no
                 // message ID.
-                string smsStatus = "";
+                string messageID = "";
                 string strLogMessage = "";
                 bool contacted = false;
                 foreach (WaitingListOrderViewModel smsPatient in SelectedList)
                 {
                     checkBackgroundCancellation(e);
-                    smsStatus = "";
+                    messageID = "";
 
                     switch (smsPatient.contactPrefID)
                     {
-                        case 1:
+                        case (int)ContactPref.SMS:
                             var smsResponse = SMSDispatcher.SendSMS(new SMSRequest()
                             {
                                 PhoneNumber = smsPatient.phone,
@@ -220,7 +220,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                             });
                             if (smsResponse.IsSuccessful == true)
                             {
-                                smsStatus = smsResponse.MessageId;
+                                messageID = smsResponse.MessageId;
                                 totalSMSRecip++;
                             }
                             else
@@ -230,7 +230,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                             strLogMessage = bulkSMSMessage;
                             contacted = smsResponse.IsSuccessful == true;
                             break;
-                        case 2:
+                        case (int)ContactPref.Phone:
                             phonePxList.Add(new WaitingListOrder()
                             {
                                 firstName = smsPatient.firstName,
@@ -256,7 +256,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                             messageTypeEnum = ContactLogMessageType.BulkWaitingList,
                             waitingListOrderID = smsPatient.batchOrderID,
                             logMessageText = strLogMessage,
-                            logMessageID = smsStatus,
+                            logMessageID = messageID,
                             contacted = contacted,
                             contactType = smsPatient.contactPrefID,
                             scriptNumber = "",

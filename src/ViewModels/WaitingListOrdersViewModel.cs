@@ -204,7 +204,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 // confirm, and any other value just marks the order allocated.
                 switch (selectedOrder.contactPrefID)
                 {
-                    case 1:
+                    case (int)ContactPref.SMS:
                         //sms contact
                         if (!updateOrderListAllocated(selectedOrder))
                         {
@@ -215,7 +215,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                         // never told stock arrived for an order that was not marked allocated.
                         sendSMS(selectedOrder, Models.SMSType.WaitingListArrived);
                         break;
-                    case 2:
+                    case (int)ContactPref.Phone:
                         //phone call
                         var Msg = msgBox.Show(CurrentWindow, "Have you called this patient to let them know their stock has arrived?",MessageBoxButton.YesNo);
                         if (Msg == MessageBoxResult.Yes)
@@ -233,7 +233,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                                 waitingListOrderID = selectedOrder.batchOrderID,
                                 logMessageText = Msg == MessageBoxResult.Yes ? "Called Patient" : "Patient not called",
                                 contacted = Msg == MessageBoxResult.Yes,
-                                contactType = 2,
+                                contactType = (int)ContactPref.Phone,
                                 firstName = selectedOrder.firstName,
                                 lastName = selectedOrder.lastName,
                                 logOrigin = Models.Enums.ContactLogOriginEnum.WaitingList
@@ -436,7 +436,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                     logMessageText = SMSText,
                     logMessageID = messageID,
                     contacted = contacted,
-                    contactType = 1,
+                    contactType = (int)ContactPref.SMS,
                     firstName = orderInfo.firstName,
                     lastName = orderInfo.lastName,
                     logOrigin = Models.Enums.ContactLogOriginEnum.WaitingList
@@ -661,7 +661,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                         logMessageText = SMSText,
                         logMessageID = messageID,
                         contacted = contacted,
-                        contactType = 1,
+                        contactType = (int)ContactPref.SMS,
                         firstName = orderMod.firstName,
                         lastName = orderMod.lastName,
                         logOrigin = Models.Enums.ContactLogOriginEnum.WaitingList
@@ -852,9 +852,8 @@ namespace SpecialOrders_Calnetec.ViewModels
                 // An allocated, uncollected, unremoved order with no reminder is overdue once
                 // allocation date plus waitingListWindow is before today. Example: with a window
                 // of 7 and allocation on the 1st, it becomes overdue on the 9th, not the 8th.
-                var temp = AllOrders.Where(p => p.isAllocated && !p.isReminderSent && !p.removedBy.HasValue && !p.collectedBy.HasValue && p.allocatedDateTime.HasValue && (p.allocatedDateTime.Value.AddDays(CalnetecMasterSettings.chemistProfile.waitingListWindow) < DateTime.Today))
+                return AllOrders.Where(p => p.isAllocated && !p.isReminderSent && !p.removedBy.HasValue && !p.collectedBy.HasValue && p.allocatedDateTime.HasValue && (p.allocatedDateTime.Value.AddDays(CalnetecMasterSettings.chemistProfile.waitingListWindow) < DateTime.Today))
                     .ToList().Count();
-                return temp;
             }
         }
 
@@ -864,9 +863,8 @@ namespace SpecialOrders_Calnetec.ViewModels
             {
                 // The same rule as above, but measured from the reminder date using
                 // waitingListReminderWindow.
-                var temp = AllOrders.Where(p => p.isReminderSent && !p.collectedBy.HasValue && !p.removedBy.HasValue && p.reminderSentDateTime.HasValue && (p.reminderSentDateTime.Value.AddDays(CalnetecMasterSettings.chemistProfile.waitingListReminderWindow) < DateTime.Today))
+                return AllOrders.Where(p => p.isReminderSent && !p.collectedBy.HasValue && !p.removedBy.HasValue && p.reminderSentDateTime.HasValue && (p.reminderSentDateTime.Value.AddDays(CalnetecMasterSettings.chemistProfile.waitingListReminderWindow) < DateTime.Today))
                     .ToList().Count();
-                return temp;
             }
         }
 
