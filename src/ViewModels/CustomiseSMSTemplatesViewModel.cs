@@ -54,8 +54,7 @@ namespace SpecialOrders_Calnetec.ViewModels
         {
             // Replaces the whole list with fresh objects, so any earlier selectedTemplate
             // reference no longer belongs to SMSTemplates.
-            List<SMSTemplateViewModel> result = Classes.Automapper.Map<List<SMSTemplateViewModel>>(CalnetecApi.Select<List<SMSTemplate>>(global::RestSharp.Method.Get, APICalls.SMS.GetTemplates, "", null));
-            SMSTemplates = result;
+            SMSTemplates = Classes.Automapper.Map<List<SMSTemplateViewModel>>(CalnetecApi.Select<List<SMSTemplate>>(global::RestSharp.Method.Get, APICalls.SMS.GetTemplates, "", null));
             // With no templates the selection is left as it was, so a stale template can stay
             // selected after the last one is deleted.
             if (SMSTemplates.Count != 0)
@@ -66,16 +65,16 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         private void insertTemplate()
         {
-            (string strMsg, MessageBoxResult rtn) res1 = inputBox.Show(currentWindow, "Name of New Template", "", InputBoxType.Text);
-            if (res1.rtn != MessageBoxResult.Cancel)
+            (string strMsg, MessageBoxResult rtn) input = inputBox.Show(currentWindow, "Name of New Template", "", InputBoxType.Text);
+            if (input.rtn != MessageBoxResult.Cancel)
             {
-                if (!string.IsNullOrEmpty(res1.strMsg))
+                if (!string.IsNullOrEmpty(input.strMsg))
                 {
                     // Id stays 0 until saved; UpdateTemplate treats id 0 as a new template to
                     // insert.
                     var temp = new SMSTemplateViewModel()
                     {
-                        SMSTemplateName = res1.strMsg,
+                        SMSTemplateName = input.strMsg,
                         SMSText = string.Empty
                     };
 
@@ -95,12 +94,12 @@ namespace SpecialOrders_Calnetec.ViewModels
 
         private void changeTemplateName()
         {
-            (string strMsg, MessageBoxResult rtn) res1 = inputBox.Show(currentWindow, "Name of New Template", selectedTemplate.SMSTemplateName, InputBoxType.Text);
-            if (res1.rtn != MessageBoxResult.Cancel)
+            (string strMsg, MessageBoxResult rtn) input = inputBox.Show(currentWindow, "Name of New Template", selectedTemplate.SMSTemplateName, InputBoxType.Text);
+            if (input.rtn != MessageBoxResult.Cancel)
             {
-                if (!string.IsNullOrEmpty(res1.strMsg))
+                if (!string.IsNullOrEmpty(input.strMsg))
                 {
-                    selectedTemplate.SMSTemplateName = res1.strMsg;
+                    selectedTemplate.SMSTemplateName = input.strMsg;
                     // Marks the rename as unsaved so that switching template or closing prompts to
                     // save.
                     isTextChanged = true;
@@ -176,8 +175,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             else
             {
                 var newUpdate = Classes.Automapper.Map<SMSTemplate_Update>(selectedTemplate);
-                var result1 = CalnetecApi.Update(APICalls.SMS.UpdateTemplate, newUpdate);
-                result = (result1, null);
+                result = (CalnetecApi.Update(APICalls.SMS.UpdateTemplate, newUpdate), null);
             }
 
             if (result.apiResponse)
