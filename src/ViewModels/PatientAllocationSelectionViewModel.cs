@@ -461,8 +461,7 @@ namespace SpecialOrders_Calnetec.ViewModels
                 calnetecResponse _newOrder = JsonConvert.DeserializeObject<calnetecResponse>(Utility.callCalnetecAPI(RestSharp.Method.Post, APICalls.WaitingLists.InsertPatientToWaitingList, "", json));
                 // An insert the server refuses is a failed one, handled below.
                 if (!_newOrder.Result) throw new InvalidOperationException("Waiting list insert refused");
-                int tempBatchOrderID = _newOrder.newOrderID;
-                NewWaitingListData.batchOrderID = tempBatchOrderID;
+                NewWaitingListData.batchOrderID = _newOrder.newOrderID;
 
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
@@ -481,17 +480,15 @@ namespace SpecialOrders_Calnetec.ViewModels
             //Contact?
             if (IsChecked_ContactReAdd && NewWaitingListData.contactPrefID == (int)ContactPref.SMS)
             {
-                string sendReAddText;
                 // Unlike the arrived text, the added text is read straight from the waiting list's
                 // custom added SMS, falling back to the global default.
                 string smsText = String.IsNullOrEmpty(currentWaitingList.customAddedSMS) ? Utility.getSMSText(SMSType.WaitingListAdded) : currentWaitingList.customAddedSMS;
                 smsText = Utility.replaceSMSVariables(smsText, NewWaitingListData);
-                sendReAddText = smsText;
 
                 string messageID = null;
                 bool isSent = false;
 
-                var response = SMSDispatcher.SendSMS(new SMSRequest() { PhoneNumber = NewWaitingListData.phone, Message = sendReAddText });
+                var response = SMSDispatcher.SendSMS(new SMSRequest() { PhoneNumber = NewWaitingListData.phone, Message = smsText });
 
                 if (response.IsSuccessful)
                 {
