@@ -510,7 +510,7 @@ namespace SpecialOrders_Calnetec.ViewModels
             CurSupplierString = defaultSupplier;
             // This runs after the category setter so it overrides the category's ordered default;
             // for fromFred the script's isOrdered must have a value or the cast throws.
-            IsChecked_Ordered = fromFred ? (bool)script.isOrdered : selectedCategory.isOrdered;
+            IsChecked_Ordered = fromFred ? script.isOrdered : selectedCategory.isOrdered;
 
             if (string.IsNullOrEmpty(speedScanOrder.phone))
             {
